@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// 百度小熊
+/// </summary>
+public class BaiduPear : BaoZhen
+{
+    
+
+}

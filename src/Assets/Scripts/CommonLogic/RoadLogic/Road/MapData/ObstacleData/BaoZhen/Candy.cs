@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// 糖果堆
+/// </summary>
+public class Candy : BaoZhen
+{
+   
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// HelloKitty
+/// </summary>
+public class HelloKitty : BaoZhen
+{
+  
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class LoadScene : MonoBehaviour {
+
+    void Start () {
+    }
+
+    void Update () {
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StoreKitGUIManager:Prime31.MonoBehaviourGUI
+{
+	public StoreKitGUIManager() {
+	}
+}

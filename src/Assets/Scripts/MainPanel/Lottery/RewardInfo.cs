@@ -1,0 +1,7 @@
+using UnityEngine ;
+
+public class RewardInfo : MonoBehaviour
+{
+	public UILabel CountDescTxt ;
+	public UILabel NameTxt ;
+}

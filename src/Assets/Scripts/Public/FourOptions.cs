@@ -1,0 +1,7 @@
+public enum FourOptions
+{
+    A = 1,
+    B,
+    C,
+    D,
+}

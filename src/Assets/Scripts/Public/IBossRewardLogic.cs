@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IBossRewardLogic
+{
+	Transform Trans { get; set; }
+
+	void DropRewards(REWARD_TYPE type);
+}

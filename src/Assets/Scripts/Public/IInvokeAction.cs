@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IInvokeAction
+{
+	void Invoke_NextAction();
+}

@@ -1,0 +1,4 @@
+public interface ITestBoxTimer
+{
+	void ReduceTime(int _minutes);
+}

@@ -1,0 +1,5 @@
+public enum JewelState
+{
+	Jewel_Wait = 1,
+	Jewel_Sorb
+}

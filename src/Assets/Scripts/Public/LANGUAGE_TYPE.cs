@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum LANGUAGE_TYPE
+{
+	ENGLISH,
+	CHINESE
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum LEVEL_BOSS_MSG
+{
+	LEVEL_BOSS_DIE,
+	LEVEL_BOSS_APPEAR_END
+}

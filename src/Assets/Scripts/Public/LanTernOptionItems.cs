@@ -1,0 +1,5 @@
+public enum LanTernOptionItems
+{
+	NewClothes,
+	SpringFestivalGift
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum MACHINE_STATE
+{
+	SLOT_STOP,
+	SLOT_SPIN,
+	SLOT_SLOW,
+	SLOT_DISPLAY,
+	SLOT_BEGINNING
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MagicBoxType
+{
+	MBScore = 1,
+	MBCoin,
+	MBHurt
+}

@@ -1,0 +1,7 @@
+public enum MonsterAIType
+{
+	STAND = 1,
+	WALK,
+	CORSSROAD,
+	WALKBACK
+}

@@ -1,0 +1,5 @@
+public enum MonsterState
+{
+	ALIVE = 1,
+	DEAD
+}

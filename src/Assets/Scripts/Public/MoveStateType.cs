@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum MoveStateType
+{
+	None,
+	MoveStateRunning,
+	MoveStateNone
+}

@@ -1,0 +1,7 @@
+public enum OptionItem
+{
+    Prop,
+    Gold,
+    Candy,
+    Package
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum OrnamentID
+{
+	ORNAMENT_01 = 1,
+	ORNAMENT_02
+}

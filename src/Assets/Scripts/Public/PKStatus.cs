@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public enum PKStatus
+{
+	Running = 1,
+	Dashing,
+	BeAttack,
+	Dead,
+	Revive,
+	RealDead
+}

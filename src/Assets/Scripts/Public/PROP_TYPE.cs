@@ -1,0 +1,6 @@
+public enum PROP_TYPE
+{
+	DOUBLE_COIN,
+	DOUBLE_SOUL,
+	BOOST_AHEAD
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public enum ProgressType
+{
+	None,
+	BPaperPlane,
+	BDash,
+	PShield,
+	CPJump,
+	CPMagnet,
+	CPPaperPlane,
+	Dash,
+	Titan,
+	Lightning
+}

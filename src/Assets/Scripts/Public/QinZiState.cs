@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum QinZiState
+{
+	REGULATION = 1,
+	GOAL,
+	RESULT
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum QuestionState
+{
+	REGULATION = 1,
+	ANSWER,
+	FINISH
+}

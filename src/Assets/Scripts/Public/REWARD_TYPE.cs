@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum REWARD_TYPE
+{
+	HitReward,
+	SmallReward,
+	DeathReward
+}

@@ -1,0 +1,7 @@
+public enum ROW_TYPE
+{
+	LEFT,
+	MIDDLE,
+	RIGHT,
+	OLD
+}

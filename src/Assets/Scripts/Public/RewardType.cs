@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public enum RewardType
+{
+	DeathReward = 1,
+	FallReward,
+	ExReward,
+	CommonReward
+}

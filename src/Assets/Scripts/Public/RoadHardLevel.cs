@@ -1,0 +1,8 @@
+public enum RoadHardLevel
+{
+	ROAD_SIMPLE = 1,
+	ROAD_NORMAL,
+	ROAD_HARD,
+	ROAD_TUTORIAL,
+	ROAD_VERYHARD
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class QuestionLogic {
+	private QuestionLogic(){
+	
+	}
+
+	public bool BoxAnimPlaying = false;
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class PausePanelLogic : BaseWin
+{
+    public static PausePanelLogic m_pIns = null;
+
+    private void Awake()
+    {
+        m_pIns = this;
+    }
+
+    void OnEnable()
+    {
+        if (CountDownLogic.m_pIns != null)
+            CountDownLogic.m_pIns.CountDownEnd();
+    }
+
+    public void Invoke_BackToGame()
+    {
+        UILogic.m_pIns.GameStartCloseUI();
+        this.transform.GetComponentInChildren<TweenScale>().PlayReverse();
+        UILogic.m_pIns.BringIn(PANEL_NAME.MAIN_PANEL);
+        CountDownLogic.m_pIns.CountDownStart();
+        UILogic.m_pIns.PushPanel(PANEL_NAME.PAUSE_PANEL);
+        SoundController.m_pIns.PlaySoundByName("Button");
+    }
+
+    public void Invoke_BringLastPanelIn()
+    {
+        UILogic.m_pIns.BringLastPanelIn();
+    }
+}

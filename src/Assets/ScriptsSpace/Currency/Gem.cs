@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Gem : CurrencyTypeValuePair {
+	
+	public Gem(int _currencyValue):
+		base(CURRENCY_TYPE.GEM, _currencyValue)
+	{
+	}
+}

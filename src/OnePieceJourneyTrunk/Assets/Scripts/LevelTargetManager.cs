@@ -1,0 +1,9 @@
+public class LevelTargetManager
+{
+
+    public bool IsInLevelModel = false;
+
+    public bool IsTest = true;
+
+    LevelTargetManager() { }
+}

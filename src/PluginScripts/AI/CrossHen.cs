@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CrossHen :RoadMonsterTypeBase
+{
+	public CrossHen ()
+	{
+	}
+	void OnEnable(){
+		 Init(MonsterAIType.CORSSROAD);
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+using GameLogicNew.RoleLogicNew;
+
+public class CharacterBaseInfo : MonoBehaviour {
+}

@@ -1,0 +1,511 @@
+using System;
+
+public enum RoadOramentalType {
+	RoadOramental_1 = 1, 
+	RoadOramental_2 = 2, 
+	RoadOramental_3 = 3, 
+	RoadOramental_4 = 4, 
+	RoadOramental_5 = 5, 
+	RoadOramental_6 = 6, 
+	RoadOramental_7 = 7, 
+	RoadOramental_8 = 8, 
+	RoadOramental_9 = 9, 
+	RoadOramental_10 = 10, 
+	RoadOramental_11 = 11, 
+	RoadOramental_12 = 12, 
+	RoadOramental_13 = 13, 
+	RoadOramental_14 = 14, 
+	RoadOramental_15 = 15, 
+	RoadOramental_16 = 16, 
+	RoadOramental_17 = 17, 
+	RoadOramental_18 = 18, 
+	RoadOramental_19 = 19, 
+	RoadOramental_20 = 20, 
+	RoadOramental_21 = 21, 
+	RoadOramental_22 = 22, 
+	RoadOramental_23 = 23, 
+	RoadOramental_24 = 24, 
+	RoadOramental_25 = 25, 
+	RoadOramental_26 = 26, 
+	RoadOramental_27 = 27, 
+	RoadOramental_28 = 28, 
+	RoadOramental_29 = 29, 
+	RoadOramental_30 = 30, 
+	RoadOramental_31 = 31, 
+	RoadOramental_32 = 32, 
+	RoadOramental_33 = 33, 
+	RoadOramental_34 = 34, 
+	RoadOramental_35 = 35, 
+	RoadOramental_36 = 36, 
+	RoadOramental_37 = 37, 
+	RoadOramental_38 = 38, 
+	RoadOramental_39 = 39, 
+	RoadOramental_40 = 40, 
+	RoadOramental_41 = 41, 
+	RoadOramental_42 = 42, 
+	RoadOramental_43 = 43, 
+	RoadOramental_44 = 44, 
+	RoadOramental_45 = 45, 
+	RoadOramental_46 = 46, 
+	RoadOramental_47 = 47, 
+	RoadOramental_48 = 48, 
+	RoadOramental_49 = 49, 
+	RoadOramental_50 = 50, 
+	RoadOramental_51 = 51, 
+	RoadOramental_52 = 52, 
+	RoadOramental_53 = 53, 
+	RoadOramental_54 = 54, 
+	RoadOramental_55 = 55, 
+	RoadOramental_56 = 56, 
+	RoadOramental_57 = 57, 
+	RoadOramental_58 = 58, 
+	RoadOramental_59 = 59, 
+	RoadOramental_60 = 60, 
+	RoadOramental_61 = 61, 
+	RoadOramental_62 = 62, 
+	RoadOramental_63 = 63, 
+	RoadOramental_64 = 64, 
+	RoadOramental_65 = 65, 
+	RoadOramental_66 = 66, 
+	RoadOramental_67 = 67, 
+	RoadOramental_68 = 68, 
+	RoadOramental_69 = 69, 
+	RoadOramental_70 = 70, 
+	RoadOramental_71 = 71, 
+	RoadOramental_72 = 72, 
+	RoadOramental_73 = 73, 
+	RoadOramental_74 = 74, 
+	RoadOramental_75 = 75, 
+	RoadOramental_76 = 76, 
+	RoadOramental_77 = 77, 
+	RoadOramental_78 = 78, 
+	RoadOramental_79 = 79, 
+	RoadOramental_80 = 80, 
+	RoadOramental_81 = 81, 
+	RoadOramental_82 = 82, 
+	RoadOramental_83 = 83, 
+	RoadOramental_84 = 84, 
+	RoadOramental_85 = 85, 
+	RoadOramental_86 = 86, 
+	RoadOramental_87 = 87, 
+	RoadOramental_88 = 88, 
+	RoadOramental_89 = 89, 
+	RoadOramental_90 = 90, 
+	RoadOramental_91 = 91, 
+	RoadOramental_92 = 92, 
+	RoadOramental_93 = 93, 
+}
+
+public enum RoadScene {
+	SCENE_FOREST = 1, 
+	SCENE_SEA = 2, 
+	SCENE_SNOW = 3, 
+	SCENE_PLANE = 4, 
+	SCENE_PK = 5, 
+	SCENE_LEVEL = 6, 
+}
+
+public enum RoadShapeType {
+	ROAD_NONE = 0, 
+	ROAD_WALL = 1, 
+	ROAD_HIGH = 2, 
+	ROAD_LOW = 3, 
+	ROAD_SNOW = 4, 
+	ROAD_WALL_TO_HIGH = 12, 
+	ROAD_WALL_TO_LOW = 13, 
+	ROAD_WALL_TO_SNOW = 14, 
+	ROAD_LOW_TO_WALL = 31, 
+	ROAD_LOW_TO_HIGH = 32, 
+	ROAD_LOW_TO_SNOW = 34, 
+	ROAD_HIGH_TO_WALL = 21, 
+	ROAD_HIGH_TO_LOW = 23, 
+	ROAD_HIGH_TO_SNOW = 24, 
+	ROAD_SNOW_TO_WALL = 41, 
+	ROAD_SNOW_TO_HIGH = 42, 
+	ROAD_SNOW_TO_LOW = 43, 
+	ROAD_PLANE = 8, 
+}
+
+public enum RoadSideMonsterType {
+	DRAGON = 0, 
+	WEREWOLF = 1, 
+	HEN = 2, 
+	RABBIT = 3, 
+	SeaHorse = 4, 
+	Starfish = 5, 
+	JellyFish = 6, 
+	LadyBird = 7, 
+	RandomMonster1 = 9, 
+	RandomMonster2 = 10, 
+}
+
+public enum RoadType {
+	ROAD_NONE = 0, 
+	ROAD_LEFT = 1, 
+	ROAD_RIGHT = 2, 
+	ROAD_BOTH_TURN = 3, 
+}
+
+public enum Role {
+	Son1 = 1, 
+	Son2 = 2, 
+	Father = 3, 
+	Mother = 4, 
+	Host = 5, 
+	Xiaoming = 6, 
+	Meixian = 7, 
+	Tiemianxia = 8, 
+	Dudu = 9, 
+	Wolf = 10, 
+	Snake = 11, 
+	Bale = 12, 
+	Guangtou = 13, 
+}
+
+public enum RoleMoveType {
+	None = 0, 
+	Foward = 1, 
+	FollowPoint = 2, 
+}
+
+public enum RoleSkill {
+	ROLE_LIFE = 1, 
+	ROLE_POWER = 2, 
+	ROLE_SOUL = 3, 
+}
+
+public enum SHOWCASE_ITEM {
+	ONE_DUDU = 0, 
+	TWO_DAD = 1, 
+	THREE_MOM = 2, 
+	FOUR_IRONMAN = 3, 
+	FIVE_MEIXIAN = 4, 
+	SIX_CANDY = 5, 
+	SEVEN_KENAN = 6, 
+	EIGHT_SPACE = 7, 
+}
+
+public enum SLOT_STATE {
+	STAY = 1, 
+	FAST = 2, 
+	SLOW = 3, 
+}
+
+[Flags]
+public enum STAR_TYPE {
+	STAR_1 = 1, 
+	STAR_2 = 2, 
+	STAR_3 = 4, 
+}
+
+public enum SceneItemType {
+	Magnet = 0, 
+	Dash = 1, 
+	Jump = 2, 
+	Treasure = 3, 
+	Gem = 4, 
+	Nothing = 5, 
+	Planee = 6, 
+	HealHP = 7, 
+	Lottery = 8, 
+	Shield = 9, 
+	Titan = 10, 
+	Lightning = 11, 
+}
+
+public enum SceneObj_Base_Type {
+	OBJ_BIRD = 1, 
+	OBJ_TORCH = 2, 
+	OBJ_STONE1 = 3, 
+	OBJ_STONE2 = 4, 
+	OBJ_TREE = 5, 
+	OBJ_CRYSTAL = 6, 
+	OBJ_CARROUSEL = 7, 
+	OBJ_PIRATEBOAT = 8, 
+}
+
+public enum SceneObj_ID {
+	BUILDING_1 = 1, 
+	BUILDING_2 = 2, 
+	TREE_LARGE_1 = 3, 
+	TREE_LARGE_2 = 4, 
+	TREE_LARGE_3 = 5, 
+	STONE_SMALL_1 = 6, 
+	STONE_MIDDLE_1 = 7, 
+	STONE_LARGE_1 = 8, 
+	STONE_LARGE_2 = 9, 
+	TORCH_SMALL_1 = 10, 
+	TORCH_MIDDLE_1 = 11, 
+	BIRD_1 = 12, 
+	CRYSTAL_1 = 13, 
+}
+
+public enum SceneType {
+	Normal = 1, 
+	OutSpace = 2, 
+	Sea = 3, 
+}
+
+public enum ScenesType {
+	Normal = 1, 
+	Trans = 2, 
+	Sea = 3, 
+	Beach = 4, 
+	Forest = 5, 
+	Snow = 6, 
+}
+
+public enum SectionShapeType {
+	WALL = 1, 
+	HIGH = 2, 
+	LOW = 3, 
+}
+
+public enum SectionType {
+	SECTION_NONE = 0, 
+	SECTION_NORMAL_COMPLETE = 1, 
+	SECTION_NORMAL_LEFT_BROKEN = 2, 
+	SECTION_NORMAL_RIGHT_BROKEN = 3, 
+	SECTION_NORMAL_LEFT_TURNING = 4, 
+	SECTION_NORMAL_RIGHT_TURNING = 5, 
+	SECTION_NORMAL_BOTH_TURNING = 6, 
+	SECTION_NORMAL_LINK = 7, 
+	SECTION_HIGH_COMPLETE = 8, 
+	SECTION_HIGH_LEFT_TURNING = 9, 
+	SECTION_HIGH_RIGHT_TURNING = 10, 
+	SECTION_HIGH_BOTH_TURNING = 11, 
+	SECTION_HIGH_LINK = 12, 
+	SECTION_HIGH_SLOPE = 13, 
+	SECTION_LOW_COMPLETE = 14, 
+	SECTION_LOW_LEFT_TURNING = 15, 
+	SECTION_LOW_RIGHT_TURNING = 16, 
+	SECTION_LOW_BOTH_TURNING = 17, 
+	SECTION_LOW_LINK = 18, 
+	SECTION_LOW_SLOPE = 19, 
+	SECTION_SNOW_COMPLETE = 20, 
+	SECTION_TRANS_1 = 31, 
+	SECTION_ROAD_NULL = 41, 
+	SECTION_PLANE = 100, 
+	SECTION_NORMAL_LEFT_ONEBROKEN = 200, 
+	SECTION_NORMAL_RIGHT_ONEBROKEN = 201, 
+	SECTION_NORMAL_LEFT_TWOBROKEN = 202, 
+	SECTION_NORMAL_MID_TWOBROKEN = 203, 
+	SECTION_NORMAL_RIGHT_TWOBROKEN = 204, 
+	SECTION_NORMAL_MID_ONEBROKEN = 205, 
+	SECTION_NORMAL_ALLCOMPLETE = 206, 
+	SECTION_NORMAL_FLY_ALLCOMPLETE = 207, 
+	SECTION_NORMAL_FLY_COMPLETE = 208, 
+	SECTION_NORMAL_FLY_LEFT = 209, 
+	SECTION_NORMAL_FLY_MID = 210, 
+	SECTION_NORMAL_MID_TRANSECTION = 211, 
+	SECTION_NORMAL_MID_TRANSECTIONXUEJING = 212, 
+	SECTION_HIGH_LEFT_ONEBROKEN = 300, 
+	SECTION_HIGH_RIGHT_ONEBROKEN = 301, 
+	SECTION_HIGH_LEFT_TWOBROKEN = 302, 
+	SECTION_HIGH_MID_TWOBROKEN = 303, 
+	SECTION_HIGH_RIGHT_TWOBROKEN = 304, 
+	SECTION_HIGH_MID_ONEBROKEN = 305, 
+	SECTION_HIGH_ALLCOMPLETE = 306, 
+	SECTION_SNOW_LEFT_ONEBROKEN = 400, 
+	SECTION_SNOW_RIGHT_ONEBROKEN = 401, 
+	SECTION_SNOW_LEFT_TWOBROKEN = 402, 
+	SECTION_SNOW_MID_TWOBROKEN = 403, 
+	SECTION_SNOW_RIGHT_TWOBROKEN = 404, 
+	SECTION_SNOW_MID_ONEBROKEN = 405, 
+	SECTION_SNOW_ALLCOMPLETE = 406, 
+	SECTION_SNOW_FLY_LEFT = 407, 
+	SECTION_SNOW_FLY_MID = 408, 
+	SECTION_SNOW_FLY_TWO = 409, 
+	SECTION_SNOW_FLY_ALL = 410, 
+}
+
+public enum SkillBehaviorType {
+	None = 0, 
+	SkillBehaviorNormal = 1, 
+	SkillBehaviorGenerade = 2, 
+	SkillBehaviorSummon = 3, 
+	SkillBehaviorShapeChange = 4, 
+	SkillBehaviorBullet = 5, 
+	SkillBehaviorTurn = 6, 
+	SkillBehaviorJump = 7, 
+}
+
+public enum SkillTurnChineseType {
+	换到左道 = 0, 
+	换到中道 = 1, 
+	换到右道 = 2, 
+	随机换道 = 3, 
+}
+
+public enum SkillTurnType {
+	Left = 0, 
+	Milddle = 1, 
+	Right = 2, 
+	Randomm = 3, 
+}
+
+public enum SkillType {
+	None = 0, 
+	EndlessAddLantern = 1, 
+	AddLantern = 2, 
+	Revive = 3, 
+	ScoreBuff = 4, 
+	ScoreBuff2 = 5, 
+	CoinBuff = 6, 
+	MoreTime4Item = 7, 
+	Anim2Fruit = 8, 
+	ExCoin = 9, 
+	SkillNew = 10, 
+	HealHP = 11, 
+	Shield = 12, 
+	AddHpSecond = 13, 
+	BossKiller = 14, 
+	JumpAdd = 15, 
+	EndlessDash = 16, 
+	EndlessCoinBuff = 17, 
+	EndlessScoreBuff = 18, 
+	FreeDailyAnswer = 19, 
+	ExTicket = 20, 
+	ReviveHp = 21, 
+	FruitExScore = 22, 
+}
+
+public enum StudyItemType {
+	None = 0, 
+	ONE = 1, 
+	TWO = 2, 
+	THREE = 3, 
+	FOUR = 4, 
+	FIVE = 5, 
+	SIX = 6, 
+	SEVEN = 7, 
+	EIGHT = 8, 
+	NINE = 9, 
+	TEN = 10, 
+	APPLE_GOLDEN = 100, 
+	APPLE_GREEN = 101, 
+	APPLE_RED = 102, 
+	BANARA = 110, 
+	PEAR = 120, 
+	CHERRY = 130, 
+	WATERMELON = 140, 
+	WATERMELON_HALF = 141, 
+	YellowStar = 200, 
+	RainbowStar = 201, 
+	PAN = 1001, 
+	MotherChip = 2000, 
+	FatherChip = 2001, 
+	XiaoMingChip = 2002, 
+	SugarChip = 2003, 
+	MeiXianChip = 2004, 
+	PanadaChip = 2005, 
+	Cu = 3000, 
+	Ag = 3001, 
+	Au = 3002, 
+	LANTERN = 4000, 
+	Coin = 10000, 
+	Gem = 10001, 
+}
+
+public enum SummonAppearChineseType {
+	普通 = 0, 
+	位置变化 = 1, 
+	大小变化 = 2, 
+}
+
+public enum SummonAppearType {
+	None = 0, 
+	AppearPosType = 1, 
+	AppearScaleType = 2, 
+}
+
+public enum SummonChineseType {
+	障碍物 = 0, 
+	StudyItem = 1, 
+	Item = 2, 
+	金币 = 3, 
+}
+
+public enum SummonType {
+	SummonObstacle = 0, 
+	SummonStudyItem = 1, 
+	SummonItem = 2, 
+	SummonCoin = 3, 
+}
+
+public enum TICKET_TYPE {
+	Cu = 0, 
+	Ag = 1, 
+	Au = 2, 
+}
+
+public enum TUTORIAL_MESSAGE {
+	SHOW_TIP_UP = 0, 
+	SHOW_TIP_LEFT = 1, 
+	SHOW_TIP_RIGHT = 2, 
+	HERO_DIE = 3, 
+	DEATH_DIE = 4, 
+	ATK = 5, 
+	MAGNENT = 6, 
+}
+
+public enum TUTORIAL_STAGE {
+	NONE = -1, 
+	STORY = 0, 
+	LV_1 = 1, 
+	LV_2 = 2, 
+	LV_3 = 3, 
+	LV_5 = 5, 
+	FINISH = 6, 
+}
+
+public enum TUTORIAL_STATE {
+	DISACTIVE = 0, 
+	PREPARE = 1, 
+	DOING = 2, 
+	FAILD = 3, 
+	FINISH = 4, 
+}
+
+public enum VipBuffType {
+	DailyAward = 0, 
+	CoinAddition = 1, 
+	PkFree = 2, 
+	Relive = 3, 
+	PropExTime = 4, 
+}
+
+public enum WeaponType {
+	BigHeadWeapon = 0, 
+	BigHeadWeapon_B = 1, 
+	BigHeadWeapon_A = 2, 
+	BigHeadWeapon_S = 3, 
+	DadWeapon = 4, 
+	DadWeapon_B = 5, 
+	DadWeapon_A = 6, 
+	DadWeapon_S = 7, 
+	MumWeapon = 8, 
+	MumWeapon_B = 9, 
+	MumWeapon_A = 10, 
+	MumWeapon_S = 11, 
+	CottonCandyWeapon = 12, 
+	CottonCandyWeapon_B = 13, 
+	CottonCandyWeapon_A = 14, 
+	CottonCandyWeapon_S = 15, 
+	XiaoMingWeapon = 16, 
+	XiaoMingWeapon_B = 17, 
+	XiaoMingWeapon_A = 18, 
+	XiaoMingWeapon_S = 19, 
+	MeiXianWeapon = 20, 
+	MeiXianWeapon_B = 21, 
+	MeiXianWeapon_A = 22, 
+	MeiXianWeapon_S = 23, 
+	IronFaceManWeapon = 24, 
+	IronFaceManWeapon_B = 25, 
+	IronFaceManWeapon_A = 26, 
+	IronFaceManWeapon_S = 27, 
+	PandaWeapon = 28, 
+	PandaWeapon_B = 29, 
+	PandaWeapon_A = 30, 
+	PandaWeapon_S = 31, 
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class ShareSuccessAwardTip : MonoBehaviour
+{
+    private FinishPanelLogic finishPanelLogic;
+
+    public void Init(FinishPanelLogic _finishPanelLogic)
+    {
+        finishPanelLogic = _finishPanelLogic;
+    }
+
+    public void Show(bool _state)
+    {
+        gameObject.SetActive(_state);
+    }
+
+    public void Invoke_CloseShareAwardPanel()
+    {
+        finishPanelLogic.Invoke_CloseShareAwardPanel();
+    }
+}
