@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class ClothInfo
 {

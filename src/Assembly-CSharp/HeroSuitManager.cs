@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 using UnityEngine;
 
 public class HeroSuitManager : MonoBehaviour

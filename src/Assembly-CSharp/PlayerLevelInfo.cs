@@ -1,3 +1,4 @@
+using Io;
 using System;
 
 public class PlayerLevelInfo

@@ -1,5 +1,6 @@
+using Io;
+using GameLogicNew.RoleLogicNew;
 using UnityEngine;
-using PowerLoopHelper;
 /// <summary>
 /// 关卡结束的界面
 /// </summary>

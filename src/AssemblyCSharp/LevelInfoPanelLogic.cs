@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using PowerLoopHelper;
 using System.Collections.Generic;
-using PowerUI;
 /// <summary>
 /// 关卡说明面板
 /// </summary>
@@ -156,7 +154,7 @@ public class LevelInfoPanelLogic : BaseWin
         }
         
         ChipType chipType = levelConfig.ClothID;
-        if ( ( chipType == ChipType.BEGGING) || Singleton<SuitManager>.Instance.SuitIsUnlock( chipType))
+        if ( ( chipType == ChipType.None) || Singleton<SuitManager>.Instance.SuitIsUnlock( chipType))
         {
             suitSpr.gameObject.SetActive( false);
         }

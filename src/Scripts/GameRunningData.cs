@@ -7,6 +7,7 @@ using System;
 public class GameRunningData : MonoBehaviour
 {
     public static GameRunningData m_pIns = null;
+    public enum PK_BATTLE_TYPE { PK_DISTANCE = 1 }
 
     public event Action<int> OnChangeCurHeroEvent;
 

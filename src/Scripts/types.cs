@@ -346,6 +346,8 @@ public enum SkillTurnType {
 
 public enum SkillType {
 	None = 0, 
+	NULL = 0, 
+	Invaild = 0, 
 	EndlessAddLantern = 1, 
 	AddLantern = 2, 
 	Revive = 3, 
@@ -368,6 +370,7 @@ public enum SkillType {
 	ExTicket = 20, 
 	ReviveHp = 21, 
 	FruitExScore = 22, 
+	Runup = 23, 
 }
 
 public enum StudyItemType {
@@ -415,6 +418,7 @@ public enum SummonAppearChineseType {
 
 public enum SummonAppearType {
 	None = 0, 
+	AppearNoneType = 0, 
 	AppearPosType = 1, 
 	AppearScaleType = 2, 
 }
@@ -473,6 +477,7 @@ public enum VipBuffType {
 	PkFree = 2, 
 	Relive = 3, 
 	PropExTime = 4, 
+	GiftBag = 5, 
 }
 
 public enum WeaponType {

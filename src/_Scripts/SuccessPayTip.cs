@@ -36,14 +36,14 @@ public class SuccessPayTip : MonoBehaviour
         }
 
         Show(true);
-        if (_type == CURRENCY_TYPE.COIN)
+        if (_type == CURRENCY_TYPE.GOLD)
         {
             ExMethod.SetText(SuccessIntroduce, "金币X" + _number);
             Pic_Gold[_index].SetActive(true);
         }
         else
         {
-            if (LocalInfoLogic.m_pIns.GetInt("FirstBuyGem") == 0 && PayManager.m_pIns.purchaseSuccess)
+            if (LocalInfoLogic.m_pIns.GetInt("FirstBuyGem", 0) == 0 && PayManager.m_pIns.purchaseSuccess)
             {
                 _number *= 2;
             }

@@ -85,7 +85,7 @@ public class UnlockNewRoleTip : MonoBehaviour
             string[] _moreStr1 = _moreStr.Split(';');
             ExMethod.SetText(CandyNotEnough2Role, _moreStr1[0]);
             ExMethod.SetText(CandyNotEnough2RoleCandy, _moreStr1[1]);
-            if (_needMore > 20 && LocalInfoLogic.m_pIns.GetInt("FirstBuy6RMBGem") == 0)
+            if (_needMore > 20 && LocalInfoLogic.m_pIns.GetInt("FirstBuy6RMBGem", 0) == 0)
             {
                 PigADObj.SetActive(true);
                 BuyButtonObj.localPosition = new Vector3(97, -275, 0);

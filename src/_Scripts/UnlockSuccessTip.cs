@@ -44,7 +44,7 @@ public class UnlockSuccessTip : MonoBehaviour
                 if (UILogic.m_pIns.CurPanelName != PANEL_NAME.MAIN_PANEL)
                 {
                     RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>()
-                        .ChangeSuit(CLOTH_INDEX_TYPE.SECOND, updateM: true);
+                        .ChangeSuit(CLOTH_INDEX_TYPE.SECOND, _inGame: true);
                     RoleRunLogic.m_pIns.ModelLogicObj.SetHeroRender();
                 }
             }
@@ -65,7 +65,7 @@ public class UnlockSuccessTip : MonoBehaviour
                 if (UILogic.m_pIns.CurPanelName != PANEL_NAME.MAIN_PANEL)
                 {
                     RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>()
-                        .ChangeSuit(CLOTH_INDEX_TYPE.FOURTH, updateM: true);
+                        .ChangeSuit(CLOTH_INDEX_TYPE.FOURTH, _inGame: true);
                     RoleRunLogic.m_pIns.ModelLogicObj.SetHeroRender();
                 }
                 giveAwaySCloth = false;

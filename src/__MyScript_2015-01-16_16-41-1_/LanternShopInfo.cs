@@ -94,15 +94,15 @@ public class LanternShopInfo {
         LanternShop lantern = GetLanternShopInfo(_index);
         IDictionary<ChipType, int> map = new Dictionary<ChipType, int>();
 
-        if (lantern.GiftContent1 != ChipType.NULL)
+        if (lantern.GiftContent1 != ChipType.None)
         {
             map.Add(lantern.GiftContent1, lantern.ContentNum1);
         }
-        if (lantern.GiftContent2 != ChipType.NULL)
+        if (lantern.GiftContent2 != ChipType.None)
         {
             map.Add(lantern.GiftContent2, lantern.ContentNum2);
         }
-        if (lantern.GiftContent3 != ChipType.NULL)
+        if (lantern.GiftContent3 != ChipType.None)
         {
             map.Add(lantern.GiftContent3, lantern.ContentNum3);
         }

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using ConfigEnum;
-using study;
-using DataLogic;
 using GameLogicNew.ItemLogic;
-using CollectionSpace;
 using System;
 
 public class OpenBoxPanelLogic : BaseWin {

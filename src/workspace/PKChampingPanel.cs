@@ -1,5 +1,4 @@
 using UnityEngine;
-using study;
 
 public class PKChampingPanel : BaseWin
 {

@@ -298,7 +298,7 @@ public class GameUIController : MonoBehaviour {
         int _count = LocalInfoLogic.m_pIns.GetInt("ReviveCount4Tutorial", 0);
         if ((++_count) == 1)
         {
-            PKTutorialDialogManager.m_pIns.TutorialDialogLogic(3);
+            PKTutorialDialogManager.m_pIns.TutorialDialogLogic(3, null);
             SoundPlayerController.m_pIns.PlaySoundByName("Mum_", "Full blood");
             LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", _count);
             return true;

@@ -50,7 +50,7 @@ public class UpgradeView : MonoBehaviour
             CurrencyRoot[0].SetActive(false);
             for (int i = 0; i < needCurrency.Length; i++)
             {
-                if (needCurrency[i].CurrencyType == CurrencyType.GOLD)
+                if (needCurrency[i].CurrencyType == CURRENCY_TYPE.GOLD)
                 {
                     ExMethod.SetText(CurrencyTxt[0], needCurrency[i].CurrencyValue);
                     CurrencyRoot[0].SetActive(true);

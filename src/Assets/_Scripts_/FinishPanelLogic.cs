@@ -1,12 +1,9 @@
+using Io;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using RO.Data;
-using SGUIPanel;
 using System;
 using LitJson;
-using Account;
-using IRAB.MainLogic;
 using GameLogicNew.RoleLogicNew;
 public class FinishPanelLogic : BaseWin {
 	[SerializeField]

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System;
 using GameLogicNew.ItemLogic;
 using GameLogicNew.RoleLogicNew;
-using GameLogicNew.LevelLogicNew;
 
 public class PayManager : MonoBehaviour {
     public static PayManager m_pIns;

@@ -1,11 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using GameLogicNew;
+using ItemLogic = GameLogicNew.ItemLogic;
 using GameLogicNew.RoleLogicNew;
 
 public class UpgradeTutorial
 {
+	public static UpgradeTutorial Instance { get { return Singleton<UpgradeTutorial>.Instance; } }
 	private int goldGiftNums = 2888;
 	private int forceUpgradeTimes = 3;
 	public bool IsUpgradeFinish

@@ -577,7 +577,7 @@ public class PKLogic
             {
                 int roleType = HeroType.GetRoleTypeByChipType(tChipType);
 
-                if(GameRunningData.m_pIns.LoadedHeroInfoMap[roleType].RoleRunningInfoObj.HeroState != HeroState.WithHim)//没有英雄
+                if(GameRunningData.m_pIns.LoadedHeroInfoMap[roleType].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)//没有英雄
                 {
                     if (!(RolePropertyManager.m_pIns.ContainsChip(roleType)))//无碎片
                     {
@@ -690,7 +690,7 @@ public class PKLogic
             {
                 int roleType = HeroType.GetRoleTypeByChipType(tKey);
 
-                if (GameRunningData.m_pIns.LoadedHeroInfoMap[roleType].RoleRunningInfoObj.HeroState != HeroState.WithHim)//没有英雄
+                if (GameRunningData.m_pIns.LoadedHeroInfoMap[roleType].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)//没有英雄
                 {
                     if (!(RolePropertyManager.m_pIns.ContainsChip(roleType)))//无碎片
                     {

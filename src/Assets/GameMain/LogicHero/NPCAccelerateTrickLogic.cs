@@ -1,5 +1,4 @@
 using UnityEngine;
-using RUCrazy;
 public class NPCAccelerateTrickLogic : MonoBehaviour {
 
     public PKControl CurCtrl;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameLogicNew.ItemLogic;
-using RUCrazy;
 public class NPCICPItemBase : ItemBase {
 
     protected PKControl pkControl;

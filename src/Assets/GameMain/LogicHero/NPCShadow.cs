@@ -1,5 +1,4 @@
 using UnityEngine;
-using RUCrazy;
 public class NPCShadow : MonoBehaviour {
 
     public PKControl CurCtrl;

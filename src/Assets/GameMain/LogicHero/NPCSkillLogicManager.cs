@@ -1,7 +1,6 @@
 using System;
 using Object = UnityEngine.Object;
 using UnityEngine;
-using RUCrazy;
 public class NPCSkillLogicManager
 {
     private NPCSkillLogicManager()

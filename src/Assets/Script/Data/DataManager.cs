@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using LitJson;
-using ObjectInfo;
 
 /// <summary>
 /// 管理关卡动态加载的数据.

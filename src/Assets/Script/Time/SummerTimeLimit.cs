@@ -1,5 +1,4 @@
 using UnityEngine;
-using Extension;
 #pragma warning disable 649
 public class SummerTimeLimit : MonoBehaviour {
 

@@ -283,7 +283,7 @@ public class DailyLogPanel : BaseWin
         System.Collections.Generic.IList<int> roleTypeList = RolePropertyManager.m_pIns.GetHeroTypeByChipType(_studyItemType);
         for (int i = 0; i < roleTypeList.Count; i++)
         {
-            if (GameRunningData.m_pIns.LoadedHeroInfoMap[roleTypeList[i]].RoleRunningInfoObj.HeroState == PersonState.Locked)
+            if (GameRunningData.m_pIns.LoadedHeroInfoMap[roleTypeList[i]].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
             {
                 _roleState = true;
                 break;

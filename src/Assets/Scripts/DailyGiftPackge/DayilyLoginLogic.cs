@@ -89,7 +89,7 @@ public class DayilyLoginLogic : MonoBehaviour
         currentDayStr = strs[0];        // 当天时间yyyy-MM-dd
         thisLoginDate = new DateTime();
 
-        if ( PGIAPManager.sharedInstance.dbEnv == DBEnv.DBDEVELOP)
+        if ( PGIAPManager.sharedInstance.dbEnv == DB_ENV.DEV)
         {
             DateTime.TryParse(strs[0], out thisLoginDate);
         }

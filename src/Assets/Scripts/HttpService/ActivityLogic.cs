@@ -392,6 +392,13 @@ public class ActivityLogic : MonoBehaviour {
 		GemRate = 1.0f;
 	}
 
+	//按渠道拉取活动配置（周活动、限时奖励、角色礼包），结果交给onSuccess/onFail，变化显示在_activityView上
+	public void FetchInfo(string _idg, string _secretKey, string _channelID, System.Action<string, System.Action<string>, System.Action<string>> _request, IActivityView _activityView)
+	{
+		activityView = _activityView;
+		_request(ServerCommon.SignUrl(url, "idg=" + _idg + "&ch=" + _channelID, _secretKey), onSuccess, onFail);
+	}
+
 	void Update()
 	{
 		if(!tickEnable)

@@ -24,6 +24,12 @@ public class ServerCommon {
         return hashString.PadLeft(32, '0');
 	}
 	
+	//请求地址：参数后附上用密钥算出的md5签名
+	public static string SignUrl(string _url, string _query, string _secretKey)
+	{
+		return _url + "?" + _query + "&sign=" + Md5Sum(_query + _secretKey);
+	}
+	
 	public static int versionValue(string version)
     {
         if (version==string.Empty || version==null)
@@ -82,6 +88,7 @@ public class ServerInfo
 
 public class RoleGiftManager
 {
+	public static RoleGiftManager Instance { get { return Singleton<RoleGiftManager>.Instance; } }
 	private bool existActiveGift;
 	private RoleGiftInfo activeRoleGift;
 	private bool enableGodGift;

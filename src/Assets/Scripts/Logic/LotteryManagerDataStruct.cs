@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using Sdk;
 
 
 public class LotteryBuff

@@ -4,5 +4,6 @@ public enum LEVEL_AWARD_TYPE
 	PK,
 	ParentChild,
 	BearBox,
-	RewardBox
+	RewardBox,
+	BigMatch
 }

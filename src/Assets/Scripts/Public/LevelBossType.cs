@@ -2,5 +2,6 @@ public enum LevelBossType
 {
 	None,
 	Normal,
-	FightAngry
+	FightAngry,
+	AirLevelBoss = FightAngry
 }

@@ -2,8 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using MyDebug;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class QuestionPanelLogic : BaseWin {
 
@@ -766,7 +765,7 @@ public class QuestionPanelLogic : BaseWin {
         };
 
         if (!ExMethod.IsCurrencyEnoughForDT(GameRunningData.m_pIns.CurrencyInfoMap,realCost)){
-			MyDebug.MyDebug.LogError("Currency Not Enough To Buy Answer");
+			MyDebug.LogError("Currency Not Enough To Buy Answer");
 			return false;
 		}
 

@@ -1,3 +1,4 @@
+using Io;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -351,7 +352,7 @@ public class SuitCharacterPanel : MonoBehaviour
 		int curNeedTg2RMB = 0;
 		int curNeedRMB = 0;
 		string yesCurText = string.Empty;
-		if (_curType == CURRENCY_TYPE.COIN) {
+		if (_curType == CURRENCY_TYPE.GOLD) {
 			needExchange = true;
 			if (_isBuyRole) {
 				curNeedCoin4Role = _currency;

@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class SuitManager
 {
+	public static SuitManager Instance { get { return Singleton<SuitManager>.Instance; } }
 	private SuitManager ()
 	{
 		this.heroSuitMap = new Dictionary<int, HeroSuit> ();

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GameLogicNew.RoleLogicNew;
 
 public class IconTool
 {
@@ -84,22 +85,22 @@ public class IconTool
     static IDictionary<int, string> roleChipMap = new Dictionary<int, string>()
     {
         {
-            (int)RoleType.Dad, "Fragment_Dad"},
+            HeroType.BHFather, "Fragment_Dad"},
 
         {
-            (int)RoleType.Mum, "Fragment_Mum"},
+            HeroType.BHMother, "Fragment_Mum"},
 
         {
-            (int)RoleType.Mianhuatang, "Fragment_Mianhuatang"},
+            HeroType.Sugar, "Fragment_Mianhuatang"},
 
         {
-            (int)RoleType.Xiaoming, "Fragment_Xiaoming"},
+            HeroType.XiaoMing, "Fragment_Xiaoming"},
 
         {
-            (int)RoleType.Meixian, "Fragment_Meixian"},
+            HeroType.MeiXian, "Fragment_Meixian"},
 
         {
-            (int)RoleType.Dudu, "Fragment_Panda"},
+            HeroType.Panada, "Fragment_Panda"},
 
 
     };

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 public class TutorialControl{
+    public static TutorialControl Instance { get { return Singleton<TutorialControl>.Instance; } }
 
     private bool isTutorialEnable;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using CurrencyTypeValuePair = CurrencyTypeInfoPair<System.Int32>;
 
 /// <summary>
 /// Main panel logic.
@@ -1116,7 +1115,7 @@ public class MainPanelLogic : BaseWin
     {
 		if( Singleton<LevelTargetManager>.Instance.IsInLevelModel )
 		{
-			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LevelFinishLogic.RoleWinType.Null )
+			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT )
 			{
 				return;				
 			}			
@@ -1196,7 +1195,7 @@ public class MainPanelLogic : BaseWin
 	{
 		if( Singleton<LevelTargetManager>.Instance.IsInLevelModel )
 		{
-			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LevelFinishLogic.RoleWinType.Null )
+			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT )
 			{
 				return;				
 			}			
@@ -1286,7 +1285,7 @@ public class MainPanelLogic : BaseWin
     {
 		if( Singleton<LevelTargetManager>.Instance.IsInLevelModel )
 		{
-			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LevelFinishLogic.RoleWinType.Null )
+			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT )
 			{
 				return;				
 			}			
@@ -1548,7 +1547,7 @@ public class MainPanelLogic : BaseWin
 		IList<int> list =new List<int>( MapInfo[_bossLevel] );		
 		for( int i = MapInfo[_bossLevel].Count - 1 ; i >=0; --i )
 		{
-            if (GameRunningData.m_pIns.LoadedHeroInfoMap[MapInfo[_bossLevel][i]].RoleRunningInfoObj.HeroState != GameLogicNew.RoleLogicNew.HeroState.None)
+            if (GameRunningData.m_pIns.LoadedHeroInfoMap[MapInfo[_bossLevel][i]].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
             {
                 list.Remove(MapInfo[_bossLevel][i]);
 			}
@@ -1561,7 +1560,7 @@ public class MainPanelLogic : BaseWin
 		{
 			foreach( KeyValuePair<int , GameLogicNew.RoleLogicNew.HeroInfoBase > keypair in GameRunningData.m_pIns.LoadedHeroInfoMap )
 			{
-                if (!MapInfo[_bossLevel].Contains(keypair.Key) && keypair.Value.RoleRunningInfoObj.HeroState == GameLogicNew.RoleLogicNew.HeroState.None)
+                if (!MapInfo[_bossLevel].Contains(keypair.Key) && keypair.Value.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
                 {
 					list.Add(keypair.Key);
 				}
@@ -1583,7 +1582,7 @@ public class MainPanelLogic : BaseWin
 		IList<int> list =new List<int>();		
 		foreach( KeyValuePair<int , GameLogicNew.RoleLogicNew.HeroInfoBase > keypair in GameRunningData.m_pIns.LoadedHeroInfoMap )
 		{
-            if (keypair.Value.RoleRunningInfoObj.HeroState == GameLogicNew.RoleLogicNew.HeroState.None)
+            if (keypair.Value.RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
             {
 				list.Add(keypair.Key);
 			}
@@ -1678,7 +1677,7 @@ public class MainPanelLogic : BaseWin
 	{
 		if( Singleton<LevelTargetManager>.Instance.IsInLevelModel )
 		{
-			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LevelFinishLogic.RoleWinType.Null )
+			if( Singleton<LevelFinishLogic>.Instance.RoleWinFlag != LEVEL_FINISH_STATE.INIT )
 			{
 				return;				
 			}			

@@ -1,3 +1,4 @@
+using Io;
 using UnityEngine;
 using System;
 

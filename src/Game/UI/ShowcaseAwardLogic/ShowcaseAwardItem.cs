@@ -153,7 +153,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void dadPop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.BHFather].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.BHFather].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             PopPackageLogic.m_pIns.ShowMrRightPackage();
         }
@@ -171,7 +171,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void momPop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.BHMother].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.BHMother].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             PopPackageLogic.m_pIns.ShowGoddesPackage();
         }
@@ -189,7 +189,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void ironFacePop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.IronFaceMan].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.IronFaceMan].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             PopPackageLogic.m_pIns.ShowIconFacePackage();
         }
@@ -207,7 +207,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void meiXianPop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.MeiXian].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.MeiXian].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             SuitCharacterPanel.m_pInstance.ShowUnlockNewRolePop(HeroType.MeiXian);
         }
@@ -225,7 +225,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void candyPop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.Sugar].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.Sugar].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             SuitCharacterPanel.m_pInstance.ShowUnlockNewRolePop(HeroType.Sugar);
         }
@@ -243,7 +243,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     }
     private void xiaomingPop()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.XiaoMing].RoleRunningInfoObj.HeroState == HeroState.Lock)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.XiaoMing].RoleRunningInfoObj.HeroState == HERO_STATE.UNLOCK)
         {
             SuitCharacterPanel.m_pInstance.ShowUnlockNewRolePop(HeroType.XiaoMing);
         }

@@ -18,10 +18,10 @@ public struct Content
         NextAction = _action;
     }
 
-    public Content(TutroailDialogContnet _content, System.Action _action = null, float _posY = 322)
+    public Content(TutorialDialogContent _content, System.Action _action = null, float _posY = 322)
     {
         RoleType = _content.DialogRoleType;
-        Direction = _content.IsRight;
+        Direction = _content.IsRight != 0;
         TalkStr = _content.DialogContent;
         PosY = _posY;
         NextAction = _action;

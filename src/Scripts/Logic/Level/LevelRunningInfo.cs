@@ -1,3 +1,4 @@
+using Io;
 public class LevelRunningInfo
 {
 	public int LevelId;

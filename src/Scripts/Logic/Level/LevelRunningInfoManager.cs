@@ -1,7 +1,9 @@
+using Io;
 using System.Collections.Generic;
 
 public class LevelRunningInfoManager
 {
+	public static LevelRunningInfoManager Instance { get { return Singleton<LevelRunningInfoManager>.Instance; } }
 	/// <summary>
 	/// 已经打到的等级信息<关卡ID,等级信息>
 	/// </summary>

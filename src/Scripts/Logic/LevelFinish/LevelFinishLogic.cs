@@ -13,6 +13,7 @@ public enum LEVEL_FINISH_STATE
 /// </summary>
 public class LevelFinishLogic
 {
+	public static LevelFinishLogic Instance { get { return Singleton<LevelFinishLogic>.Instance; } }
 	private LevelFinishLogic()
 	{
 

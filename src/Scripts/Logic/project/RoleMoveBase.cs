@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public abstract class RoleMoveBase
+public abstract class RoleMoveBase : IRoleMove
 {
 
     protected RoleControl roleControl;

@@ -1,5 +1,6 @@
 public class IconInfoManager : ItemManager<IconInfo>
 {
+    public static IconInfoManager Instance { get { return Singleton<IconInfoManager>.Instance; } }
     private IconInfoManager()
     {
         string str = "{'icons':[" +

@@ -183,7 +183,7 @@ public class RankDetailPanel : BaseWin
 
     public void RefreshBtnShow()
     {
-        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState != GameLogicNew.HeroLogicState.Locked)
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[item.RoleType].RoleRunningInfoObj.HeroState != HERO_STATE.UNLOCK)
         {
             buyRoleBtn.SetActive(false);
             haveRoleObj.SetActive(true);

@@ -29,15 +29,15 @@ public class GiftInLanternShop : MonoBehaviour
 		needLantern.SetText("x"+lanternItem.LanternNum);
 		giftName.SetText(lanternItem.GiftName);
 		string content=string.Empty;
-		if(lanternItem.GiftContent1!=GiftOrItemType.None)
+		if(lanternItem.GiftContent1!=ChipType.None)
 		{
 			content+=lanternItem.GiftContent1.GetDesc()+"*"+lanternItem.ContentNum1;
 		}
-		if(lanternItem.GiftContent2!=GiftOrItemType.None)
+		if(lanternItem.GiftContent2!=ChipType.None)
 		{
 			content+=","+lanternItem.GiftContent2.GetDesc()+"*"+lanternItem.ContentNum2;
 		}
-		if(lanternItem.GiftContent3!=GiftOrItemType.None)
+		if(lanternItem.GiftContent3!=ChipType.None)
 		{
 			content+=","+lanternItem.GiftContent3.GetDesc()+"*"+lanternItem.ContentNum3;
 		}
@@ -58,15 +58,15 @@ public class GiftInLanternShop : MonoBehaviour
 				lanternShopPanelLogic.Invoke_SpringFestivalGift();
 				
 			}
-			if(lanternItem.GiftContent1!=GiftOrItemType.None)
+			if(lanternItem.GiftContent1!=ChipType.None)
 			{
 				GameRunningData.m_pIns.AcceptReward(lanternItem.GiftContent1,lanternItem.ContentNum1);
 			}
-			if(lanternItem.GiftContent2!=GiftOrItemType.None)
+			if(lanternItem.GiftContent2!=ChipType.None)
 			{
 				GameRunningData.m_pIns.AcceptReward(lanternItem.GiftContent2,lanternItem.ContentNum2);
 			}
-			if(lanternItem.GiftContent3!=GiftOrItemType.None)
+			if(lanternItem.GiftContent3!=ChipType.None)
 			{
 				GameRunningData.m_pIns.AcceptReward(lanternItem.GiftContent3,lanternItem.ContentNum3);
 			}

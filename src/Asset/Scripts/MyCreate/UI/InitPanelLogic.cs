@@ -198,7 +198,7 @@ public class InitPanelLogic : BaseWin
 		else
 		{
 			if(Singleton<RoleGiftManager>.Instance.EnableGiftPop
-				&&GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.IronFaceMan].RoleRunningInfoObj.HeroState==RoleRunningInfo.HeroState.Uninstall
+				&&GameRunningData.m_pIns.LoadedHeroInfoMap[HeroType.IronFaceMan].RoleRunningInfoObj.HeroState==HERO_STATE.UNLOCK
 				&&Singleton<RoleGiftManager>.Instance.EnableIronFaceGift)
 			{
 				PopPackageLogic.m_pIns.IsShowPKIF=true;

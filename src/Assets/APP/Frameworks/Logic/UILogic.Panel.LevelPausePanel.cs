@@ -137,7 +137,7 @@ public class LevelPausePanelLogic : BaseWin
         {
             suitSpr.gameObject.SetActive(true);
             suitName.SetText(Singleton<ClothInfo>.Instance.GetClothInfo(curLevelConfig.ClothID).ClothName);
-            suitSpr.SetAtlas(Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(suitType) >= RoleType.Wizard ? ATLAS_TYPE.UI_TEXTURE : ATLAS_TYPE.COMMMON);
+            suitSpr.SetAtlas(Singleton<SuitManager>.Instance.GetRoleTypeBySuitType(suitType) >= GameLogicNew.RoleLogicNew.HeroType.MeiXian ? ATLAS_TYPE.UI_TEXTURE : ATLAS_TYPE.COMMMON);
             suitSpr.spriteName = "Big_" + suitType.ToString();
         }
         updateVIPShow();

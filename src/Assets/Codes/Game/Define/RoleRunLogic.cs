@@ -69,7 +69,7 @@ public class RoleRunLogic : MonoBehaviour
 		CurHeroType = _curHeroType;
 	}
 
-	public StatisticsInfoBase CurStatisticsInfo
+	public CurStatistics CurStatisticsInfo
 	{
 		get;
 		private set;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Holoville.HOTween;
 
 public class RoadFollowPoint : MonoBehaviour {
     public List<Transform> RootCurve;

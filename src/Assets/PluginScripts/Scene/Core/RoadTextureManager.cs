@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 public class RoadTextureManager {
+	public static RoadTextureManager Instance { get { return Singleton<RoadTextureManager>.Instance; } }
 	
 	private IList<TextureSwitchController> freeLst;
 	private RoadTextureManager(){

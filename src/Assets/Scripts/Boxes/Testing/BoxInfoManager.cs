@@ -5,6 +5,7 @@ using UnityEngine;
 /// </summary>
 public class BoxInfoManager
 {
+    public static BoxInfoManager Instance { get { return Singleton<BoxInfoManager>.Instance; } }
     private BoxInfoManager()
     {
 

@@ -3,6 +3,7 @@ using System;
 
 public class ServerTimeManager
 {
+    public static ServerTimeManager Instance { get { return Singleton<ServerTimeManager>.Instance; } }
     //用于注册获取今日排行榜信息事件的
     public static event Action<DateTime> OnDateChange4RefreshEvent;
     //设置网络连接状态时调用

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class ModelLogic : MonoBehaviour
 {

@@ -5,28 +5,29 @@ namespace GameLogicNew.ItemLogic
 {
 	public class ItemType
 	{
-		public static readonly int ICPDash = 1;
-		public static readonly int ICPJump = 2;
-		public static readonly int ICPCoin = 3;
-		public static readonly int ICPGem = 4;
-		public static readonly int ICPBoxFever = 5;
-		public static readonly int ICPMagnet;
-		public static readonly int ICPPlane = 6;
-		public static readonly int ICPHealHP = 7;
-		public static readonly int ICPLottery = 8;
-		public static readonly int ICPShield = 9;
+		public const int ICPDash = 1;
+		public const int ICPJump = 2;
+		public const int ICPCoin = 3;
+		public const int ICPGem = 4;
+		public const int ICPBoxFever = 5;
+		public const int ICPMagnet = 0;
+		public const int ICPPlane = 6;
+		public const int ICPHealHP = 7;
+		public const int ICPLottery = 8;
+		public const int ICPShield = 9;
         //加材料包中药物获得道具
-        public static readonly int ICPTitanDrug = 10;
+        public const int ICPTitanDrug = 10;
 		//定义雷球道具
-		public static readonly int ICPLightning = 11;
+		public const int ICPLightning = 11;
 	
-		public static readonly int IBDash = 100;
-		public static readonly int IBMoreHP = 101;
-		public static readonly int IBPlane = 102;
+		public const int IBDash = 100;
+		public const int IBMoreHP = 101;
+		public const int IBPlane = 102;
 		
-		public static readonly int IPDash = 1000;
-		public static readonly int IPHealHP = 1001;
-		public static readonly int IPShield = 1002;
+		public const int IPDash = 1000;
+		public const int IPHealHP = 1001;
+		public const int IPShield = 1002;
+		public const int ICPSuper = 12, ICPSeal = 13, IBRocket = 103, IBClover = 104, IAPRecover = 2000;
 
         public static int GetTypeByName(string _typeName) {
             Type curType = typeof(ItemType);

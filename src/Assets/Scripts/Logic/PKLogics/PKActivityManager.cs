@@ -4,6 +4,7 @@ using UnityEngine;
 
 public class PKActivityManager
 {
+    public static PKActivityManager Instance { get { return Singleton<PKActivityManager>.Instance; } }
     public SeasonInfo CurSeasonInfo { get; private set; }
 
     private PKActivityManager() { }

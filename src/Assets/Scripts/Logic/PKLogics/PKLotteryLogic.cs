@@ -1,3 +1,4 @@
+using Io;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -6,6 +7,7 @@ using System;
 
 public class PKLotteryManager
 {
+    public static PKLotteryManager Instance { get { return Singleton<PKLotteryManager>.Instance; } }
     public static event System.Action<TICKET_TYPE, int> OnPKAllChangeEvent;
     public static event System.Action<TICKET_TYPE, int> OnPKAllowedChangeEvent;
 

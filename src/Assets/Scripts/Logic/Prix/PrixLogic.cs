@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class PrixLogic
 {
+    public static PrixLogic Instance { get { return Singleton<PrixLogic>.Instance; } }
     public static event Action<int> OnReviveCountChangeEvent;
 
     private int curReviveCount;

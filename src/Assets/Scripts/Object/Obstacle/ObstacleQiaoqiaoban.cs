@@ -166,7 +166,7 @@ public class ObstacleQiaoqiaoban : ObstacleStill
 
     void msg_setAnimType(AnimType _type)
     {
-        if (_type == AnimType.None)
+        if (_type == AnimType.Rand)
         {
             ThisRoot.animation.Play("Anim" + Random.Range(1, 3));
         }

@@ -74,7 +74,7 @@ public class ObstacleTuteng : ObstacleStill
     /// </summary>
     void msg_setAnimType(AnimType _type)
     {
-        if (_type == AnimType.None)
+        if (_type == AnimType.Rand)
         {
             animType = (AnimType)Random.Range(1, 3);
         }

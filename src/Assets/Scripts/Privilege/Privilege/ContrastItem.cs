@@ -22,7 +22,7 @@ public class ContrastItem : MonoBehaviour
     public GameObject OneDeathObj;
     public GameObject[] DeathHid;
 
-    public void Init(bool _winState, int _result, int _roleType, bool _showLessTime, bool _oneDeathLose)
+    public void Init(bool _winState, int _result, int _roleType, bool _showLessTime, bool _oneDeathLose = false)
     {
         WinRoot.SetActive(_winState);
         LoseRoot.SetActive(!_winState);

@@ -9,6 +9,7 @@ using UnityEngine;
 
 public class ClientRankLogic
 {
+    public static ClientRankLogic Instance { get { return Singleton<ClientRankLogic>.Instance; } }
     public RankSeasonInfo LastRankSeasonInfo;       //上赛季信息
     public RankSeasonInfo CurRankSeasonInfo;        //当前赛季信息
 

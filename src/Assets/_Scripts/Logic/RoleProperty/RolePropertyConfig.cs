@@ -127,14 +127,14 @@ namespace GameLogicNew.RoleLogicNew
 {
     public class HeroType
     {
-        public static readonly int BHSon = 1;
-        public static readonly int BHFather = 2;
-        public static readonly int BHMother = 3;
-        public static readonly int Sugar = 4;
-        public static readonly int XiaoMing = 5;
-        public static readonly int MeiXian = 6;
-        public static readonly int IronFaceMan = 7;
-        public static readonly int Panada = 8;
+        public const int BHSon = 1;
+        public const int BHFather = 2;
+        public const int BHMother = 3;
+        public const int Sugar = 4;
+        public const int XiaoMing = 5;
+        public const int MeiXian = 6;
+        public const int IronFaceMan = 7;
+        public const int Panada = 8;
 
         private static IDictionary<int, string> cacheMap = null;
 

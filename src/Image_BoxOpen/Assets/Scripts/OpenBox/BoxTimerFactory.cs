@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class BoxTimerFactory{
+	public static BoxTimerFactory Instance { get { return Singleton<BoxTimerFactory>.Instance; } }
 	IList<BoxTimer> boxTimerLst;
 	
 	private BoxTimerFactory(){}

@@ -245,7 +245,7 @@ public class LevelStatistic : MonoBehaviour
         startBeat = false;
         beatTime = 0;
         levelStatisticsInfoMap.Clear();
-        CurLevelStarStatus = STAR_TYPE.NONE;
+        CurLevelStarStatus = 0;
         sumbitCurLevelTarget(LEVEL_GOAL_TYPE.REACH_DEST_NORMAL, (int)_curStatisticsInfo.Length);
         sumbitCurLevelTarget(LEVEL_GOAL_TYPE.REACH_DEST_SCORE, _curStatisticsInfo.Score);
         sumbitCurLevelTarget(LEVEL_GOAL_TYPE.HP_WHEN_END, _curStatisticsInfo.HP);

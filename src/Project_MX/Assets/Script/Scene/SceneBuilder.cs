@@ -948,7 +948,7 @@ public class SceneBuilder : MonoBehaviour
                 IList<int> lst = RolePropertyManager.m_pIns.GetHeroTypeByChipType(siType);
                 for (int j = 0; j < lst.Count; j++)
                 {
-                    if (GameRunningData.m_pIns.LoadedHeroInfoMap[lst[j]].RoleRunningInfoObj.HeroState == HeroState.Active)
+                    if (GameRunningData.m_pIns.LoadedHeroInfoMap[lst[j]].RoleRunningInfoObj.HeroState == HERO_STATE.ACTIVE)
                         siCount += RolePropertyManager.m_pIns.GetRoleConfig(lst[j]).ChipCountNeed;
                 }
                 if (GameRunningData.m_pIns.CollectionManager.IsEnough(siType, siCount))

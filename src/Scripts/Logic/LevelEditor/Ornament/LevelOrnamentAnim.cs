@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 public class LevelOrnamentAnim : MonoBehaviour
 {

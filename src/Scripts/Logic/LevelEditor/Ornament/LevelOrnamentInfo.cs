@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 public class LevelOrnamentInfo
 {
+	public static LevelOrnamentInfo Instance { get { return Singleton<LevelOrnamentInfo>.Instance; } }
 	IList<LevelOrnament> _levelOrnamentConfigLst;
 	private IList<LevelOrnament> levelOrnamentConfigLst
 	{

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 /// <summary>
 /// 系统中各个panel跳转逻辑实现
 /// </summary>

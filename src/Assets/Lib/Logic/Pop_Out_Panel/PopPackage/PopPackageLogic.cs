@@ -889,6 +889,14 @@ public class PopPackageLogic : UnityEngine.MonoBehaviour
 
     private bool bInGiftRedeem = false;
     private string cdKey = string.Empty;
+    public void Invoke_Submit()
+    {
+        if (bInGiftRedeem) return;
+        bInGiftRedeem = true;
+        cdKey = redeemGiftTipObj.CDK.value;
+        ActivityControl.m_pIns.RequestWWW(Singleton<ServerLogic>.Instance.Url + "gift_system.php?uid=" + UserAccount.Instance.UID + "&cdkey=" + WWW.EscapeURL(cdKey),
+            (www) => { if (www.text.StartsWith("Error")) OnRedeemGiftFail(www.text); else OnRedeemGiftSuccess(www.text); }, OnRedeemGiftFail);
+    }
     private void OnRedeemGiftSuccess(string msg)
     {
         bInGiftRedeem = false;

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using ObjManage;
 
 [Serializable()]
 public class SingleRoadIndex
@@ -188,7 +187,17 @@ public enum ATLAS_TYPE {
     [EnumDescAttribute("MudAtlas")]
     MUD_ATLAS,
     [EnumDescAttribute("MudOnlyAtlas")]
-    MUDONLY_ATLAS
+    MUDONLY_ATLAS,
+    [EnumDescAttribute("CharacterPanel")] CHARACTER_PANEL,
+    [EnumDescAttribute("CharacterPanel2")] CHARACTER_PANEL_2,
+    [EnumDescAttribute("UITexture")] UI_TEXTURE,
+    [EnumDescAttribute("Common")] COMMMON,
+    [EnumDescAttribute("BigCloth")] BIG_CLOTH,
+    [EnumDescAttribute("SmallCloth")] SMALL_CLOTH,
+    [EnumDescAttribute("HolidayUI")] HOLIDAY_UI,
+    [EnumDescAttribute("UI1")] UI_1,
+    [EnumDescAttribute("RoleCards1")] ROLECARDS_1,
+    [EnumDescAttribute("RoleCards2")] ROLECARDS_2
 };
 
 public enum ATTACHICON_TYPE
@@ -338,6 +347,7 @@ public enum BaoZhenType {
     HelloKitty = 2,
     Candy = 3,
     Panda = 4,
+    MAX,
 }
 
 public enum BlockID {
@@ -383,6 +393,7 @@ public enum BossWeaponType
 
 public enum BounceArrowType {
     Old = 0,
+    Normal = Old,
     RectBounce = 1,
 }
 
@@ -748,6 +759,7 @@ public enum ConfigBossType
     B = 2,
     C = 3,
     D = 4,
+    BOSS_GIMMICK = 5,
 };
 
 public enum DAILY_BOX_STATE

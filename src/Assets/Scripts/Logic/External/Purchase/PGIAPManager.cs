@@ -9,10 +9,6 @@ public enum PAY_CHANNEL
     PC_APPLE,           
 }
 
-public delegate void EventResultNoParam();
-public delegate void EventResult(bool _success);
-public delegate void EventResultWithPayItem(PayItem _itemInfo);
-public delegate void EventResultWithPayItemResult(PayItem _itemInfo, bool _isSuccess);
 
 public class PGIAPManager : PGIAPManagerBase
 {

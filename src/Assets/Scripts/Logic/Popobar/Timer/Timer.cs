@@ -117,12 +117,3 @@ public class Timer
 	}
 }
 
-/// <summary>
-/// 计时器驱动方法类型
-/// </summary>
-public enum DRIVE_TYPE
-{
-	NONE,
-	ONCE,
-	EVERYTIMES,
-}

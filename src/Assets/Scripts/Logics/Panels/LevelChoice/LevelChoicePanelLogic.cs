@@ -543,7 +543,7 @@ public class LevelChoicePanelLogic : BaseWin
             showNextAnim = false;
         }
 
-        if (BoxState.BOXNORMAL == Singleton<DailyBoxData>.Instance.CurDailyBoxStar.CurBoxState
+        if (DAILY_BOX_STATE.TIMING == Singleton<DailyBoxData>.Instance.CurDailyBoxStar.CurBoxState
             || Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.StarState)//是每日奖励
         {
             return;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
 using LitJson;
-using EventHandle;
 using HeroType = GameLogicNew.RoleLogicNew.HeroType;
 
 

@@ -99,7 +99,7 @@ public class FullBoxWarningTip : MonoBehaviour
         else
         {
             // 第二次点击PK入口包会走这里
-            if (RoleControllerLogic.HeroState.Lock ==
+            if (HERO_STATE.UNLOCK ==
                                 GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.IronFaceMan].RoleRunningInfoObj.HeroState
                 && Singleton<RoleGiftManager>.Instance.EnableIronFaceGift)
             {

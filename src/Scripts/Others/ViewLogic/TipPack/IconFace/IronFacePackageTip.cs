@@ -16,7 +16,7 @@ public class IronFacePackageTip : MonoBehaviour
     // 显示铁面男礼包
     public bool ShowIconFacePackage()
     {
-        if (RoleControllerLogic.HeroState.Lock
+        if (HERO_STATE.UNLOCK
             == GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.IronFaceMan].RoleRunningInfoObj.HeroState)
         {
             SoundController.m_pIns.PlaySoundByName("GetProp");

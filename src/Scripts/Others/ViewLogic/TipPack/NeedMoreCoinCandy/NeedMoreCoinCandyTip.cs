@@ -65,7 +65,7 @@ public class NeedMoreCoinCandyTip : MonoBehaviour
         GemExCoinBtn.transform.localPosition = new Vector3(79f, -82.8f, 0f);
         PigADObj.SetActive(false);
 
-        if (CURRENCY_TYPE.COIN == _type)
+        if (CURRENCY_TYPE.GOLD == _type)
         {
             text_Tips.SetText("好可惜，金币不够了……");
             DesObj.SetActive(false);

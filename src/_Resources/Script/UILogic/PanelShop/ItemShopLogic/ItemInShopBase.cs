@@ -1,5 +1,4 @@
 using UnityEngine;
-using tellevan;
 
 public abstract class ItemInShopBase : MonoBehaviour {
 

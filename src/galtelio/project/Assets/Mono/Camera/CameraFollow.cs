@@ -1053,8 +1053,3 @@ public class CameraFocus : MonoBehaviour
 		}
 	}
 }
-
-public enum CameraState
-{
-	START_STAY = 0, START_ANIM, START_ANIM_END, FOLLOW, SHAKE, SHAKE_FOLLOW, FIX, PRE_TITAN_FOLLOW, SHAKE_FOLLOW_TITAN
-}

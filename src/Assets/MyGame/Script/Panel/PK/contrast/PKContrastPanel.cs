@@ -54,8 +54,8 @@ public class PKContrastPanelLogic : BaseWin
         }
 
         bool isGeneric = false;
-        PKCurNPC _npc = PKLogic.m_pIns.CurNPCMap[PKLogic.m_pIns.NPCType];
-        var p = map[PKRunningLogic.m_pIns.ThemeID](_npc);
+        PKCurNPC curNPC = PKLogic.m_pIns.CurNPCMap[PKLogic.m_pIns.NPCType];
+        var p = map[PKRunningLogic.m_pIns.ThemeID](curNPC);
         int PlayerNum = p.Key;
         int NPCNum = p.Value;
 
@@ -69,7 +69,7 @@ public class PKContrastPanelLogic : BaseWin
         {
             if (PlayerNum == NPCNum && (PKRunningLogic.m_pIns.ThemeID != (int)GameRunningData.PK_BATTLE_TYPE.PK_DISTANCE))
             {
-                p = map[1](_npc);
+                p = map[1](curNPC);
                 isGeneric = true;
                 PlayerNum = p.Key;
                 NPCNum = p.Value;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using Cross;
 using GameLogicNew.ItemLogic;
-using GameLogicNew.ActionLogic;
 using LitJson;
 
 //*********************************************
@@ -298,7 +296,7 @@ public class PKEntrancePanelLogic : BaseWin
         {
             FingerAnimObj.localPosition = new Vector3(137f, -311f, 0f);
         }
-        else if(_ticket == TICKET_TYPE.None)
+        else if(_ticket == TICKET_TYPE.Cu)
         {
             FingerAnimObj.localPosition = new Vector3(137f, -55f, 0f);
         }

@@ -3,7 +3,6 @@ using UnityEngine;
 //功能：失败后选择是否放弃获奖界面
 //*********************************************
 using GameLogicNew.ItemLogic;
-using GameLogicNew.ActionLogic;
 using System;
 
 public class PKLoseOrGiveUpPanelLogic : BaseWin 

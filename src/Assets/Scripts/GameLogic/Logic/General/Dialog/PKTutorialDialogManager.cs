@@ -23,8 +23,8 @@ public class PKTutorialDialogManager : TutorialDialogBase
         {
             if (contentLst == null)
             {
-                IList<TutroailDialogContnet> contentCSVLst =
-                    CSVTools.LoadAndAnalyse<TutroailDialogContnet>("CSV/PKTutroailDialog");
+                IList<TutorialDialogContent> contentCSVLst =
+                    CSVTools.LoadAndAnalyse<TutorialDialogContent>("CSV/PKTutroailDialog");
                 int iIndex = 0;
                 contentLst = new List<Content>()
                 {

@@ -1,0 +1,7 @@
+// One row of CSV/PayBox: a box sold in the shop for gems.
+public class PayBox
+{
+    public BOX_TYPE BoxTypeID { get; set; }
+    public string BoxNameShow { get; set; }
+    public int BoxGemPrice { get; set; }
+}

@@ -1,0 +1,12 @@
+// A list row's view: shows one item.
+using UnityEngine;
+
+public class ViewItem<T> : MonoBehaviour where T : Item
+{
+    protected T item;
+
+    public virtual void Init(T _item)
+    {
+        item = _item;
+    }
+}

@@ -1,0 +1,19 @@
+// Base of the parameters of a boss skill behaviour: parsed from and written to a ';'-separated string.
+public class SkillBehaviorParamBase
+{
+	protected string _param;
+
+	public string Param
+	{
+		get { return _param; }
+	}
+
+	public virtual void Parse(string str)
+	{
+		_param = str;
+	}
+
+	public virtual void ProvideParamStr()
+	{
+	}
+}

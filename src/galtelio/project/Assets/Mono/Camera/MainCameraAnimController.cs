@@ -1,0 +1,38 @@
+using UnityEngine;
+/// <summary>
+/// 开局镜头动画：播完后交给教程（UpgradeTutorial.CameraAnimTutorial），或直接真正开始游戏
+/// </summary>
+public class MainCameraAnimController : MonoBehaviour
+{
+	public static MainCameraAnimController m_pIns { get { return Singleton<MainCameraAnimController>.Instance; } }
+
+	public void PlayAnim(string _animName)
+	{
+		float _length = 0f;
+		if (animation != null && animation[_animName] != null)
+		{
+			animation.Play(_animName);
+			_length = animation[_animName].length;
+		}
+		Invoke("onAnimEnd", _length);
+	}
+
+	private void onAnimEnd()
+	{
+		Singleton<UpgradeTutorial>.Instance.CameraAnimTutorial(RealyStartGame);
+	}
+
+	public void RealyStartGame()
+	{
+		GameUIController.m_pIns.RealStartGame();
+	}
+
+	/// <summary>
+	/// 剧情教程对话结束后开始游戏
+	/// </summary>
+	public void StartGameTruly()
+	{
+		GameUIController.m_pIns.PauseGame(false);
+		RealyStartGame();
+	}
+}

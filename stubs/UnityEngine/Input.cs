@@ -1,0 +1,57 @@
+// Stand-in for UnityEngine.Input: what the host feeds (touches, mouse, keys, acceleration) for the current frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Menu = 319, Home = 278, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, A = 97, D = 100, S = 115, W = 119, Mouse0 = 323 }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly List<Touch> s_Touches = new List<Touch>();
+        static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
+        static readonly HashSet<int> s_MouseDown = new HashSet<int>();
+        static readonly HashSet<int> s_MouseHeld = new HashSet<int>();
+        static readonly HashSet<int> s_MouseUp = new HashSet<int>();
+
+        public static Vector3 mousePosition { get; set; }
+        public static Vector3 acceleration { get; set; }
+        public static bool multiTouchEnabled { get; set; }
+        public static Touch[] touches { get { return s_Touches.ToArray(); } }
+        public static int touchCount { get { return s_Touches.Count; } }
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
+        public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
+        public static bool GetMouseButton(int button) { return s_MouseHeld.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return s_MouseUp.Contains(button); }
+        public static float GetAxis(string axisName) { return 0f; }
+
+        /// <summary>Host side: a key pressed during the next frame.</summary>
+        public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); }
+        /// <summary>Host side: a touch in the next frame.</summary>
+        public static void AddTouch(Touch t) { s_Touches.Add(t); }
+        /// <summary>Host side: the mouse button goes down, is held or comes up at a position in the next frame.</summary>
+        public static void SetMouse(int button, Vector3 position, TouchPhase phase)
+        {
+            mousePosition = position;
+            if (phase == TouchPhase.Began) { s_MouseDown.Add(button); s_MouseHeld.Add(button); }
+            else if (phase == TouchPhase.Ended) { s_MouseHeld.Remove(button); s_MouseUp.Add(button); }
+            else s_MouseHeld.Add(button);
+        }
+        internal static void EndFrame() { s_Touches.Clear(); s_Down.Clear(); s_Held.Clear(); s_MouseDown.Clear(); s_MouseUp.Clear(); }
+        internal static void Reset() { EndFrame(); s_MouseHeld.Clear(); acceleration = Vector3.zero; }
+    }
+}

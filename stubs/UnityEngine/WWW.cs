@@ -1,0 +1,66 @@
+// Stand-in for UnityEngine.WWW and WWWForm: real HTTP requests; the setting GAME_SERVER (e.g. http://127.0.0.1:5080)
+// points every URL the game names at this machine, keeping its path and query. Without it there is no network.
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        internal readonly List<KeyValuePair<string, string>> m_Fields = new List<KeyValuePair<string, string>>();
+        public void AddField(string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
+        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
+        public byte[] data { get { return new FormUrlEncodedContent(m_Fields).ReadAsByteArrayAsync().Result; } }
+    }
+
+    public class WWW : IDisposable
+    {
+        static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        readonly Task m_Task;
+        volatile bool m_Done;
+        byte[] m_Bytes = new byte[0];
+        string m_Error;
+
+        public WWW(string url) : this(url, (WWWForm)null) { }
+        public WWW(string url, WWWForm form) : this(url, form == null ? null : new FormUrlEncodedContent(form.m_Fields)) { }
+        public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData)) { }
+        WWW(string url, HttpContent content)
+        {
+            this.url = url;
+            string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+            Uri uri;
+            if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out uri))
+            {
+                m_Error = "Could not resolve host";
+                m_Done = true;
+                return;
+            }
+            string target = server.TrimEnd('/') + uri.PathAndQuery;
+            m_Task = Task.Run(async () =>
+            {
+                try
+                {
+                    HttpResponseMessage r = content == null ? await s_Client.GetAsync(target) : await s_Client.PostAsync(target, content);
+                    m_Bytes = await r.Content.ReadAsByteArrayAsync();
+                    if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
+                }
+                catch (Exception e) { m_Error = e.Message; }
+                m_Done = true;
+            });
+        }
+
+        public string url { get; private set; }
+        public bool isDone { get { return m_Done; } }
+        public float progress { get { return m_Done ? 1f : 0f; } }
+        public string error { get { return m_Done ? m_Error : null; } }
+        public byte[] bytes { get { return m_Bytes; } }
+        public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+        public Texture2D texture { get { return new Texture2D(); } }
+        public void Dispose() { }
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
+    }
+}
