@@ -84,8 +84,8 @@ public class PKEndTip : MonoBehaviour
                     {
                         { 1,_npc => new KeyValuePair<int, int>((int)FinishPanelLogic.m_pIns.TotalDistance, (int)_npc.CurStatisticsInfo.Length) },
                         { 2,_npc => new KeyValuePair<int, int>(FinishPanelLogic.m_pIns.TotalCoin, _npc.CurStatisticsInfo.Gold) },
-                        { 3,_npc => new KeyValuePair<int, int>(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap.GetCollectedFruitNum(), _npc.CurCollectionInfo.CollectionMap.GetCollectedFruitNum()) },
-                        { 4,_npc => new KeyValuePair<int, int>(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap.GetCollectedNumerNum(), _npc.CurCollectionInfo.CollectionMap.GetCollectedNumerNum()) },
+                        { 3,_npc => new KeyValuePair<int, int>(StudyItemTool.GetCollectedFruitNum(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap), StudyItemTool.GetCollectedFruitNum(_npc.CurCollectionInfo.CollectionMap)) },
+                        { 4,_npc => new KeyValuePair<int, int>(StudyItemTool.GetCollectedNumerNum(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap), StudyItemTool.GetCollectedNumerNum(_npc.CurCollectionInfo.CollectionMap)) },
                         { 5,_npc => new KeyValuePair<int, int>(FinishPanelLogic.m_pIns.TotalMonster, _npc.CurStatisticsInfo.MonsterKill) }
                     };
                 }
