@@ -11,12 +11,12 @@ public class StartTests : GameTest
         for (int frame = 0; frame < 90 && Application.loadedLevelName == "splash"; frame++)
         {
             drawn.UnionWith(GUI.Drawn);
+            Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
             Run("wait 0.033");
         }
         Assert.Contains("logo_company", drawn);
         Assert.Contains("logo_game", drawn);
         Assert.Equal("game", Application.loadedLevelName);
         Assert.Null(Object.FindObjectOfType<LogoGUI>());
-        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
