@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using Process = System.Diagnostics.Process;
+using ProcessStartInfo = System.Diagnostics.ProcessStartInfo;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -14,13 +18,34 @@ public abstract class GameTest : IDisposable
     protected readonly GameHost Host;
     readonly string m_Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-    protected GameTest()
+    Process m_Server;
+
+    /// <summary>Starts the game offline, or with the server stand-in on a free loopback port.</summary>
+    protected GameTest() : this(false) { }
+    protected GameTest(bool withServer)
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_Dir);
-        Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Environment.SetEnvironmentVariable("GAME_SERVER", withServer ? StartServer() : null);
         Debug.Logged += OnLog;
         Host = new GameHost(Log.Add);
         Host.Start();
+    }
+
+    string StartServer()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        m_Server = Process.Start(new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port) { RedirectStandardOutput = true });
+        m_Server.StandardOutput.ReadLine(); // "GameServer listening on ..."
+        return "http://127.0.0.1:" + port;
+    }
+
+    /// <summary>Runs frames until the condition holds (the server answers on other threads), at most the given seconds.</summary>
+    protected void WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f) { Run("wait 0.1"); System.Threading.Thread.Sleep(5); }
     }
     void OnLog(string message, LogType type) { Log.Add(type + ": " + message); }
 
@@ -30,6 +55,8 @@ public abstract class GameTest : IDisposable
     {
         Debug.Logged -= OnLog;
         Engine.Reset();
+        if (m_Server != null) { m_Server.Kill(); m_Server.Dispose(); }
+        Environment.SetEnvironmentVariable("GAME_SERVER", null);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         try { Directory.Delete(m_Dir, true); } catch (IOException) { }
     }
