@@ -27,8 +27,8 @@ while (true)
     byte[] body = Encoding.UTF8.GetBytes(reply ?? "not found");
     ctx.Response.StatusCode = reply == null ? 404 : 200;
     ctx.Response.ContentType = "text/plain; charset=utf-8";
-    ctx.Response.OutputStream.Write(body);
-    ctx.Response.Close();
+    try { ctx.Response.OutputStream.Write(body); ctx.Response.Close(); }
+    catch (HttpListenerException) { } // the game went away before the answer
 }
 
 class Account { public string Uid, Key, Device, Name = "", Icon = "", Channel = ""; }
@@ -44,6 +44,8 @@ class GameServer
     static readonly string[] Icons = { "Head_Dudu", "Head_Xiaoming", "Head_Dad", "Head_Mum", "Head_Son", "Head_Candy", "Head_Meixian", "Head_Tiemian" };
     static readonly object[] Awards = { new { rank = 1, award = "2:100" }, new { rank = 2, award = "2:50" }, new { rank = 3, award = "2:30" } };
     static readonly string[] Tickets = { "Cu", "Ag", "Au" };
+    static readonly Dictionary<string, string> RedeemCodes = new Dictionary<string, string> { { "RUNNER2015", "1:2000;2:20;" }, { "PANDA888", "2:50;100:2;" } };
+    readonly HashSet<string> redeemed = new HashSet<string>();
     static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
     readonly Random rnd = new Random();
@@ -87,6 +89,12 @@ class GameServer
                     BOX_CHAPTER = "1", ENABLE_IAP_TIP = "1", PAUSE_SELL_VISIBLE = "1",
                 });
             case "get_activity_info.php": return "Info|" + Json(ActivityInfo(now));
+            case "gift_system.php":
+                // Redeem codes: each gives its award list ("type:count;") once to a player; an unknown or used code answers "Error".
+                string code = Get("cdkey").Trim().ToUpperInvariant();
+                if (!RedeemCodes.ContainsKey(code)) return "Error:-1";
+                if (!redeemed.Add(uid + "/" + code)) return "Error:-2";
+                return RedeemCodes[code];
         }
         switch (file + opc)
         {

@@ -44,7 +44,7 @@ namespace UnityEngine
         internal static void DestroyAtEndOfFrame(Object o) { if (!s_DestroyQueue.Contains(o)) s_DestroyQueue.Add(o); }
         internal static void DestroyLater(Object o, float time) { s_DestroyLater.Add(new KeyValuePair<float, Object>(time, o)); }
 
-        /// <summary>Forgets every object and timer and resets time, as a fresh start of the player.</summary>
+        /// <summary>Forgets every object and timer, resets time and the game's static state, as a fresh start of the player.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) if (go.transform.parent == null) go.DestroyNow();
@@ -53,6 +53,8 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Resources.ClearCache();
+            Statics.Reset();
+            PlayerPrefs.Reload();
         }
 
         /// <summary>Loads a scene view (Scenes/name.unity) now: objects not kept by DontDestroyOnLoad are destroyed.</summary>
