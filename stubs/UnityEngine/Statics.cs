@@ -16,12 +16,14 @@ namespace UnityEngine
             var types = new List<Type>(game.GetTypes().Where(t => !t.ContainsGenericParameters));
             // closed generic types of the game's generic classes (Singleton<X> ...), from the module's TypeSpec table
             Module module = game.ManifestModule;
-            for (int row = 1; ; row++)
+            int rows;
+            using (var pe = new System.Reflection.PortableExecutable.PEReader(System.IO.File.OpenRead(game.Location)))
+                rows = System.Reflection.Metadata.Ecma335.MetadataReaderExtensions.GetTableRowCount(System.Reflection.Metadata.PEReaderExtensions.GetMetadataReader(pe), System.Reflection.Metadata.Ecma335.TableIndex.TypeSpec);
+            for (int row = 1; row <= rows; row++)
             {
                 Type t;
                 try { t = module.ResolveType(0x1B000000 | row); }
-                catch (ArgumentException) { break; }
-                catch (Exception) { continue; }
+                catch (ArgumentException) { continue; } // open in a generic context
                 if (t.IsGenericType && !t.ContainsGenericParameters && t.GetGenericTypeDefinition().Assembly == game) types.Add(t);
             }
             foreach (Type t in types.Distinct())
