@@ -31,7 +31,9 @@ namespace Android
                     s_ConfigPending = true;
                     return null;
                 case "Billing":
-                    UnitySendMessage(s_PayObject, s_PayMethod, (BillingPaid ? "SUCCESS;0;" : "FAILED;-1;") + args[0]);
+                    // the payment's result comes back on a later frame, as the phone's billing answers after its dialog
+                    GameObject payer = GameObject.Find(s_PayObject);
+                    payer.GetComponent<MonoBehaviour>().StartCoroutine(Answer(payer, s_PayMethod, (BillingPaid ? "SUCCESS;0;" : "FAILED;-1;") + args[0]));
                     return null;
                 case "UserIdInit":
                     if (s_ConfigPending)
@@ -58,6 +60,12 @@ namespace Android
                     return null;
             }
             throw new Exception("java.lang.NoSuchMethodError: " + ClassName + "." + method);
+        }
+
+        static System.Collections.IEnumerator Answer(GameObject go, string methodName, string message)
+        {
+            yield return null;
+            go.SendMessage(methodName, message);
         }
 
         static string Setting(string name, string fallback) { return Environment.GetEnvironmentVariable(name) ?? fallback; }

@@ -10,8 +10,24 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
+	// An argument given in the inspector: the object itself (a GameObject's component when the method wants a component).
+	[Serializable]
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public Parameter() { }
+		public Parameter(UnityEngine.Object obj) { this.obj = obj; }
+		internal object Value(Type expected)
+		{
+			GameObject go = obj as GameObject;
+			if (go != null && typeof(Component).IsAssignableFrom(expected)) return go.GetComponent(expected);
+			return obj;
+		}
+	}
+
 	[SerializeField] MonoBehaviour mTarget;
 	[SerializeField] string mMethodName;
+	[SerializeField] Parameter[] mParameters;
 	Callback mCachedCallback;
 	public bool oneShot = false;
 
@@ -21,6 +37,7 @@ public class EventDelegate
 
 	public MonoBehaviour target { get { return mTarget; } }
 	public string methodName { get { return mMethodName; } }
+	public Parameter[] parameters { get { return mParameters; } }
 
 	bool Same(EventDelegate other)
 	{
@@ -36,7 +53,7 @@ public class EventDelegate
 		if (m == null) { Debug.LogError("Could not find method '" + mMethodName + "' on " + mTarget.GetType()); return false; }
 		ParameterInfo[] ps = m.GetParameters();
 		object[] args = new object[ps.Length];
-		for (int i = 0; i < ps.Length; i++) args[i] = ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null;
+		for (int i = 0; i < ps.Length; i++) args[i] = mParameters != null && i < mParameters.Length ? mParameters[i].Value(ps[i].ParameterType) : ps[i].ParameterType.IsValueType ? Activator.CreateInstance(ps[i].ParameterType) : null;
 		try { m.Invoke(mTarget, args); }
 		catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
 		return true;

@@ -12,6 +12,7 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; m_Props = new Dictionary<string, object>(source.m_Props); name = source.name; }
         internal Material() { }
+        internal Renderer m_Owner;
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
@@ -32,8 +33,9 @@ namespace UnityEngine
     {
         Material[] m_Materials = new Material[] { new Material() };
         public bool enabled { get; set; } = true;
-        public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
-        public Material sharedMaterial { get { return material; } set { material = value; } }
+        // As in Unity, reading .material gives this renderer its own copy of a material it shares (with its prefab or other instances).
+        public Material material { get { Material m = sharedMaterial; if (m != null && m.m_Owner != this) { m = new Material(m) { m_Owner = this }; m_Materials[0] = m; } return m; } set { sharedMaterial = value; } }
+        public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
         public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
         public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
@@ -42,6 +44,21 @@ namespace UnityEngine
         public int sortingOrder { get; set; }
         public bool receiveShadows { get; set; }
         public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+        bool m_Seen;
+        // As Unity does when it renders: OnBecameVisible/OnBecameInvisible when a renderer comes into or leaves the view of a camera that draws its layer.
+        internal static void UpdateVisibility()
+        {
+            Camera[] cams = Camera.allCameras.Where(c => !c.orthographic && c.gameObject.activeInHierarchy).ToArray();
+            foreach (GameObject go in Engine.AllGameObjects())
+                foreach (Renderer r in go.GetComponents<Renderer>())
+                {
+                    bool seen = r.enabled && go.activeInHierarchy && cams.Any(c => (c.cullingMask & (1 << go.layer)) != 0 && Sees(c, r.transform.position));
+                    if (seen == r.m_Seen) continue;
+                    r.m_Seen = seen;
+                    go.SendMessage(seen ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+                }
+        }
+        static bool Sees(Camera c, Vector3 p) { Vector3 v = c.WorldToViewportPoint(p); return v.z > c.nearClipPlane && v.z < c.farClipPlane && v.x >= 0f && v.x <= 1f && v.y >= 0f && v.y <= 1f; }
     }
     public class MeshRenderer : Renderer { }
     public class ParticleSystem : Component
@@ -67,6 +84,7 @@ namespace UnityEngine
         public WrapMode wrapMode { get; set; }
         public float frameRate { get; set; } = 30f;
         public void AddEvent(AnimationEvent e) { m_Events.Add(e); }
+        public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
     }
     public class AnimationState
     {

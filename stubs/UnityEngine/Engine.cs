@@ -90,6 +90,7 @@ namespace UnityEngine
             }
             foreach (Animation a in s_Animations.ToArray()) { if (a.m_Destroyed) s_Animations.Remove(a); else a.Advance(Time.deltaTime); }
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (Lifecycle.Runs(mb)) Lifecycle.Tick(mb, "LateUpdate");
+            Renderer.UpdateVisibility();
             GUI.Drawn.Clear();
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (Lifecycle.Runs(mb)) Lifecycle.Tick(mb, "OnGUI");
             EndOfFrame();
