@@ -1,0 +1,143 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Mail, registration and the grand prix (J32–J34) against the server stand-in.</summary>
+public class OnlineTests : GameTest
+{
+    public OnlineTests() : base(true)
+    {
+        WaitFor(() => Singleton<ClientRankLogic>.Instance.BInActivity && UserAccount.Instance.IsDeviceRegisted, 5);
+        // A player past the tutorial (the tutorial keeps these buttons closed).
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
+    }
+
+    internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    internal static string FailTip() { return Object.FindObjectOfType<RequestFailNewTip>().GetComponentInChildren<UILabel>().text; }
+    string NameShown() { return GameObject.Find("/UI Root/RegistPanel/NameInput/Name") == null ? "" : Text("/UI Root/RegistPanel/NameInput/Name"); }
+    void Type(string name) { GameObject.Find("/UI Root/RegistPanel/NameInput").GetComponent<UIInput>().value = name; }
+
+    void Register()
+    {
+        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        WaitFor(() => NameShown() != "", 3);
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => UserAccount.Instance.IsRegisted, 3);
+        Run("wait 0.5");
+    }
+
+    [Fact]
+    public void RegistrationTakesAServerNameAndOpensTheGrandPrix()
+    {
+        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        WaitFor(() => NameShown() != "", 3);
+        string first = NameShown();
+        Run("click /UI Root/RegistPanel/RndNameBtn");
+        string second = NameShown();
+        Assert.NotEqual(first, second);
+        Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
+
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => UserAccount.Instance.IsRegisted, 3);
+        Run("wait 0.5");
+        Assert.Equal(second, UserAccount.Instance.UName);
+        Assert.Equal(PANEL_NAME.RANKLST_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(second, Text("/UI Root/CurRankPanel/Root/Own/unameTxt"));
+        Assert.Equal("7", Text("/UI Root/CurRankPanel/Root/Own/uRankTxt")); // behind the six seeded players
+    }
+
+    [Fact]
+    public void RegistrationRefusesBadNames()
+    {
+        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        WaitFor(() => NameShown() != "", 3);
+        foreach (var bad in new[] { new[] { "", "用户名不能为空" }, new[] { "跑酷乐园的小熊猫们", "多于8个字符" }, new[] { "小 熊", "空格" }, new[] { "2015", "纯数字" } })
+        {
+            Type(bad[0]);
+            Run("click /UI Root/RegistPanel/RegistBtn", "wait 0.5");
+            Assert.Contains(bad[1], FailTip());
+        }
+        Assert.False(UserAccount.Instance.IsRegisted);
+
+        // A name another player took: the server refuses it (-10).
+        Type("快乐小熊");
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => FailTip().Contains("已被使用"), 3);
+        Assert.Contains("已被使用", FailTip());
+        Assert.False(UserAccount.Instance.IsRegisted);
+    }
+
+    [Fact]
+    public void GrandPrixListsTheSeasonFromTheServer()
+    {
+        Register();
+        var rows = Object.FindObjectsOfType<RankViewItem>().Where(r => r.gameObject.activeInHierarchy && r.name.StartsWith("Item")).ToList();
+        Assert.Equal(6, rows.Count);
+        int[] scores = rows.Select(r => int.Parse(r.transform.Find("uScoreTxt").GetComponent<UILabel>().text)).ToArray();
+        Assert.Equal(scores.OrderByDescending(s => s), scores);
+        Assert.StartsWith("本期大奖赛倒计时：", Text("/UI Root/CurRankPanel/bottomDescTxt"));
+
+        Run("click /UI Root/CurRankPanel/Root/LastTab", "wait 0.5");
+        Assert.True(GameObject.Find("/UI Root/CurRankPanel/Root/LastResult/None") != null);
+        Assert.Equal("暂无排名", Text("/UI Root/CurRankPanel/Root/Own/uRankTxt"));
+        Run("click /UI Root/CurRankPanel/Root/RuleBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.CURRANKRULE_PANEL, UILogic.m_pIns.CurPanelName);
+        Run("click /UI Root/CurRankRulePanel/ReturnBtn", "wait 0.5", "click /UI Root/CurRankPanel/Root/CurTab", "wait 0.5");
+        Assert.Equal(scores, rows.Select(r => int.Parse(r.transform.Find("uScoreTxt").GetComponent<UILabel>().text)).ToArray());
+
+        // The second row's detail comes from the server.
+        rows[1].SendMessage("OnClick");
+        WaitFor(() => GameObject.Find("/UI Root/CurRankDetailPanel") != null, 3);
+        Assert.Equal(rows[1].transform.Find("unameTxt").GetComponent<UILabel>().text, Text("/UI Root/CurRankDetailPanel/userNameTxt"));
+        Assert.Equal(scores[1].ToString(), Text("/UI Root/CurRankDetailPanel/highestScoreTxt"));
+        Assert.Equal("x50", Text("/UI Root/CurRankDetailPanel/awardDescTxt")); // second place: 50 candy
+    }
+
+    [Fact]
+    public void MailIsListedAcceptedReadAndDeleted()
+    {
+        Register();
+        Run("click /UI Root/CurRankPanel/Root/ReturnBtn", "wait 0.5");
+        var gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD];
+        var gem = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];
+        float gold0 = gold.CurrencyValue, gem0 = gem.CurrencyValue;
+        Run("click /UI Root/InitPanel Invoke_OpenMailPanel");
+        WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 2, 3);
+        Run("wait 0.5");
+        Assert.Equal(2, Object.FindObjectsOfType<MailViewItem>().Count(m => m.gameObject.activeInHierarchy));
+
+        // Accept all: the welcome mail's 1000 coins and 10 candy; the mail without attachment stays.
+        Run("click /UI Root/MailPanel/Root/AcceptAllBtn");
+        WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 1, 3);
+        Assert.Equal(gold0 + 1000, gold.CurrencyValue);
+        Assert.Equal(gem0 + 10, gem.CurrencyValue);
+        Assert.True(Object.FindObjectOfType<MailPopTip>().transform.Find("ReceiveAll").gameObject.activeSelf);
+
+        // Read the other mail, then delete all read mails.
+        MailViewItem left = Object.FindObjectsOfType<MailViewItem>().Single(m => m.gameObject.activeInHierarchy);
+        left.SendMessage("OnClick");
+        Run("wait 0.5");
+        Assert.Equal("大奖赛开启", Text("/UI Root/MailDetailPanel/titleTxt"));
+        Run("click /UI Root/MailDetailPanel/ReturnBtn", "wait 0.5", "click /UI Root/MailPanel/Root/DeleteAllBtn", "click /UI Root/PopPackage/MailPopTip(Clone)/DeleteAll/YesBtn");
+        WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 0, 3);
+        Assert.Empty(Singleton<MailManager>.Instance.ItemLst);
+        Assert.True(GameObject.Find("/UI Root/MailPanel/noMailObj") != null);
+    }
+}
+
+/// <summary>The grand prix without a network.</summary>
+public class OfflineOnlineTests : GameTest
+{
+
+    [Fact]
+    public void GrandPrixWithoutNetworkOffersEndlessMode()
+    {
+        WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
+        Run("click /UI Root/InitPanel Invoke_EnterRankModel", "wait 0.5");
+        Assert.Null(GameObject.Find("/UI Root/RegistPanel"));
+        Assert.True(Object.FindObjectOfType<FailTip>().gameObject.activeInHierarchy);
+    }
+}
