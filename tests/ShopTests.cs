@@ -1,0 +1,161 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// J19-J23: powerups shop, in-app purchases through the billing stand-in, pop-up packages, lantern shop (offline, a returning player).
+public class ShopTests : GameTest
+{
+    public ShopTests()
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player: the first-run tutorial locks the shop
+        Host.Start();
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 1");
+    }
+
+    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+    int Lanterns { get { return (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.LANTERN].ItemCount; } }
+    int Level(int item) { return ItemClassManager.m_pIns.GetCurLevel(item); }
+    bool Shown(string tip) { return GameObject.Find("/UI Root/PopPackage/" + tip + "(Clone)") != null; }
+    void Paid(params string[] commands)
+    {
+        Android.GameActivity.BillingPaid = true;
+        try { Run(commands); }
+        finally { Android.GameActivity.BillingPaid = false; }
+    }
+
+    [Fact]
+    public void ShopUpgradesItemsExchangesCandyAndSellsPayBoxes()
+    {
+        GameRunningData.m_pIns.UpdateGold(600);
+        GameRunningData.m_pIns.UpdateGem(100);
+        int magnet = Level(GameLogicNew.ItemLogic.ItemType.ICPMagnet), dash = Level(GameLogicNew.ItemLogic.ItemType.ICPDash);
+        Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardProp");
+        Run("click /UI Root/PowerupsPanel/TabProp/ICPMagnet/UpgradeBtn", "click /UI Root/PowerupsPanel/TabProp/ICPDash/UpgradeBtn");
+        Assert.Equal(magnet + 1, Level(GameLogicNew.ItemLogic.ItemType.ICPMagnet));
+        Assert.Equal(dash, Level(GameLogicNew.ItemLogic.ItemType.ICPDash)); // 100 gold left: not enough, the exchange tip offers 30 candy for 10000
+        Assert.Equal(100, Gold);
+        Run("click /UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)/GemExCoinBtn");
+        Assert.Equal(10100, Gold);
+        Assert.Equal(70, Gems);
+        Assert.False(Shown("NeedMoreCoinCandyTip"));
+
+        Run("click /UI Root/PowerupsPanel/CardGold", "click /UI Root/PowerupsPanel/TabGold/Exchange1", "show /UI Root/PopPackage/ExchangeCoinSuccessTip(Clone)");
+        Assert.Equal(35100, Gold);
+        Assert.Equal(10, Gems);
+        Assert.Contains("ExchangeCoinSuccessTip(Clone)/coinNumTxt: 金币X25000", Log);
+
+        Android.GameActivity.Calls.Clear();
+        Run("click /UI Root/PowerupsPanel/CardPackage", "click /UI Root/PowerupsPanel/TabPackage/GoldBox", "click /UI Root/PopPackage/CheckPayBoxTip(Clone)/BuyBtn");
+        Assert.Contains("Billing(10)", Android.GameActivity.Calls); // 60 candy a gold box: short by 50, the 100-candy pack is offered
+        Assert.Equal(10, Gems);
+        Assert.Equal(PANEL_NAME.POWERUPS_PANEL, UILogic.m_pIns.CurPanelName);
+
+        GameRunningData.m_pIns.UpdateGem(50);
+        Run("click /UI Root/PowerupsPanel/TabPackage/GoldBox", "click /UI Root/PopPackage/CheckPayBoxTip(Clone)/BuyBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(Gold > 35100);
+        Assert.InRange(Gems, 0, 10);
+    }
+
+    [Fact]
+    public void CandyPurchaseIsUnpaidThenPaidGrantsDoubleFirstCandy()
+    {
+        Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardCandy");
+        Android.GameActivity.Calls.Clear();
+        Run("click /UI Root/PowerupsPanel/TabCandy/BuyCandy1");
+        Assert.Contains("Billing(9)", Android.GameActivity.Calls);
+        Assert.Equal(0, Gems);
+
+        Paid("click /UI Root/PowerupsPanel/TabCandy/BuyCandy2", "show /UI Root/PopPackage/SuccessPayTip(Clone)");
+        Assert.Equal(200, Gems); // 100 candy, doubled on the first candy purchase
+        Assert.Contains("SuccessPayTip(Clone)/SuccessIntroduce: 棒棒糖X200", Log);
+        Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("FirstBuyGem", 0));
+        Run("click /UI Root/PopPackage/SuccessPayTip(Clone)/CloseBtn");
+        Paid("click /UI Root/PowerupsPanel/TabCandy/BuyCandy1");
+        Assert.Equal(220, Gems);
+    }
+
+    [Fact]
+    public void PackagesOpenCloseAndSellTheirGoods()
+    {
+        Run("click /UI Root/CharacterPanel Invoke_ShowSummerPackage");
+        Assert.True(Shown("SummerPackageTip"));
+        Run("click /UI Root/PopPackage/SummerPackageTip(Clone)/CloseBtn");
+        Assert.False(Shown("SummerPackageTip"));
+
+        Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardPackage", "click /UI Root/PowerupsPanel/TabPackage/SuperBtn");
+        Assert.Equal(0, Gold);
+        Assert.False(Shown("SuperPackageTip"));
+        int shields = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield);
+        Paid("click /UI Root/PowerupsPanel/TabPackage/SuperBtn");
+        Assert.Equal(45000, Gold);
+        Assert.Equal(80, Gems);
+        Assert.Equal(shields + 3, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield));
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SuperPackageTip(Clone)/Bought"));
+        Run("click /UI Root/PopPackage/SuperPackageTip(Clone)/CloseBtn");
+        Assert.False(Shown("SuperPackageTip"));
+
+        Paid("click /UI Root/PowerupsPanel/TabPackage/AllHeroBtn");
+        Assert.True(PopPackageLogic.m_pIns.SuccessBuyAllHeroPop.activeSelf);
+        Assert.Equal(HERO_STATE.ACTIVE, GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.BHMother].RoleRunningInfoObj.HeroState);
+        Assert.Equal("true", LocalInfoLogic.m_pIns.GetString("SuperRoleFlag", ""));
+    }
+
+    [Fact]
+    public void LanternShopExchangesGiftsOnceAndSuits()
+    {
+        GameRunningData.m_pIns.AcceptReward(ChipType.Lantern, 260);
+        Run("click /UI Root/CharacterPanel Invoke_EnterLanternShop", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
+        Assert.True(Shown("ExchangeFailTip")); // the suit costs 300
+        Assert.Equal(260, Lanterns);
+
+        Run("click /UI Root/PopPackage/ExchangeFailTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/CardGifts", "click /UI Root/LanternShopPanel/TabGifts/Gift5/ExchangeBtn");
+        Assert.Equal(60, Lanterns);
+        Assert.Equal(10000, Gold);
+        Assert.Equal(50, Gems);
+        Assert.True(Shown("ExchangeAwardSuccessTip"));
+        Assert.Null(GameObject.Find("/UI Root/LanternShopPanel/TabGifts/Gift5")); // once only
+        Run("click /UI Root/PopPackage/ExchangeAwardSuccessTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/TabGifts/Gift1/ExchangeBtn");
+        Assert.Equal(15000, Gold);
+
+        GameRunningData.m_pIns.AcceptReward(ChipType.Lantern, 300);
+        Run("click /UI Root/LanternShopPanel/CardClothes", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
+        Assert.Equal(10, Lanterns);
+        Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(ChipType.SuagrCloth_A));
+        Assert.Null(GameObject.Find("/UI Root/LanternShopPanel/TabClothes/Suit6"));
+    }
+}
+
+// J24: redeem codes checked by the server stand-in.
+public class ShopTestsOnline : GameTest
+{
+    public ShopTestsOnline() : base(true) { Run("wait 3"); }
+
+    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    [Fact]
+    public void RedeemCodeGrantsItsAwardOnceThenFails()
+    {
+        WaitFor(() => UserAccount.Instance.UID != "", 3);
+        int gold = Gold, gems = Gems;
+        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
+        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
+        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
+        Assert.True(PopPackageLogic.m_pIns.redeemGiftSuccessTipObj.gameObject.activeSelf);
+        Assert.Equal(gold + 2000, Gold);
+        Assert.Equal(gems + 20, Gems);
+
+        Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
+        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
+        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
+        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
+        Assert.True(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
+        Assert.False(PopPackageLogic.m_pIns.RedeemNetFailedPanel.activeSelf);
+        Assert.Equal(gold + 2000, Gold);
+    }
+}
