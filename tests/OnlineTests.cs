@@ -34,6 +34,7 @@ public class OnlineTests : GameTest
         WaitFor(() => NameShown() != "", 3);
         string first = NameShown();
         Run("click /UI Root/RegistPanel/RndNameBtn");
+        WaitFor(() => NameShown() != first, 3);
         string second = NameShown();
         Assert.NotEqual(first, second);
         Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
