@@ -43,6 +43,7 @@ public class Character : MonoBehaviour
 		SkillCtrl = new SkillController();
 		SkillCtrl.Init(this);
 		AnimaCtrl.ChangeState(AnimaStateType.AnimaStateMove);
+		LevelStatistic.m_pIns.UpdateCurLevelTarget(LevelBossData.BossDestType, 0); // the boss's appearance starts the level's boss timer
 	}
 
 	public void Damage(int _attack, Vector3 _point)

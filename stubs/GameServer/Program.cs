@@ -39,6 +39,8 @@ class GameServer
 {
     // Rank and PK seasons last a week each, season 0 starting on Monday 2015-01-05.
     static readonly DateTime Epoch = new DateTime(2015, 1, 5);
+    // The server's clock: the setting SERVER_TIME (e.g. "2026-12-12 12:30") sets it at start, then it runs on.
+    static readonly TimeSpan Shift = Environment.GetEnvironmentVariable("SERVER_TIME") == null ? TimeSpan.Zero : DateTime.Parse(Environment.GetEnvironmentVariable("SERVER_TIME"), CultureInfo.InvariantCulture) - DateTime.Now;
     static readonly string[] NamePre = { "快乐", "勇敢", "飞奔", "可爱", "聪明", "闪电", "彩虹", "阳光" };
     static readonly string[] NameEnd = { "小熊", "兔子", "跑手", "猴子", "熊猫", "小鹿", "企鹅", "星星" };
     static readonly string[] Icons = { "Head_Dudu", "Head_Xiaoming", "Head_Dad", "Head_Mum", "Head_Son", "Head_Candy", "Head_Meixian", "Head_Tiemian" };
@@ -77,7 +79,7 @@ class GameServer
         string Get(string key) { return q.TryGetValue(key, out string v) ? v : ""; }
         int opc = int.TryParse(Get("opc"), out int o) ? o : 0;
         string uid = Get("uid");
-        DateTime now = DateTime.Now;
+        DateTime now = DateTime.Now + Shift;
         switch (file)
         {
             case "servertime.php": return "DATE:" + Fmt(now);
@@ -85,7 +87,8 @@ class GameServer
                 return "Info|" + Get("ch") + "|" + Json(new
                 {
                     VERSION_CODE = int.Parse(Environment.GetEnvironmentVariable("SERVER_VERSION_CODE") ?? "17"),
-                    ENABLE_UPDATE = "1", URL_DOWNLOAD = "http://download.example/runner.apk", ENABLE_SHARE = "1",
+                    ENABLE_UPDATE = "1", URL_DOWNLOAD = "http://download.example/runner.apk",
+                    ENABLE_SHARE = "22", // share buttons on, a bit each (1 << n): WeChat 1, WeChat moments 2, QZone 4
                     BOX_CHAPTER = "1", ENABLE_IAP_TIP = "1", PAUSE_SELL_VISIBLE = "1",
                 });
             case "get_activity_info.php": return "Info|" + Json(ActivityInfo(now));
@@ -181,14 +184,16 @@ class GameServer
         return file.EndsWith(".php") && opc != 0 ? Fail(-1) : null;
     }
 
-    // Double coins every evening 20:00-22:00, double candy today 12:00-13:00, the role gifts on sale every noon.
+    // Double coins every evening 20:00-22:00, double coins and candy on weekend mornings 10:00-12:00, double candy today
+    // 12:00-13:00, the role gifts on sale every noon.
     static object ActivityInfo(DateTime now)
     {
         var days = Enumerable.Range(0, 7);
         return new
         {
             SuperRole = new[] { new { START_DATE = Fmt(now.Date.AddDays(-1)), FINISH_DATE = Fmt(now.Date.AddDays(7)) } },
-            Weekly = days.Select(d => new { WEEKDAY_ID = d, ACTIVITY_ID = 1, START_TIME = 1200, FINISH_TIME = 1320, ACTIVITY_CONTENT = "COIN:2;" }),
+            Weekly = days.Select(d => new { WEEKDAY_ID = d, ACTIVITY_ID = 1, START_TIME = 1200, FINISH_TIME = 1320, ACTIVITY_CONTENT = "COIN:2;" })
+                .Concat(new[] { 6, 0 }.Select(d => new { WEEKDAY_ID = d, ACTIVITY_ID = 3, START_TIME = 600, FINISH_TIME = 720, ACTIVITY_CONTENT = "COIN:2;GEM:2;" })),
             FlashAward = new[] { new { START_TIME = Fmt(now.Date.AddHours(12)), FINISH_TIME = Fmt(now.Date.AddHours(13)), ACTIVITY_CONTENT = "GEM:2;" } },
             RolesGiftsTime = days.Select(d => new { WEEKDAY_ID = d, ACTIVITY_ID = 2, START_TIME = 720, FINISH_TIME = 840 }),
             RolesGiftsState = Enumerable.Range(1, 3).Select(g => new { giftid = g, state = 1 }),

@@ -368,7 +368,7 @@ public class SuitCharacterPanel : MonoBehaviour
 				} else {
 					enoughExchangTwo = true;
 				}
-				yesCurText = "金币不足，使用" + needCostGem + "棒棒糖兑换" + needExchangeCoin + "金币";
+				yesCurText = "金币不足，使用" + needCostGem + "棒棒糖兑换" + needExchangeCoin + "金币" + ";" + needCostGem;
 			} else {
 				if (_isBuyRole) {
 					enoughToEx = false;
@@ -379,7 +379,7 @@ public class SuitCharacterPanel : MonoBehaviour
 				}
 				int needBuyRMBKind = GetSuitPay (tgNeedCostGem).NeedMoney;
 				int buyGetTg = GetSuitPay (tgNeedCostGem).CouldGetCandy;
-				yesCurText = "金币不足，花费" + needBuyRMBKind + "元购买" + buyGetTg + "棒棒糖，并兑换" + needExchangeCoin + "金币";
+				yesCurText = "金币不足，花费" + needBuyRMBKind + "元购买" + buyGetTg + "棒棒糖，并兑换" + needExchangeCoin + "金币" + ";" + buyGetTg;
 			}
 		} else {
 			needExchange = false;

@@ -1,0 +1,213 @@
+// J16-J18 and J20: the character panel (browse, unlock, equip, upgrade), suits, parent-child mode, pre-run items (offline, a returning player).
+using UnityEngine;
+using Xunit;
+using HeroType = GameLogicNew.RoleLogicNew.HeroType;
+
+public class HeroTests : GameTest
+{
+    const string Panel = "/UI Root/CharacterPanel", Tips = "/UI Root/PopPackage/";
+
+    /// <summary>A returning player (the tutorial over) with this much gold and candy, the game started again.</summary>
+    void Start(int gold, int gems)
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        GameRunningData.m_pIns.UpdateGold(gold);
+        GameRunningData.m_pIns.UpdateGem(gems);
+        Host.Start();
+        Run("wait 3");
+    }
+
+    /// <summary>Back to the first hero (the panel shows a random one with a random suit to try): the Last button until it hides, the tried suit taken off.</summary>
+    void FirstHero()
+    {
+        while (GameObject.Find(Panel + "/LastRoleBtn") != null) Run("click " + Panel + "/LastRoleBtn");
+        CLOTH_INDEX_TYPE tried = Singleton<SuitManager>.Instance.PreviewSuit(HeroType.BHSon);
+        if (tried != CLOTH_INDEX_TYPE.FIRST) Run("click " + Panel + "/Suit/Suit" + tried.GetSuitIndex());
+    }
+
+    /// <summary>The endless mode's character panel: offline, the grand prix button offers the endless mode.</summary>
+    void EnterEndless()
+    {
+        Run("click /UI Root/InitPanel/RankBtn", "wait 0.5", "click " + Tips + "RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
+        FirstHero();
+    }
+
+    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+    HERO_STATE State(int hero) { return GameRunningData.m_pIns.LoadedHeroInfoMap[hero].RoleRunningInfoObj.HeroState; }
+    int Level(int hero) { return GameRunningData.m_pIns.GetPropertyAndSkillLevel(hero); }
+    bool Shown(string tip) { return GameObject.Find(Tips + tip + "(Clone)") != null; }
+    string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+    [Fact]
+    public void UnlockAHeroWithGoldEquipItUpgradeItAndKeepItAfterARestart()
+    {
+        Start(10000, 0);
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        FirstHero();
+        Run("click " + Panel + "/NextRoleBtn", "click " + Panel + "/NextRoleBtn");
+        Assert.Equal("小头爸爸", Label(Panel + "/Hero/Name"));
+        Assert.Equal(HERO_STATE.LOCK, State(HeroType.BHFather));
+        Assert.Equal("4500", Label(Panel + "/UnlockPanel/Cost")); // 30 chips at 150 gold
+
+        Run("click " + Panel + "/UnlockBtn", "click " + Tips + "BuyNewHeroTip(Clone)/Enough/BuyBtn", "wait 0.5");
+        Assert.Equal(5500, Gold);
+        Assert.Equal(HERO_STATE.EQUIP, State(HeroType.BHFather));
+        Assert.Equal(HERO_STATE.ACTIVE, State(HeroType.BHSon));
+        Assert.Equal(HeroType.BHFather, GameRunningData.m_pIns.CurHeroType);
+        Assert.True(Shown("UnlockSuccessTip") || Shown("BuyNewSuitTip")); // when a suit of the hero was being tried, it is offered instead
+
+        Run("click " + Panel + "/UpgradeBtn", "wait 0.5", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn");
+        Assert.Equal(3, Level(HeroType.BHFather));
+        Assert.Equal(4900, Gold); // 200 + 400
+        Assert.Equal("600", Label("/UI Root/UpgradePanel/Upgrade/GoldCost/Txt"));
+
+        Host.Start();
+        Run("wait 3");
+        Assert.Equal(HeroType.BHFather, GameRunningData.m_pIns.CurHeroType);
+        Assert.Equal(3, Level(HeroType.BHFather));
+        Assert.Equal(4900, Gold);
+    }
+
+    [Fact]
+    public void TooLittleGoldToUpgradeOpensTheNeedMoreTipAndUpgradeAllIsUnpaid()
+    {
+        Start(300, 10);
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        FirstHero();
+        Run("click " + Panel + "/UpgradeBtn", "wait 0.5", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn");
+        Assert.Equal(2, Level(HeroType.BHSon));
+        Assert.Equal(100, Gold); // the second level costs 400
+        Assert.True(Shown("NeedMoreCoinCandyTip"));
+        Assert.Equal("好可惜，金币不够了……", Label(Tips + "NeedMoreCoinCandyTip(Clone)/text_Tips"));
+        Run("click " + Tips + "NeedMoreCoinCandyTip(Clone)/NoBtn");
+
+        Android.GameActivity.Calls.Clear();
+        Run("click /UI Root/UpgradePanel/Upgrade/OneClickBtn", "wait 0.5");
+        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.Equal(2, Level(HeroType.BHSon));
+    }
+
+    [Fact]
+    public void OwnedChipsLowerTheUnlockPriceShortGoldIsExchangedCandyBuysTheIronFaceManShortCandyIsUnpaid()
+    {
+        Start(0, 600);
+        GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.MotherChip, 12);
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        FirstHero();
+        for (int i = 0; i < 3; i++) Run("click " + Panel + "/NextRoleBtn");
+        Assert.Equal("12", Label(Panel + "/UnlockPanel/ChipNum"));
+        Assert.Equal("4500", Label(Panel + "/UnlockPanel/Cost")); // 18 chips left at 250 gold
+        Run("click " + Panel + "/UnlockBtn");
+        Assert.Equal("金币不足，使用30棒棒糖兑换10000金币", Label(Tips + "BuyNewHeroTip(Clone)/NotEnough/Txt"));
+        Run("click " + Tips + "BuyNewHeroTip(Clone)/NotEnough/BuyBtn", "wait 0.5");
+        Assert.Equal(HERO_STATE.EQUIP, State(HeroType.BHMother));
+        Assert.Equal(5500, Gold);
+        Assert.Equal(570, Gems);
+
+        Run("click " + Panel + "/NextRoleBtn", "click " + Panel + "/UnlockBtn"); // the candy hero: 40 chips at 6
+        Assert.Equal("x240", Label(Tips + "BuyNewHeroTip(Clone)/Price"));
+        Assert.True(GameObject.Find(Tips + "BuyNewHeroTip(Clone)/Enough") != null);
+
+        while (GameObject.Find(Panel + "/NextRoleBtn") != null) Run("click " + Panel + "/NextRoleBtn");
+        Run("click " + Panel + "/UnlockBtn");
+        Assert.Equal("500", Label(Tips + "UnLockCharacterWin(Clone)/Cost/CostTxt"));
+        Run("click " + Tips + "UnLockCharacterWin(Clone)/UnlockBtn", "wait 0.5");
+        Assert.Equal(HERO_STATE.EQUIP, State(HeroType.IronFaceMan));
+        Assert.Equal(70, Gems);
+
+        Run("click " + Panel + "/LastRoleBtn", "click " + Panel + "/LastRoleBtn", "click " + Panel + "/UnlockBtn"); // 240 candy
+        Assert.True(GameObject.Find(Tips + "BuyNewHeroTip(Clone)/NotEnough") != null);
+        Android.GameActivity.Calls.Clear();
+        Run("click " + Tips + "BuyNewHeroTip(Clone)/NotEnough/BuyBtn", "wait 0.5");
+        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.Equal(HERO_STATE.LOCK, State(HeroType.XiaoMing));
+        Assert.Equal(70, Gems);
+    }
+
+    [Fact]
+    public void BuyAndDressSuitsShortCandyIsUnpaidHowToGetRoutes()
+    {
+        Start(0, 250);
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        FirstHero();
+        Run("click " + Panel + "/Suit/Suit2");
+        Assert.Equal("100", Label(Panel + "/Suit/Access/Price"));
+        Run("click " + Panel + "/Suit/Access/BuySuitBtn", "click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
+        Assert.Equal(150, Gems);
+        Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.SECOND));
+        Assert.True(Shown("GetClothesSuccessPopTip"));
+        Assert.Equal(15, RolePropertyManager.m_pIns.GetTrueMaxRoleLevel(HeroType.BHSon)); // a B suit opens 5 more levels
+        GameObject model = CharacterManager.m_pIns[0];
+        Assert.Equal("BHSon_Suit2", model.GetComponent<HeroSuitManager>().HeroBody.renderer.material.mainTexture.name);
+        Assert.True(model.transform.Find("Head").GetChild(0).gameObject.activeSelf);
+        Assert.Equal("BHSon_Suit2", RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>().HeroBody.renderer.material.mainTexture.name);
+
+        Run("click " + Panel + "/Suit/Suit4", "click " + Panel + "/Suit/Access/BuySuitBtn");
+        Assert.Equal("棒棒糖不足，是否花费￥15购买", Label(Tips + "BuyNewSuitTip(Clone)/NotEnough/Txt")); // 50 short: the 100-candy pack
+        Android.GameActivity.Calls.Clear();
+        Run("click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
+        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.FOURTH));
+        Assert.Equal(150, Gems);
+
+        Run("click " + Panel + "/Suit/Suit3", "click " + Panel + "/Suit/Access/GoToGetBtn", "wait 0.3"); // from the PK lottery, which is closed offline
+        Assert.Equal("PK活动暂未开启，请稍后再试！", Label(Tips + "RequestFailNewTip(Clone)/requestFailTipTxt"));
+
+        Host.Start();
+        Run("wait 3");
+        Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.SECOND));
+        Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.THIRD));
+    }
+
+    [Fact]
+    public void ParentChildModeShowsTheGoalAndStartsTheFirstGameWithTheChosenHero()
+    {
+        Start(0, 0);
+        const string QinZi = "/UI Root/QinZiPanel";
+        Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click " + QinZi + "/Regulation/StartBtn", "wait 0.5");
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        QinZiLogic.QinZiInfo child = QinZiLogic.m_pIns.ChildInfo;
+        Assert.Equal(QinZiConfig.GoalDescMap[child.CurGoal].GoalStr, Label(QinZi + "/Goal/GoalTxt"));
+        Assert.Equal("第一局", Label(QinZi + "/Goal/GameNumber"));
+
+        Run("click " + QinZi + "/Goal/ContinueBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        FirstHero();
+        Run("click " + Panel + "/StartBtn", "wait 0.5", "click /UI Root/ItemBeginPanel/StartBtn", "wait 0.5");
+        Assert.Equal(1, QinZiLogic.m_pIns.CurrentGameNum);
+        Assert.Equal(HeroType.BHSon, child.IsChild ? QinZiLogic.m_pIns.ChildInfo.RoleType : QinZiLogic.m_pIns.ParentInfo.RoleType);
+    }
+
+    [Fact]
+    public void ParentChildModeCanBeLeftFromTheGoal()
+    {
+        Start(0, 0);
+        const string QinZi = "/UI Root/QinZiPanel";
+        Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click " + QinZi + "/Regulation/StartBtn", "click " + QinZi + "/ReturnBtn");
+        Assert.True(GameObject.Find(QinZi + "/Regulation") != null);
+        Run("click " + QinZi + "/ReturnBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    [Fact]
+    public void PreRunItemsAreBoughtWithGoldShortGoldOpensTheNeedMoreTip()
+    {
+        Start(4500, 0);
+        EnterEndless();
+        Run("click " + Panel + "/StartBtn", "wait 0.5");
+        const string Items = "/UI Root/ItemBeginPanel";
+        Run("click " + Items + "/IBPlane", "click " + Items + "/IBMoreHP", "click " + Items + "/IBDash");
+        Assert.Equal(500, Gold); // 1000 + 1000 + 2000
+        Assert.Equal("1", Label(Items + "/PlaneNum"));
+        Assert.Equal("1", Label(Items + "/MoreHPNum"));
+        Assert.Equal("1", Label(Items + "/DashNum"));
+        Assert.Equal("500", Label(Items + "/TotalCoinsTxt"));
+
+        Run("click " + Items + "/IBPlane");
+        Assert.Equal(500, Gold);
+        Assert.Equal("1", Label(Items + "/PlaneNum"));
+        Assert.True(Shown("NeedMoreCoinCandyTip"));
+    }
+}
