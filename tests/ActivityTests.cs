@@ -25,6 +25,22 @@ public class ActivityTests : GameTest
         Assert.Contains("OpenURL(http://activity.example/pk.html?ch=" + ServerControl.m_pIns.ChannelID + "&idg=runner)", Android.GameActivity.Calls);
         Run("click /UI Root/ActivityCenterPanel/CloseBtn", "wait 0.5");
         Assert.NotEqual(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
+
+        // The quiz item opens the quiz.
+        Run("click /UI Root/InitPanel Invoke_EnterActivityCenter", "wait 0.5");
+        items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_Question").SendMessage("OnClick");
+        Run("wait 0.5");
+        Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    [Fact]
+    public void TheLimitedOffersCountDown()
+    {
+        // Entering the character panel starts the home panel's one-minute offer; the preference package's packs run out.
+        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 2.5");
+        Assert.Equal("00:[ed3504]57[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
+        Run("click /UI Root/CharacterPanel Invoke_OpenIconFacePackage", "wait 1");
+        Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }
 
     [Fact]
@@ -45,6 +61,53 @@ public class ActivityTests : GameTest
         Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
         Assert.Equal(1, Singleton<VipRunningData>.Instance.FreeReviveCount);   // CSV/VIP, level 1
         Assert.Equal(1, Singleton<VipRunningData>.Instance.GetcurRoomCount(2));
+    }
+}
+
+/// <summary>Weekly and flash activities (J38) on a server whose clock stands at Thursday 19:59:58, just before the
+/// evening's double coins.</summary>
+public class LimitActivityTests : GameTest
+{
+    static bool Clock(string time) { Environment.SetEnvironmentVariable("SERVER_TIME", time); return true; }
+    readonly bool m_Clock = Clock("2026-12-10 19:59:58");
+    public LimitActivityTests() : base(true) { Environment.SetEnvironmentVariable("SERVER_TIME", null); }
+
+    string[] Rates()
+    {
+        Run("click /UI Root/InitPanel/LimitActivityBtn");
+        return new[] { OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/coinRateTxt"), OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/gemRateTxt") };
+    }
+
+    [Fact]
+    public void TheEveningsDoubleCoinsStartOnTheServersClock()
+    {
+        WaitFor(() => ActivityLogic.m_pIns != null && ActivityLogic.m_pIns.TickEnable && GameObject.Find("/UI Root/InitPanel/LimitPreActivity_lab") != null, 5);
+        Assert.EndsWith("[ff0000]后开启[-]", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.Equal(new[] { "X1", "X1" }, Rates());
+        Assert.Contains("周六：10:00-12:00", OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod1Txt"));
+        Assert.Contains("周四：20:00-22:00", OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod2Txt"));
+        Run("click /UI Root/PopPackage/LimitActivityTip(Clone)/Body/CloseBtn");
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/LimitActivityTip(Clone)"));
+
+        // The server's clock passes 20:00 (real time: the activities follow the clock, not the frames).
+        var start = DateTime.Now;
+        while (DateTime.Now - start < TimeSpan.FromSeconds(5) && !GameRunningData.m_pIns.m_bIsActivityAwared) { Run("wait 0.1"); System.Threading.Thread.Sleep(50); }
+        Assert.StartsWith("[107ff2]1小时59分钟", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.EndsWith("[ff0000]后结束[-]", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.Equal(new[] { "X2", "X1" }, Rates());
+    }
+}
+
+/// <summary>The limited activities without a network.</summary>
+public class OfflineActivityTests : GameTest
+{
+    [Fact]
+    public void WithoutNetworkTheLimitedActivitiesAskForIt()
+    {
+        WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
+        Run("wait 0.5", "click /UI Root/InitPanel/LimitActivityBtn", "wait 0.5");
+        Assert.Equal("[107ff2]请联网[-]", OnlineTests.Text("/UI Root/InitPanel/LimitActivityNotStart_Lab"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/LimitActivityTip(Clone)"));
     }
 }
 
@@ -82,5 +145,36 @@ public class Login360Tests : GameTest
         success.transform.Find("CloseBtn").SendMessage("OnClick");
         Assert.False(success.gameObject.activeSelf);
         Assert.False(LayoutManager4360SDK.m_pIns.Is360LoginState);
+    }
+}
+
+/// <summary>Sharing the result (J40): the buttons the server's code enables; today's first share earns two candies.</summary>
+public class ShareTests : GrandPrixRunTest
+{
+    float Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    [Fact]
+    public void SharingTheResultPaysOnceADay()
+    {
+        RegisterAndRun();
+        const string Tip = "/UI Root/PopPackage/HighScoreShareTip(Clone)";
+        float gems = Gems;
+        Assert.True(GameObject.Find("/UI Root/FinishPanel/ShareAwardTipObj") != null);
+        Run("click /UI Root/FinishPanel/ShareBtn", "wait 0.5");
+        Assert.Equal(RoleRunLogic.m_pIns.CurStatisticsInfo.Score.ToString(), OnlineTests.Text(Tip + "/highScoreTxt"));
+        Assert.Equal(new[] { "WX", "PYQ", "QZONE" }, new[] { "WX", "PYQ", "SINA", "QZONE", "TXWB" }.Where(b => GameObject.Find(Tip + "/" + b) != null));
+
+        Run("click " + Tip + "/QZONE", "wait 0.5");
+        Assert.Contains("ShareQQZone()", Android.GameActivity.Calls);
+        Assert.Equal(gems + 2, Gems);
+        Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("TodayShareAwardGet", 0));
+        Assert.Null(GameObject.Find("/UI Root/FinishPanel/ShareAwardTipObj"));
+        Run("click /UI Root/PopPackage/ShareSuccessAwardTip(Clone)/CloseBtn");
+
+        // A second share the same day pays nothing.
+        Run("click /UI Root/FinishPanel/ShareBtn", "wait 0.5", "click " + Tip + "/WX", "wait 0.5");
+        Assert.Contains("ShareWeixin()", Android.GameActivity.Calls);
+        Assert.Equal(gems + 2, Gems);
+        Assert.Null(GameObject.Find(Tip));
     }
 }

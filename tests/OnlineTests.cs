@@ -142,3 +142,90 @@ public class OfflineOnlineTests : GameTest
         Assert.True(Object.FindObjectOfType<FailTip>().gameObject.activeInHierarchy);
     }
 }
+
+/// <summary>The local rank ladder (J35), offline: the player among the made-up rivals, reached from the character panel.</summary>
+public class RankLadderTests : GameTest
+{
+    [Fact]
+    public void TheLadderPutsANewPlayerLastBehindTheRivals()
+    {
+        WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
+        Run("click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial", "click /UI Root/OptionsPanel Invoke_BringInLastPanel",
+            "wait 0.5", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5", "click /UI Root/CharacterPanel Invoke_EnterRank", "wait 0.5");
+        Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
+        var rows = Object.FindObjectsOfType<RankItemInfo>().Where(r => r.transform.parent.name == "Items").OrderByDescending(r => r.transform.localPosition.y).ToList();
+        Assert.Equal(new[] { "别人家的孩子", "女神玛丽苏", "窗外的班主任", "球场流川疯", "上铺的室友", "你" }, rows.Select(r => r.Name.text));
+        Assert.Equal(new[] { "1000000", "500000", "200000", "50000", "10000", "0" }, rows.Select(r => r.Score.text));
+        Assert.Equal("Icon_Num6", rows[5].RankIcon.spriteName);
+        Assert.Equal("Text_High", GameObject.Find("/UI Root/RankPanel/ScorePic").GetComponent<UISprite>().spriteName);
+
+        Run("click /UI Root/RankPanel/ReturnBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+}
+
+/// <summary>A registered player's grand prix run, with the server stand-in (the runs of J34 and the share of J40).</summary>
+public abstract class GrandPrixRunTest : GameTest
+{
+    protected const string Revive = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)";
+    protected GrandPrixRunTest() : base(true) { }
+
+    /// <summary>A returning player (the tutorial done, today's login award taken) registers, attends with the first hero,
+    /// takes the free revive at the first crash and gives up at the second: the result panel.</summary>
+    protected void RegisterAndRun()
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Singleton<TutorialControl>.Instance.SwitchTutorialProgress(TUTORIAL_STAGE.LV_3);
+        Host.Start();
+        WaitFor(() => Singleton<ClientRankLogic>.Instance.BInActivity && UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL, 5);
+        Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+        Run("click /UI Root/InitPanel/RankBtn");
+        WaitFor(() => GameObject.Find("/UI Root/RegistPanel/NameInput/Name") != null && OnlineTests.Text("/UI Root/RegistPanel/NameInput/Name") != "", 3);
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => GameObject.Find("/UI Root/CurRankPanel/Root/AttendBtn") != null, 3);
+        Run("wait 0.5", "click /UI Root/CurRankPanel/Root/AttendBtn", "wait 0.5");
+        while (GameObject.Find("/UI Root/CharacterPanel/LastRoleBtn") != null) Run("click /UI Root/CharacterPanel/LastRoleBtn");
+        Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.5");
+        if (GameObject.Find("/UI Root/ItemBeginPanel/StartBtn") == null) Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.5"); // a tried suit is offered first
+        Run("click /UI Root/ItemBeginPanel/StartBtn");
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        Crash();
+        Run("click /Managers/DialogManager/Dialog(Clone)/Mask", "click /Managers/DialogManager/Dialog(Clone)/Mask", "wait 0.5", "click " + Revive + "/ReviveBtn", "wait 5");
+        Crash();
+        Run("click " + Revive + "/NoBtn", "wait 3");
+    }
+
+    void Crash()
+    {
+        for (int i = 0; i < 80 && !RoleControl.m_pIns.m_bDead; i++) Run("wait 0.5");
+        Run("wait 1");
+    }
+}
+
+/// <summary>The grand prix run (J34): the score goes to the server, the list shows the climb.</summary>
+public class GrandPrixRunTests : GrandPrixRunTest
+{
+    [Fact]
+    public void AGrandPrixRunSendsTheScoreAndShowsTheRankUp()
+    {
+        RegisterAndRun();
+        Assert.True(Singleton<PrixLogic>.Instance.IsInRankModel);
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
+
+        // The result panel's button opens the list; the server ranked the score past the beginner (seventh to sixth).
+        Run("click /UI Root/FinishPanel/invokeBtn");
+        WaitFor(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKUP_PANEL, 3);
+        Assert.Equal(PANEL_NAME.RANKUP_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("-1", OnlineTests.Text("/UI Root/CurRankUpPanel/deltaRankTxt"));
+        Run("wait 1");
+        Assert.Equal(score.ToString(), OnlineTests.Text("/UI Root/CurRankUpPanel/curRankViewItem/uScoreTxt"));
+        Assert.Equal("6", OnlineTests.Text("/UI Root/CurRankUpPanel/curRankViewItem/uRankTxt"));
+        Assert.Equal("5", OnlineTests.Text("/UI Root/CurRankUpPanel/lastRankViewItem/uRankTxt"));
+        Run("wait 2", "click /UI Root/CurRankUpPanel/ConfirmBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.RANKLST_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("6", OnlineTests.Text("/UI Root/CurRankPanel/Root/Own/uRankTxt"));
+        Assert.Equal(score.ToString(), OnlineTests.Text("/UI Root/CurRankPanel/Root/Own/uScoreTxt"));
+    }
+}

@@ -5,38 +5,171 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-    /// <summary>Home → options (tutorial off) → character panel → start → the begin-items panel's start.</summary>
-    void StartRun()
+    const string Tip = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)", Dialog = "/Managers/DialogManager/Dialog(Clone)";
+
+    /// <summary>A returning player (saved as the forced tutorial's end saves it), offline: the grand prix offers the endless mode →
+    /// the character panel, the first hero → start → the begin items' start.</summary>
+    void StartRun(int gems = 0)
     {
-        Run("wait 5", "click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial",
-            "click /UI Root/OptionsPanel Invoke_BringInLastPanel", "wait 0.5", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5");
-        if (GameObject.Find("/UI Root/CharacterPanel") != null) Run("click /UI Root/CharacterPanel Invoke_StartGame", "wait 0.5");
-        if (GameObject.Find("/UI Root/ItemBeginPanel") == null)
-        {
-            // TEMP while the character panel is finished elsewhere: what CharacterPanelLogic.Invoke_StartGame does.
-            UILogic.m_pIns.RegistPanel(PANEL_NAME.ITEMBEGIN_PANEL, "ItemBeginPanel");
-            GameRunningData.m_pIns.RegistItemBegin();
-            try { ItemBeginPanelLogic.m_pIns.InitShow(); } catch (System.Exception) { }
-            UILogic.m_pIns.BringIn(PANEL_NAME.ITEMBEGIN_PANEL);
-        }
-        Run("click /UI Root/ItemBeginPanel/StartBtn", "wait 3");
-        // TEMP while the story tutorial (LevelTutorialManager) is set up elsewhere: what its dialog's end calls.
-        if (GameUIController.m_pIns.m_PauseGame) MainCameraAnimController.m_pIns.StartGameTruly();
+        Run("wait 3");
+        GameRunningData.m_pIns.UpdateGem(gems);
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Singleton<TutorialControl>.Instance.SwitchTutorialProgress(TUTORIAL_STAGE.LV_3);
+        Host.Start();
+        Run("wait 3", "click /UI Root/InitPanel/RankBtn", "wait 0.5", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
+        StartFromCharacterPanel("/UI Root/ItemBeginPanel");
+        Run("click /UI Root/ItemBeginPanel/StartBtn");
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
     }
+
+    /// <summary>The character panel's start with the first hero; a tried suit is offered first, a second press goes on.</summary>
+    void StartFromCharacterPanel(string next)
+    {
+        while (GameObject.Find("/UI Root/CharacterPanel/LastRoleBtn") != null) Run("click /UI Root/CharacterPanel/LastRoleBtn");
+        Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.5");
+        if (GameObject.Find(next) == null) Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.5");
+    }
+
+    /// <summary>Runs on (the middle lane has a parked car on every first road) until the hero dies and the revive offer shows.</summary>
+    void RunUntilDead()
+    {
+        for (int i = 0; i < 80 && !RoleControl.m_pIns.m_bDead; i++) Run("wait 0.5");
+        Run("wait 1");
+    }
+
+    void DismissDialog()
+    {
+        WaitFor(() => GameObject.Find(Dialog) != null, 6);
+        Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+    }
+
+    bool Bar(ProgressType type) { return ProgressManager.m_pIns.AttachedItemLst.Any(i => i.PT == type && i.gameObject.activeInHierarchy); }
+    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    CurStatistics Info { get { return (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo; } }
+    string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
     [Fact]
     public void EndlessRun()
     {
         StartRun();
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         float z0 = RoleControl.m_pIns.transform.position.z;
-        Run("wait 4", "swipe left", "wait 1", "swipe up", "wait 2", "show /UI Root/MainPanel");
-        CurStatistics info = RoleRunLogic.m_pIns.CurStatisticsInfo;
-        Assert.True(RoleControl.m_pIns.transform.position.z > z0 + 50);
+        Run("swipe left");
+        // the first fruit ever: a tutorial line holds the run until tapped
+        WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12);
+        Assert.True(GameObject.Find("/Managers/DialogManager/Dialog(Clone)") != null, "z " + RoleControl.m_pIns.transform.position + " t " + Time.time);
+        Run("click /Managers/DialogManager/Dialog(Clone)/Mask", "click /Managers/DialogManager/Dialog(Clone)/Mask", "swipe up", "wait 3", "show /UI Root/MainPanel");
+        Assert.True(RoleControl.m_pIns.transform.position.z > z0 + 50, "z " + z0 + " -> " + RoleControl.m_pIns.transform.position.z);
         Assert.Equal(ROW_TYPE.LEFT, RoleControl.m_pIns.CurRowType);
         Assert.True(SceneBuilder.m_pIns.m_RoadNum >= 3);
         Assert.True(SpeedManager.m_pIns.speed > SpeedManager.MIN_SPEED);
-        Assert.True(info.Gold > 0);
-        Assert.Contains("MainPanel/Coin_Txt: " + info.Gold, Log);
-        Assert.Contains("MainPanel/Score_Txt: " + info.Score, Log);
+        Assert.True(Info.Gold > 0);
+        Assert.Equal(Info.GetHP(), Info.MaxHP);
+        Assert.Contains("MainPanel/Coin_Txt: " + Info.Gold, Log);
+        Assert.Contains("MainPanel/Score_Txt: " + Info.Score, Log);
+        string exception = Log.FirstOrDefault(l => l.StartsWith("Exception"));
+        Assert.True(exception == null, exception);
+    }
+
+    [Fact]
+    public void DeathOffersRevivesTheFreeOneResumesAfterTheCountdownNoRevivingShowsTheResultAndKeepsTheBestScore()
+    {
+        StartRun();
+        RunUntilDead();
+        // the first death ever: a tutorial line, then a free revive
+        Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "wait 0.5");
+        Assert.Equal("免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Run("click " + Tip + "/ReviveBtn", "wait 2");
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        Assert.Equal(Info.MaxHP, Info.GetHP());
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        float z = RoleControl.m_pIns.transform.position.z;
+        Run("wait 3");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+        Assert.True(RoleControl.m_pIns.transform.position.z > z + 5, z + " -> " + RoleControl.m_pIns.transform.position.z);
+
+        // the next death: the revive is sold; unpaid, the hero stays dead
+        RunUntilDead();
+        Assert.Equal("购买0.1元礼包，免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Run("click " + Tip + "/ReviveBtn", "click " + Tip + "/SuperReviveBtn", "wait 1");
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SpecialOffer_Package(Clone)"));
+        Assert.Contains(Android.GameActivity.Calls, c => c.StartsWith("Billing("));
+        Assert.True(RoleControl.m_pIns.m_bDead);
+
+        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        Run("click " + Tip + "/NoBtn", "wait 3");
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        int score = Info.Score;
+        Assert.Equal(score.ToString(), Label("/UI Root/FinishPanel/TotalScoreText"));
+        Assert.Equal(Info.Gold.ToString(), Label("/UI Root/FinishPanel/CoinNumText"));
+        Assert.Equal(gold + Info.Gold, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Assert.Equal("历史最高分" + score, Label("/UI Root/FinishPanel/text_highRecord"));
+
+        Host.Start();
+        Run("wait 3");
+        Assert.Equal(score, GameRunningData.m_pIns.SingleStatisticsInfo.Score);
+    }
+
+    [Fact]
+    public void PauseHoldsTheRunBackResumesAfterTheCountdownALevelRunRestartsAndLeavesToTheMap()
+    {
+        StartRun();
+        Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+        float z = RoleControl.m_pIns.transform.position.z;
+        Run("wait 1", "click /UI Root/PausePanel/BackBtn", "wait 3");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(z, RoleControl.m_pIns.transform.position.z);
+        Run("wait 1.5");
+        Assert.True(RoleControl.m_pIns.transform.position.z > z + 5);
+        Run("click /UI Root/MainPanel/PauseBtn", "wait 0.5", "click /UI Root/PausePanel/HomeBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(0, SceneBuilder.m_pIns.m_RoadNum);
+
+        // level 1 from the map: its pause shows the level's goals, restart runs it again from the start, leaving goes back to the map
+        Run("click /UI Root/CharacterPanel/ReturnBtn", "wait 0.5", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        StartFromCharacterPanel("/UI Root/LevelChoicePanel");
+        Run("click /UI Root/LevelChoicePanel/Map/Level1/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.LEVELPAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("快乐出发", Label("/UI Root/LevelPausePanel/levelName"));
+        Assert.Equal("收集5个金币", Label("/UI Root/LevelPausePanel/firstGoalDesc"));
+        float length = Info.Length;
+        Assert.True(length > 0);
+        Run("click /UI Root/LevelPausePanel/RestartBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(0, Info.Length);
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5", "click /UI Root/LevelPausePanel/ExitBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    [Fact]
+    public void PickedAndBoughtItemsRunWithTheirBarsTooFewCandiesAskForAPurchase()
+    {
+        StartRun(3);
+        Run("swipe left");
+        WaitFor(() => RoleRunLogic.m_pIns.InSorbCoin, 12); // the magnet on the left lane
+        Assert.True(Bar(ProgressType.CPMagnet));
+        DismissDialog(); // the first fruit's line
+        WaitFor(() => GameObject.Find("/UI Root/MainPanel/ItemBtns/Shield") != null, 5);
+
+        Run("click /UI Root/MainPanel/ItemBtns/Shield", "wait 0.5"); // none in the bag: the shop offers one
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        Assert.Equal("X2", Label("/UI Root/MainPanel/IPShieldInShop/Gem"));
+        Run("click /UI Root/MainPanel/IPShieldInShop/BuyBtn", "wait 0.5");
+        Assert.True(RoleRunLogic.m_pIns.BeInShield);
+        Assert.True(Bar(ProgressType.PShield));
+        Assert.Equal(1, Gems);
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+
+        Run("click /UI Root/MainPanel/ItemBtns/Dash", "wait 0.5", "click /UI Root/MainPanel/IPDashInShop/BuyBtn", "wait 0.5");
+        Assert.Contains("Billing(9)", Android.GameActivity.Calls);
+        Assert.False(RoleControl.m_pIns.m_bDash);
+        Assert.Equal(1, Gems);
+        Run("click /UI Root/MainPanel/IPDashInShop/ReturnBtn", "wait 0.5");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
     }
 }

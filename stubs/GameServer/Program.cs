@@ -218,10 +218,11 @@ class GameServer
     {
         if (!seasons.TryGetValue(id, out var list))
         {
-            DateTime latest = DateTime.Now < Start(id + 1) ? DateTime.Now : Start(id + 1);
+            // The last regular is a beginner with a small score.
+            DateTime latest = DateTime.Now + Shift < Start(id + 1) ? DateTime.Now + Shift : Start(id + 1);
             seasons[id] = list = regulars.Select(a => new Entry
             {
-                Who = a, Score = rnd.Next(2000, 60000), Role = rnd.Next(1, 9), Lv = rnd.Next(1, 6),
+                Who = a, Score = a == regulars[5] ? rnd.Next(20, 80) : rnd.Next(2000, 60000), Role = rnd.Next(1, 9), Lv = rnd.Next(1, 6),
                 Time = Start(id).AddSeconds(rnd.NextDouble() * (latest - Start(id)).TotalSeconds),
             }).ToList();
         }

@@ -24,6 +24,7 @@ public class MainCameraAnimController : MonoBehaviour
 
 	public void RealyStartGame()
 	{
+		CameraFocus.GameStartTruly = true;
 		GameUIController.m_pIns.RealStartGame();
 	}
 
