@@ -12,6 +12,11 @@ public class ActivityTests : GameTest
         // A player past the tutorial (the tutorial keeps these buttons closed).
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
+        // Today's login award pops up on the home panel once the server's date is in: take it.
+        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 3);
+        Run("wait 0.2");
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
+            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
         Android.GameActivity.Calls.Clear();
     }
 
@@ -37,8 +42,11 @@ public class ActivityTests : GameTest
     public void TheLimitedOffersCountDown()
     {
         // Entering the character panel starts the home panel's one-minute offer; the preference package's packs run out.
-        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 2.5");
-        Assert.Equal("00:[ed3504]57[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
+        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 1.5");
+        int left = int.Parse(InitPanelLogic.m_pIns.OneMinCountDown_lab.text.Substring(11, 2));
+        Assert.InRange(left, 58, 59);
+        Run("wait 2");
+        Assert.Equal("00:[ed3504]" + (left - 2) + "[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
         Run("click /UI Root/CharacterPanel Invoke_OpenIconFacePackage", "wait 1");
         Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }
@@ -64,12 +72,12 @@ public class ActivityTests : GameTest
     }
 }
 
-/// <summary>Weekly and flash activities (J38) on a server whose clock stands at Thursday 19:59:58, just before the
+/// <summary>Weekly and flash activities (J38) on a server whose clock stands at Thursday 19:59:54, just before the
 /// evening's double coins.</summary>
 public class LimitActivityTests : GameTest
 {
     static bool Clock(string time) { Environment.SetEnvironmentVariable("SERVER_TIME", time); return true; }
-    readonly bool m_Clock = Clock("2026-12-10 19:59:58");
+    readonly bool m_Clock = Clock("2026-12-10 19:59:54");
     public LimitActivityTests() : base(true) { Environment.SetEnvironmentVariable("SERVER_TIME", null); }
 
     string[] Rates()
@@ -91,7 +99,7 @@ public class LimitActivityTests : GameTest
 
         // The server's clock passes 20:00 (real time: the activities follow the clock, not the frames).
         var start = DateTime.Now;
-        while (DateTime.Now - start < TimeSpan.FromSeconds(5) && !GameRunningData.m_pIns.m_bIsActivityAwared) { Run("wait 0.1"); System.Threading.Thread.Sleep(50); }
+        while (DateTime.Now - start < TimeSpan.FromSeconds(8) && !GameRunningData.m_pIns.m_bIsActivityAwared) { Run("wait 0.1"); System.Threading.Thread.Sleep(50); }
         Assert.StartsWith("[107ff2]1小时59分钟", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
         Assert.EndsWith("[ff0000]后结束[-]", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
         Assert.Equal(new[] { "X2", "X1" }, Rates());

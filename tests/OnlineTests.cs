@@ -11,6 +11,11 @@ public class OnlineTests : GameTest
         // A player past the tutorial (the tutorial keeps these buttons closed).
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
+        // Today's login award pops up on the home panel once the server's date is in: take it.
+        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 3);
+        Run("wait 0.2");
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
+            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
     }
 
     internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
@@ -203,9 +208,14 @@ public abstract class GrandPrixRunTest : GameTest
     }
 }
 
-/// <summary>The grand prix run (J34): the score goes to the server, the list shows the climb.</summary>
+/// <summary>The grand prix run (J34) on a Thursday evening, in the weekly double coins (J38): the score goes to the server,
+/// the list shows the climb.</summary>
 public class GrandPrixRunTests : GrandPrixRunTest
 {
+    static bool Clock(string time) { System.Environment.SetEnvironmentVariable("SERVER_TIME", time); return true; }
+    readonly bool m_Clock = Clock("2026-12-10 20:30:00");
+    public GrandPrixRunTests() { System.Environment.SetEnvironmentVariable("SERVER_TIME", null); }
+
     [Fact]
     public void AGrandPrixRunSendsTheScoreAndShowsTheRankUp()
     {
@@ -213,6 +223,9 @@ public class GrandPrixRunTests : GrandPrixRunTest
         Assert.True(Singleton<PrixLogic>.Instance.IsInRankModel);
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
+        Assert.Equal("X2", OnlineTests.Text("/UI Root/FinishPanel/CoinAddition_lab"));
+        Assert.Equal("X1", OnlineTests.Text("/UI Root/FinishPanel/GemAddition_lab"));
+        Assert.Null(Log.FirstOrDefault(l => l.StartsWith("Exception")));
 
         // The result panel's button opens the list; the server ranked the score past the beginner (seventh to sixth).
         Run("click /UI Root/FinishPanel/invokeBtn");

@@ -9,15 +9,18 @@ public class RunTests : GameTest
 
     /// <summary>A returning player (saved as the forced tutorial's end saves it), offline: the grand prix offers the endless mode →
     /// the character panel, the first hero → start → the begin items' start.</summary>
-    void StartRun(int gems = 0)
+    void StartRun(int gems = 0, bool diedBefore = false, int gold = 0, string beginItem = null)
     {
         Run("wait 3");
         GameRunningData.m_pIns.UpdateGem(gems);
+        GameRunningData.m_pIns.UpdateGold(gold);
+        if (diedBefore) LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1); // as the first death's tutorial revive saves it
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.SwitchTutorialProgress(TUTORIAL_STAGE.LV_3);
         Host.Start();
         Run("wait 3", "click /UI Root/InitPanel/RankBtn", "wait 0.5", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
         StartFromCharacterPanel("/UI Root/ItemBeginPanel");
+        if (beginItem != null) Run("click /UI Root/ItemBeginPanel/" + beginItem);
         Run("click /UI Root/ItemBeginPanel/StartBtn");
         WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
     }
@@ -56,8 +59,10 @@ public class RunTests : GameTest
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         float z0 = RoleControl.m_pIns.transform.position.z;
         Run("swipe left");
-        // the first fruit ever: a tutorial line holds the run until tapped
-        WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12);
+        DismissDialog(); // the first number ever: a tutorial line holds the run until tapped
+        Run("wait 0.5");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+        WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12); // and the first fruit
         Assert.True(GameObject.Find("/Managers/DialogManager/Dialog(Clone)") != null, "z " + RoleControl.m_pIns.transform.position + " t " + Time.time);
         Run("click /Managers/DialogManager/Dialog(Clone)/Mask", "click /Managers/DialogManager/Dialog(Clone)/Mask", "swipe up", "wait 3", "show /UI Root/MainPanel");
         Assert.True(RoleControl.m_pIns.transform.position.z > z0 + 50, "z " + z0 + " -> " + RoleControl.m_pIns.transform.position.z);
@@ -151,6 +156,7 @@ public class RunTests : GameTest
     {
         StartRun(3);
         Run("swipe left");
+        DismissDialog(); // the first number's line
         WaitFor(() => RoleRunLogic.m_pIns.InSorbCoin, 12); // the magnet on the left lane
         Assert.True(Bar(ProgressType.CPMagnet));
         DismissDialog(); // the first fruit's line
@@ -171,5 +177,71 @@ public class RunTests : GameTest
         Assert.Equal(1, Gems);
         Run("click /UI Root/MainPanel/IPDashInShop/ReturnBtn", "wait 0.5");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
+    }
+
+    [Fact]
+    public void StudyItemsGiveTheirBuffsAndAreCountedTheCountsAreSavedWhenTheRunEnds()
+    {
+        StartRun(0, true);
+        ItemCollectionManager collection = GameRunningData.m_pIns.CollectionManager;
+        int ones = collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount, apples = collection.PersistantCollectionMap[StudyItemType.APPLE_RED].ItemCount;
+        Run("swipe left");
+        DismissDialog(); // a number: +10 score (XML/StudyItems)
+        Assert.Equal("+10", Label("/UI Root/MainPanel/ScoreBuffAnimRoot/BuffTip(Clone)/Value"));
+        Assert.Equal(1, (int)collection.RunningCollectionMap[StudyItemType.ONE]);
+        WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12);
+        int gold = Info.Gold;
+        DismissDialog(); // a red apple: +5 gold
+        Assert.Equal(gold + 5, Info.Gold);
+        Assert.Equal("+5", Label("/UI Root/MainPanel/CoinBuffAnimRoot/BuffTip(Clone)/Value"));
+        Assert.Equal(1, (int)collection.RunningCollectionMap[StudyItemType.APPLE_RED]);
+        Assert.Equal(ones, (int)collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount);
+
+        Run("swipe right"); // into the parked cars
+        RunUntilDead();
+        Run("click " + Tip + "/NoBtn", "wait 1");
+        Assert.Equal(ones + 1, (int)collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount);
+        Host.Start();
+        Run("wait 3");
+        collection = GameRunningData.m_pIns.CollectionManager;
+        Assert.Equal(ones + 1, (int)collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount);
+        Assert.Equal(apples + 1, (int)collection.PersistantCollectionMap[StudyItemType.APPLE_RED].ItemCount);
+    }
+
+    [Fact]
+    public void TheRightLanesTricksSplashMudSlowDownSpeedUpAndThrowTheHeroUp()
+    {
+        StartRun();
+        Run("swipe right");
+        float speed = RoleControl.m_pIns.getRoleSpeed();
+        WaitFor(() => MudTrpLogic.m_pIns != null, 10);
+        Assert.True(MudTrpLogic.m_pIns.MudSprite.gameObject.activeInHierarchy);
+        WaitFor(() => AccelerateTrickLogic.m_pIns.BInAccelerateState, 3); // the decelerate trick
+        Assert.True(RoleControl.m_pIns.getRoleSpeed() < speed);
+        WaitFor(() => RoleControl.m_pIns.getRoleSpeed() > speed * 2, 5); // the accelerate trick
+        Assert.True(AccelerateTrickLogic.m_pIns.BInAccelerateState);
+        WaitFor(() => BounceTrickLogic.m_pIns.BInBounceState, 3);
+        Run("wait 0.5");
+        Assert.True(RoleControl.m_pIns.transform.position.y > 3);
+        Assert.Equal(Info.MaxHP, Info.GetHP());
+    }
+
+    [Fact]
+    public void TheStartPlaneFliesTheHeroOverTheSkyRoadAndLandsAfterItsDistance()
+    {
+        StartRun(0, false, 1200, "IBPlane"); // 1000 gold (XML/Items)
+        Assert.Equal(200, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Run("wait 1");
+        Assert.True(FlyControl.m_pIns.BeInAir);
+        Assert.True(RoleControl.m_pIns.transform.position.y >= SceneBuilder4Plane.SkyHeight);
+        Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("_Plane") && t.position.y == SceneBuilder4Plane.SkyHeight);
+        Assert.True(Bar(ProgressType.BPaperPlane));
+        float length = Info.Length;
+        WaitFor(() => !FlyControl.m_pIns.BeInAir, 10);
+        Assert.True(Info.Length >= length + 250); // the plane's 300 metres, counted from the start
+        Run("wait 1");
+        Assert.True(RoleControl.m_pIns.transform.position.y < 1);
+        Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("_Plane"));
+        Assert.False(Bar(ProgressType.BPaperPlane));
     }
 }

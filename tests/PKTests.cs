@@ -1,0 +1,351 @@
+// PK races against NPCs and the PK lottery wheel (J36–J37), with the server stand-in.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using GameLogicNew.RoleLogicNew;
+
+public class PKTests : GameTest
+{
+    public PKTests() : base(true) { }
+
+    static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+    static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    static PANEL_NAME Panel { get { return UILogic.m_pIns.CurPanelName; } }
+
+    /// <summary>A returning player at home: the season's PK info has come, the tutorial is switched off, today's login award taken.</summary>
+    void Home()
+    {
+        Run("wait 1");
+        WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+        Run("click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial", "click /UI Root/OptionsPanel Invoke_BringInLastPanel", "wait 0.5");
+        WaitFor(() => Panel == PANEL_NAME.DAILYLOG_PANEL, 2);
+        if (Panel == PANEL_NAME.DAILYLOG_PANEL)
+            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+    }
+
+    /// <summary>Registers with the random name the server offers.</summary>
+    void Register()
+    {
+        WaitFor(() => Text("/UI Root/RegistPanel/NameInput/Name") != "", 5);
+        Run("click /UI Root/RegistPanel/RegistBtn");
+    }
+
+    /// <summary>PK from home: the season is on, so the player registers first; the first visit must see the lottery.</summary>
+    void OpenPK()
+    {
+        Home();
+        Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, Panel);
+        Register();
+        WaitFor(() => Panel == PANEL_NAME.PKENTERANCEPANEL, 5);
+        Assert.True(PKEntrancePanelLogic.m_pIns.forceIntoLotery);
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.2");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Run("click /UI Root/PKEntrancePanel/enterPKLotteryBtnObj", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKLOTTERY_PANEL, Panel);
+        Run("click /UI Root/PKLotteryPanel/ReturnBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+    }
+
+    const string Dialog = "/Managers/DialogManager/Dialog(Clone)", Revive = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)", Contrast = "/UI Root/PKContrastPanel";
+    static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+    /// <summary>From the bracket: the first turn chooses the role and starts (a locked hero or suit on show is offered first, "no" runs on), later turns start at once. Then the countdown.</summary>
+    void StartRace()
+    {
+        Run("click /UI Root/PKTreeViewPanel/BigBtn", "wait 0.5");
+        if (PKRunningLogic.m_pIns.TurnID == 4)
+        {
+            Assert.Equal(PANEL_NAME.CHARACTER_PANEL, Panel);
+            Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.5");
+            foreach (string tip in new[] { "BuyNewHeroTip", "BuyNewSuitTip" })
+                if (Shown("/UI Root/PopPackage/" + tip + "(Clone)"))
+                    Run("click /UI Root/PopPackage/" + tip + "(Clone)/NoBtn", "wait 0.5");
+        }
+        Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, Panel);
+        Run("click /UI Root/ItemBeginPanel/StartBtn", "wait 0.5");
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 6);
+    }
+
+    /// <summary>Runs on; the first fruit or number picked up stops the race with a tutorial line, read through.</summary>
+    void Play(float seconds)
+    {
+        for (float t = 0; t < seconds; t += 0.5f)
+        {
+            Run("wait 0.5");
+            if (Shown(Dialog)) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+        }
+    }
+
+    /// <summary>What an obstacle does to the hero: all his HP.</summary>
+    static void HitHero() { RoleControl.m_pIns.PlayHurtAnim(((CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo).GetHP()); }
+
+    /// <summary>What thrown weapons and obstacles do to the rival: all its HP. At 0 it is out and the player wins the turn.</summary>
+    static void KnockOutRival()
+    {
+        PKControl ctrl = PKLogic.m_pIns.CurNPCMap[PKLogic.m_pIns.NPCType].NPC4ThisTurn.GetComponent<PKControl>();
+        ctrl.BeAttack(ctrl.CurPropety.NPCHP);
+    }
+
+    void AssertBracketShows(PKHistory.TurnRecord rec)
+    {
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        Assert.Equal(IconTool.GetRoleIconName(rec.NPCType), GameObject.Find("/UI Root/PKTreeViewPanel/NPC4/RoleIconTex").GetComponent<UISprite>().spriteName);
+        Assert.Equal(PKLogic.m_pIns.GetThemeInfo(PKRunningLogic.m_pIns.ThemeID).Desc, Text("/UI Root/PKTreeViewPanel/GoalDesc"));
+        Assert.Equal("x" + PKLogic.m_pIns.GetAward(1, 1, true)[0].Split(':')[1], Text("/UI Root/PKTreeViewPanel/Award1/Txt"));
+    }
+
+    [Fact]
+    public void RoomsTakeTheFeeOrTheFreeEntryAndTheRoundIsSavedAcrossARestart()
+    {
+        OpenPK();
+        // room 2 costs 2000 gold: too little is refused
+        GameRunningData.m_pIns.UpdateGold(1999 - Gold);
+        Run("click /UI Root/PKEntrancePanel/Room2/NormalBtn", "wait 0.2");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal(1999, Gold);
+        // room 1: today's first entry is free; turn 4 against a rival from XML/PKNPC, saved
+        Assert.True(GameObject.Find("/UI Root/PKEntrancePanel/Room1/FirstFree").activeSelf);
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 1");
+        Assert.Equal(1999, Gold);
+        Assert.Equal(4, PKRunningLogic.m_pIns.TurnID);
+        PKHistory.TurnRecord rec = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4];
+        Assert.Equal(PKLogic.m_pIns.ComputeNPCLevel(1, 4, GameRunningData.m_pIns.CurHeroInfo.RoleRunningInfoObj.GetPropertyCurLevel(RolePropertyType.HP)), rec.NPCLevel);
+        AssertBracketShows(rec);
+        Assert.Equal("选择角色", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
+        // leaving asks first; yes goes home
+        Run("click /UI Root/PKTreeViewPanel/ReturnBtn", "wait 0.2");
+        Assert.True(GameObject.Find("/UI Root/PopPackage/PKExitTip(Clone)").activeSelf);
+        Run("click /UI Root/PopPackage/PKExitTip(Clone)/OKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
+
+        // the game starts again: the saved round is offered and resumed with the same rival
+        Host.Start();
+        Run("wait 1");
+        WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+        Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal("（已保存的锦标赛进度：第一轮）", Text("/UI Root/PopPackage/PKArchiveTip(Clone)/ArchiveTxt"));
+        Run("click /UI Root/PopPackage/PKArchiveTip(Clone)/ContinueBtn", "wait 1");
+        Assert.Equal(rec.NPCType, PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4].NPCType);
+        AssertBracketShows(rec);
+    }
+
+    [Fact]
+    public void GivingUpTakesTheAwardsReachedAndClearsTheRound()
+    {
+        OpenPK();
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5", "click /UI Root/PKTreeViewPanel/ReturnBtn", "wait 0.2",
+            "click /UI Root/PopPackage/PKExitTip(Clone)/OKBtn", "wait 0.5", "click /UI Root/InitPanel/PKBtn", "wait 0.5");
+        Run("click /UI Root/PopPackage/PKArchiveTip(Clone)/GiveUpBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
+        Assert.Equal("16强", Text("/UI Root/PKLoseOrGiveUpPanel/AchievementTxt"));
+        Assert.False(GameObject.Find("/UI Root/PKLoseOrGiveUpPanel/Tour1") != null); // turn 4 lost: nothing reached yet
+        Assert.Equal("X" + PKLogic.m_pIns.GetAward(1, 4, true)[0].Split(':')[1], Text("/UI Root/PKLoseOrGiveUpPanel/This1/Txt"));
+        Assert.Equal("200", Text("/UI Root/PKLoseOrGiveUpPanel/AgainCostTxt"));
+        int gold = Gold;
+        Run("click /UI Root/PKLoseOrGiveUpPanel/RestartPKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal(gold, Gold);
+        Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
+        Assert.False(LocalInfoLogic.m_pIns.HasKey("PKCurModelID"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/PKArchiveTip(Clone)"));
+        // the free entry is used up: now room 1 costs its 500 gold
+        GameRunningData.m_pIns.UpdateGold(600 - Gold);
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        Assert.Equal(100, Gold);
+    }
+
+    [Fact]
+    public void ARivalOutOfHPLosesTheTurnAndTheNextTurnRacesANewRival()
+    {
+        OpenPK();
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5");
+        StartRace();
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, Panel);
+        PKHistory.TurnRecord rec = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4];
+        PKCurNPC npc = PKLogic.m_pIns.CurNPCMap[rec.NPCType];
+        PKControl ctrl = npc.NPC4ThisTurn.GetComponent<PKControl>();
+        Assert.Equal("Role" + (int)rec.NPCType + "(Clone)", npc.NPC4ThisTurn.name);
+        Assert.Equal(PKLogic.m_pIns.NPCConfigInfo.GetNPCPro(rec.NPCLevel, rec.NPCType).NPCHP, ctrl.CurPropety.NPCHP);
+        float z = npc.NPC4ThisTurn.transform.position.z;
+        Play(1);
+        Assert.True(npc.NPC4ThisTurn.transform.position.z > z + 5);
+        Assert.True(npc.CurStatisticsInfo.Length > 0);
+        KnockOutRival();
+        Run("wait 0.5");
+        Assert.Equal("对手的血量已经降为0，\n无法继续比赛", Text("/UI Root/PopPackage/PKEndTip(Clone)/gameOverDesc"));
+        Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
+        // the result: a knock-out wins whatever the theme's count
+        Run("click /UI Root/PopPackage/PKEndTip(Clone)/OKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
+        Assert.True(Shown(Contrast + "/PlayerItem/WinRoot") && Shown(Contrast + "/NPCItem/LoseRoot") && Shown(Contrast + "/NPCItem/OneDeathObj"));
+        Assert.Equal(PKLogic.m_pIns.GetThemeInfo(PKRunningLogic.m_pIns.ThemeID).Name, Text(Contrast + "/PlayerItem/GoalName"));
+        Assert.False(Shown(Contrast + "/AgainBtn"));
+        Assert.True(PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4].Success);
+        // on to the next turn: a rival not met yet, the longer road of turn 3
+        Run("click " + Contrast + "/ContinueBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        Assert.Equal(3, PKRunningLogic.m_pIns.TurnID);
+        Assert.Equal(3, LocalInfoLogic.m_pIns.GetInt("PKCurTurnID", 0));
+        PKHistory.TurnRecord next = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[3];
+        Assert.NotEqual(rec.NPCType, next.NPCType);
+        Assert.Equal("开始比赛", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
+        StartRace();
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, Panel);
+        Assert.Equal(next.NPCType, PKLogic.m_pIns.NPCType);
+        Assert.True(PKLogic.m_pIns.CurNPCMap[next.NPCType].NPC4ThisTurn.activeSelf);
+        Assert.Equal(1800, PKRunningLogic.m_pIns.EndPointDis); // XML/PKNPC, room 1 turn 3
+    }
+
+    [Fact]
+    public void ADeadHeroIsRevivedFreeOnceThenTheTurnIsLost()
+    {
+        OpenPK();
+        Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5");
+        StartRace();
+        Play(1);
+        // the first death ever: mother's line, then a free revive that must be taken
+        HitHero();
+        Run("wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal("别灰心，妈妈帮你把血加满，原地复活！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "wait 0.5");
+        Assert.Equal("免费复活", Text(Revive + "/FreeReadVideo_TitleTxt"));
+        Run("click " + Revive + "/NoBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, Panel);
+        Run("click " + Revive + "/ReviveBtn", "wait 0.5");
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        CurStatistics info = (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo;
+        Assert.Equal(info.MaxHP, info.GetHP());
+        Play(8); // the countdown, then a short while unhurt
+        // dead again: no more free revive; giving up loses the turn
+        HitHero();
+        Run("wait 1.5");
+        Assert.False(Shown(Dialog));
+        Run("click " + Revive + "/NoBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
+        Assert.True(Shown(Contrast + "/PlayerItem/LoseRoot") && Shown(Contrast + "/NPCItem/WinRoot") && Shown(Contrast + "/PlayerItem/OneDeathObj"));
+        Assert.Equal("200", Text(Contrast + "/AgainBtn/AgainCostTxt"));
+        Assert.False(PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4].Success);
+        // replaying the turn costs 200 gold: too little is refused
+        GameRunningData.m_pIns.UpdateGold(199 - Gold);
+        Run("click " + Contrast + "/AgainBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
+        Assert.Equal(199, Gold);
+        // going on: lost in the round of 16; turn 4 has no consolation award
+        Run("click " + Contrast + "/ContinueBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
+        Assert.Equal("16强", Text("/UI Root/PKLoseOrGiveUpPanel/AchievementTxt"));
+        Assert.False(Shown("/UI Root/PKLoseOrGiveUpPanel/Tour1"));
+        Run("click /UI Root/PKLoseOrGiveUpPanel/RestartPKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal(199, Gold);
+        Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
+    }
+
+    [Fact]
+    public void WinningTheFinalCrownsTheChampion()
+    {
+        Home();
+        // saved: room 1, turns 4 to 2 won, the final against Role4 to run
+        LocalInfoLogic.m_pIns.SetString("PKHistory", "4,1,1,1,1;3,1,2,1,1;2,1,3,1,1;1,1,4,1,0;");
+        LocalInfoLogic.m_pIns.SetInt("PKCurModelID", 1);
+        LocalInfoLogic.m_pIns.SetInt("PKCurTurnID", 1);
+        LocalInfoLogic.m_pIns.SetInt("PKCurThemeID", 2);
+        Host.Start();
+        Run("wait 1");
+        WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+        Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
+        Register();
+        WaitFor(() => Shown("/UI Root/PopPackage/PKArchiveTip(Clone)"), 5);
+        Run("click /UI Root/PopPackage/PKArchiveTip(Clone)/ContinueBtn", "wait 1");
+        Assert.Equal("开始比赛", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
+        StartRace();
+        Assert.Equal(PKNPCType.Role4, PKLogic.m_pIns.NPCType);
+        Play(1);
+        KnockOutRival();
+        int gold = Gold, cu = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu);
+        string[] awards = PKLogic.m_pIns.GetAward(1, 1, true); // Coin:1000;Cu:2 while the season is on
+        Run("wait 0.5", "click /UI Root/PopPackage/PKEndTip(Clone)/OKBtn", "wait 0.5", "click " + Contrast + "/ContinueBtn", "wait 2");
+        Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
+        Assert.Equal("X" + awards[0].Split(':')[1], Text("/UI Root/PKChampionPanel/Award1/Txt"));
+        Assert.Equal(gold + int.Parse(awards[0].Split(':')[1]), Gold);
+        Assert.Equal(cu + int.Parse(awards[1].Split(':')[1]), PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu));
+        Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
+    }
+
+    [Fact]
+    public void ASavedChampionshipGrantsTheChampionsAwardsOnce()
+    {
+        Home();
+        // saved: room 3, turns 4 to 1 all won
+        LocalInfoLogic.m_pIns.SetString("PKHistory", "4,1,1,1,1;3,1,2,2,1;2,1,3,2,1;1,1,4,3,1;");
+        LocalInfoLogic.m_pIns.SetInt("PKCurModelID", 3);
+        LocalInfoLogic.m_pIns.SetInt("PKCurTurnID", 1);
+        Host.Start();
+        Run("wait 1");
+        WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+        int gem = Gem, au = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Au);
+        string[] awards = PKLogic.m_pIns.GetAward(3, 1, true); // Gem:20;Au:2 while the season is on
+        Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
+        Register();
+        WaitFor(() => Panel == PANEL_NAME.PKCHAMPIONPANEL, 5);
+        Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
+        Assert.Equal("X" + awards[0].Split(':')[1], Text("/UI Root/PKChampionPanel/Award1/Txt"));
+        Assert.Equal(gem + int.Parse(awards[0].Split(':')[1]), Gem);
+        Assert.Equal(au + int.Parse(awards[1].Split(':')[1]), PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Au));
+        Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
+        Run("click /UI Root/PKChampionPanel/RestartBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal(gem + int.Parse(awards[0].Split(':')[1]), Gem);
+    }
+
+    [Fact]
+    public void TheWheelDrawsOnTheServerWithATicketOrCandy()
+    {
+        OpenPK();
+        Run("click /UI Root/PKEntrancePanel/enterPKLotteryBtnObj", "wait 0.5", "click /UI Root/PKLotteryPanel/CuBtn");
+        Wheel cu = PKLotteryManager.Instance.WheelMap[TICKET_TYPE.Cu];
+        Assert.Equal("UI_Turntable Copper", GameObject.Find("/UI Root/PKLotteryPanel/TurntableBigSpr").GetComponent<UISprite>().spriteName);
+        Assert.Equal(12, GameObject.Find("/UI Root/PKLotteryPanel/Wheel/Center").transform.childCount);
+        Assert.Equal("1", Text("/UI Root/PKLotteryPanel/TotalLerreryTxt"));
+        Assert.Equal("5", Text("/UI Root/PKLotteryPanel/RemainTxt"));
+
+        // no network: the draw fails and costs nothing
+        string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+        Environment.SetEnvironmentVariable("GAME_SERVER", "http://127.0.0.1:9");
+        Run("click /UI Root/PKLotteryPanel/LotteryBtn");
+        WaitFor(() => GameObject.Find("/UI Root/PopPackage/NotWinAPriceTip(Clone)") != null, 5);
+        Assert.Equal("咦，网络好像有问题？快去更换信号通畅的网络吧！", Text("/UI Root/PopPackage/NotWinAPriceTip(Clone)/noPriceTxt"));
+        Assert.Equal(1, PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu));
+        Environment.SetEnvironmentVariable("GAME_SERVER", server);
+        Run("click /UI Root/PopPackage/NotWinAPriceTip(Clone)/CloseBtn");
+
+        // the ticket: the server draws, the award comes by mail
+        Run("click /UI Root/PKLotteryPanel/LotteryBtn");
+        WaitFor(() => GameObject.Find("/UI Root/PopPackage/WinAPriceTip(Clone)") != null, 12);
+        Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("Cu_All", -1));
+        Assert.Equal(4, LocalInfoLogic.m_pIns.GetInt("Cu_Allowed", -1));
+        string count = Text("/UI Root/PopPackage/WinAPriceTip(Clone)/awardCountTxt");
+        Assert.Contains(cu.AwardLst, a => !a.IsMultiAward && "x" + a.AwardContent.Split(':')[1] == count || a.IsMultiAward && count == "x1");
+        Run("click /UI Root/PopPackage/WinAPriceTip(Clone)/GotoMailBtn");
+        WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Any(m => m.Title == "PK赛转盘奖励"), 5);
+
+        // no ticket left: candy pays, if there is enough
+        Run("click /UI Root/MailPanel Invoke_Return", "wait 0.5");
+        Run("click /UI Root/PKLotteryPanel/LotteryBtn");
+        Assert.True(GameObject.Find("/UI Root/PKLotteryPanel/NeedUseCandyPop") != null);
+        Assert.Equal("x" + TICKET_TYPE.Cu.GetTicketPrice().CurrencyValue, Text("/UI Root/PKLotteryPanel/NeedUseCandyPop/NeedCandyNumber"));
+        GameRunningData.m_pIns.UpdateGem(-Gem);
+        Run("click /UI Root/PKLotteryPanel/NeedUseCandyPop/OKBtn", "wait 0.5");
+        Assert.Equal(4, PKLotteryManager.Instance.GetPKLotteryRemainNumber(TICKET_TYPE.Cu));
+        GameRunningData.m_pIns.UpdateGem(7);
+        Run("click /UI Root/PKLotteryPanel/LotteryBtn", "click /UI Root/PKLotteryPanel/NeedUseCandyPop/OKBtn");
+        Assert.Equal(7 - (int)TICKET_TYPE.Cu.GetTicketPrice().CurrencyValue, Gem);
+        WaitFor(() => PKLotteryManager.Instance.GetPKLotteryRemainNumber(TICKET_TYPE.Cu) == 3, 5);
+        Assert.Equal(0, (int)PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu));
+    }
+}
