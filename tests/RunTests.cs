@@ -9,9 +9,10 @@ public class RunTests : GameTest
 
     /// <summary>A returning player (saved as the forced tutorial's end saves it), offline: the grand prix offers the endless mode →
     /// the character panel, the first hero → start → the begin items' start.</summary>
-    void StartRun(int gems = 0, bool diedBefore = false, int gold = 0, string beginItem = null)
+    void StartRun(int gems = 0, bool diedBefore = false, int gold = 0, string beginItem = null, System.Action saved = null)
     {
         Run("wait 3");
+        if (saved != null) saved();
         GameRunningData.m_pIns.UpdateGem(gems);
         GameRunningData.m_pIns.UpdateGold(gold);
         if (diedBefore) LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1); // as the first death's tutorial revive saves it
@@ -63,9 +64,9 @@ public class RunTests : GameTest
         Run("wait 0.5");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
         WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12); // and the first fruit
-        Assert.True(GameObject.Find("/Managers/DialogManager/Dialog(Clone)") != null, "z " + RoleControl.m_pIns.transform.position + " t " + Time.time);
-        Run("click /Managers/DialogManager/Dialog(Clone)/Mask", "click /Managers/DialogManager/Dialog(Clone)/Mask", "swipe up", "wait 3", "show /UI Root/MainPanel");
-        Assert.True(RoleControl.m_pIns.transform.position.z > z0 + 50, "z " + z0 + " -> " + RoleControl.m_pIns.transform.position.z);
+        Assert.NotNull(GameObject.Find(Dialog));
+        Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "swipe up", "wait 3", "show /UI Root/MainPanel");
+        Assert.True(RoleControl.m_pIns.transform.position.z > z0 + 50);
         Assert.Equal(ROW_TYPE.LEFT, RoleControl.m_pIns.CurRowType);
         Assert.True(SceneBuilder.m_pIns.m_RoadNum >= 3);
         Assert.True(SpeedManager.m_pIns.speed > SpeedManager.MIN_SPEED);
@@ -92,7 +93,7 @@ public class RunTests : GameTest
         float z = RoleControl.m_pIns.transform.position.z;
         Run("wait 3");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
-        Assert.True(RoleControl.m_pIns.transform.position.z > z + 5, z + " -> " + RoleControl.m_pIns.transform.position.z);
+        Assert.True(RoleControl.m_pIns.transform.position.z > z + 5);
 
         // the next death: the revive is sold; unpaid, the hero stays dead
         RunUntilDead();
@@ -209,7 +210,7 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void TheRightLanesTricksSplashMudSlowDownSpeedUpAndThrowTheHeroUp()
+    public void TheRightLanesTricksSplashMudSlowDownSpeedUpAndThrowTheHeroUpAHenByTheRoadIsKnockedOff()
     {
         StartRun();
         Run("swipe right");
@@ -218,12 +219,17 @@ public class RunTests : GameTest
         Assert.True(MudTrpLogic.m_pIns.MudSprite.gameObject.activeInHierarchy);
         WaitFor(() => AccelerateTrickLogic.m_pIns.BInAccelerateState, 3); // the decelerate trick
         Assert.True(RoleControl.m_pIns.getRoleSpeed() < speed);
+        WaitFor(() => Info.MonsterKill > 0, 5); // the hen standing by the road flies off
+        Assert.Equal(1, Info.MonsterKill);
+        Assert.True(Object.FindObjectOfType<RoadMonsterType3>().isFlayAway);
         WaitFor(() => RoleControl.m_pIns.getRoleSpeed() > speed * 2, 5); // the accelerate trick
         Assert.True(AccelerateTrickLogic.m_pIns.BInAccelerateState);
         WaitFor(() => BounceTrickLogic.m_pIns.BInBounceState, 3);
         Run("wait 0.5");
         Assert.True(RoleControl.m_pIns.transform.position.y > 3);
         Assert.Equal(Info.MaxHP, Info.GetHP());
+        string exception = Log.FirstOrDefault(l => l.StartsWith("Exception"));
+        Assert.True(exception == null, exception);
     }
 
     [Fact]
@@ -243,5 +249,38 @@ public class RunTests : GameTest
         Assert.True(RoleControl.m_pIns.transform.position.y < 1);
         Assert.DoesNotContain(Object.FindObjectsOfType<Transform>(), t => t.name.EndsWith("_Plane"));
         Assert.False(Bar(ProgressType.BPaperPlane));
+    }
+
+    [Fact]
+    public void AVipRevivesFreeThenTheDailyQuizRevivesOnARightAnswerThenTheReviveIsSold()
+    {
+        // a VIP 1 player after the day's refresh: one free revive (CSV/VIP) and one quiz revive, as they are saved
+        StartRun(0, true, 0, null, () =>
+        {
+            LocalInfoLogic.m_pIns.SetInt("CurVipLevel", 1);
+            LocalInfoLogic.m_pIns.SetInt("FreeReviveCount", 1);
+            LocalInfoLogic.m_pIns.SetInt("ReviveAnswerChance", 1);
+        });
+        RunUntilDead();
+        Assert.Equal("VIP免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("1", Label(Tip + "/VipReliveTimes_Text"));
+        Run("click " + Tip + "/ReviveBtn", "wait 0.5");
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        Assert.Equal(0, Singleton<VipRunningData>.Instance.FreeReviveCount);
+
+        RunUntilDead();
+        Assert.Equal("答对题目,免费复活！", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Run("click " + Tip + "/ReviveBtn", "wait 0.5");
+        Assert.Equal(0, GamePlayerPrefsData.Instance.ReviveAnswerChance);
+        PreWarQuesOptionsLogic right = Object.FindObjectsOfType<PreWarQuesOptionsLogic>().First(o => o.thisOptionIsRight);
+        Run("click /UI Root/PreAnswerPanel/PreWarAnsPanel/" + right.ThisOption, "wait 2.5");
+        Assert.False(RoleControl.m_pIns.m_bDead);
+
+        RunUntilDead();
+        Assert.Equal("购买0.1元礼包，免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Host.Start(); // both used up until the next day
+        Run("wait 3");
+        Assert.False(Singleton<VipRunningData>.Instance.CanRevive());
+        Assert.Equal(0, GamePlayerPrefsData.Instance.ReviveAnswerChance);
     }
 }

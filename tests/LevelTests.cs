@@ -1,0 +1,213 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// Level mode (J12-J15): the level map from LevelConfig and saved progress, level runs to the finish panel, the boss
+// level, the NPC rival level, the first-run tutorial and its dialogs.
+public class LevelTests : GameTest
+{
+    const string Map = "/UI Root/LevelChoicePanel/Map/";
+    const string Dialog = "/Managers/DialogManager/Dialog(Clone)";
+
+    string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    bool Shown(string path) { return GameObject.Find(path) != null; }
+
+    /// <summary>Home → options (tutorial off) → character panel → start: the level map.</summary>
+    void OpenLevelMap()
+    {
+        Run("wait 3", "click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial",
+            "click /UI Root/OptionsPanel Invoke_BringInLastPanel", "wait 0.5");
+        StartFromCharacterPanel();
+    }
+
+    /// <summary>The character panel's start; a press that offers a locked hero or suit first is followed by another, as a player does.</summary>
+    void StartFromCharacterPanel()
+    {
+        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5", "click /UI Root/CharacterPanel Invoke_StartGame", "wait 1");
+        for (int i = 0; i < 3 && !Shown("/UI Root/LevelChoicePanel"); i++) Run("click /UI Root/CharacterPanel Invoke_StartGame", "wait 1");
+    }
+
+    /// <summary>A returning player who has passed the levels before the given one (saved as the game saves them), started again.</summary>
+    void StartAfterPassing(int level)
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        LocalInfoLogic.m_pIns.SetInt("LevelProgress", level - 1);
+        LocalInfoLogic.m_pIns.SetInt("Lv_" + (level - 1) + "_LevelStar", (int)STAR_TYPE.STAR_1);
+        Host.Start();
+        Run("wait 3");
+        StartFromCharacterPanel();
+    }
+
+    /// <summary>Runs the level as a player: jumps now and then, reads the one-time dialogs, steps aside from an obstacle or a bomb's mark on the hero's lane.</summary>
+    void RunLevel(int jumps, float seconds, Func<bool> done)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.5f)
+        {
+            Run("wait 0.5");
+            if (done()) break;
+            Vector3 hero = RoleControl.m_pIns.transform.position;
+            bool ahead = false; // a bomb's mark or an obstacle on the hero's lane just ahead
+            foreach (Transform t2 in UnityEngine.Object.FindObjectsOfType<Transform>())
+                if ((t2.name == "DropTip(Clone)" || t2.GetComponent<ObstacleBase>() != null) && t2.gameObject.activeInHierarchy
+                    && Mathf.Abs(t2.position.x - hero.x) < 1.5f && t2.position.z > hero.z && t2.position.z < hero.z + 25) ahead = true;
+            if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+            else if (ahead) Run(hero.x < 0 ? "swipe right" : "swipe left");
+            else if (jumps > 0 && t > 5 && t % 1 == 0) { Run("swipe up"); jumps--; }
+        }
+    }
+
+    [Fact]
+    public void LevelOneFromTheMapEndsOnTheWinSideSavesItsStarsAndOpensLevelTwo()
+    {
+        OpenLevelMap();
+        Assert.Equal("1", Text(Map + "Level1/LevelBtn(Clone)/levelIndex"));
+        Assert.Equal("", Text(Map + "Level5/LevelBtn(Clone)/levelIndex")); // the boss level shows its boss icon instead
+        Assert.Equal("Boss_Huanxiong", GameObject.Find(Map + "Level5/LevelBtn(Clone)/BossIcon(Clone)/bossIcon").GetComponent<UISprite>().spriteName);
+
+        Run("click " + Map + "Level2/LevelBtn(Clone)", "wait 0.5"); // not reached yet: nothing opens
+        Assert.False(Shown("/UI Root/LevelInfoPanel"));
+        Run("click " + Map + "Level1/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("快乐出发", Text("/UI Root/LevelInfoPanel/levelName"));
+        Assert.Equal("收集5个金币", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+        Assert.Equal("跳跃1次", Text("/UI Root/LevelInfoPanel/secondGoalDesc"));
+        Assert.Equal("跳跃2次", Text("/UI Root/LevelInfoPanel/thirdGoalDesc"));
+
+        Run("click /UI Root/LevelInfoPanel/ItemHP/Frame"); // a begin item costs 5 gems (CSV/LevelIBItemConfig): with none it is not taken
+        Assert.Equal("开局多一格血", Text("/UI Root/LevelInfoPanel/ItemHP/itemDesc"));
+        Assert.Equal("UI_Ordinary frame", GameObject.Find("/UI Root/LevelInfoPanel/ItemHP/Frame").GetComponent<UISprite>().spriteName);
+        Assert.Equal(0, Singleton<LevelIBItemManager>.Instance.GetItemSurplusNumber(LEVEL_IB_ITEM.EX_HP));
+
+        Run("click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 2");
+        LevelRunningInfo info = LevelStatistic.m_pIns.CurLevelRunningInfo;
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.False(Shown("/UI Root/LevelFinishPanel/Lose"));
+        Assert.Equal("快乐出发", Text("/UI Root/LevelFinishPanel/Win/LevelName"));
+        Assert.Equal(RoleRunLogic.m_pIns.CurStatisticsInfo.Gold.ToString(), Text("/UI Root/LevelFinishPanel/Win/Coin"));
+        Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, info.LevelStar); // 5 coins, 1 and 2 jumps
+        Assert.Equal("Icon_Star Big", GameObject.Find("/UI Root/LevelFinishPanel/Win/Star3").GetComponent<UISprite>().spriteName);
+        Assert.Equal("钻石宝箱", Text("/UI Root/LevelFinishPanel/Win/BoxName")); // CSV/LevelRewards: level 1, 3 stars, first pass
+        Assert.Equal((int)info.LevelStar, LocalInfoLogic.m_pIns.GetInt("Lv_1_LevelStar", 0));
+        Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+        // the first star's animation ends in LevelStarAnim.HideThis: the star box gets a star unless it is still timing
+        Assert.False(Shown("/UI Root/LevelFinishPanel/Win/Star1"));
+        Assert.Equal(Singleton<DailyBoxData>.Instance.CurDailyBoxStar.CouldGetStar() ? 1 : 0, (int)Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.CurStar);
+
+        Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 1", "click " + Map + "Level2/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("数字乐园", Text("/UI Root/LevelInfoPanel/levelName"));
+    }
+
+    [Fact]
+    public void BossLevelSpawnsTheWolfWhoseTimeRunsOutIntoTheTimeUpTipAndTheFailSide()
+    {
+        StartAfterPassing(5);
+        Run("click " + Map + "Level5/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("灰太狼来了", Text("/UI Root/LevelInfoPanel/levelName"));
+        Assert.Equal("打败灰太狼", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+
+        Run("click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(0, 15, () => LevelBossManager.Instance.CurLevelBoss != null);
+        Character boss = LevelBossManager.Instance.CurLevelBoss;
+        Assert.Equal("Wolf", boss.LevelBossData.ModelName);
+        Assert.Equal(300, boss.MaxHealth); // LevelConfig's boss healths 100;100;100
+        Assert.True(Shown("/UI Root/MainPanel/BossView/HP"));
+        Assert.Equal("10S", Text("/UI Root/MainPanel/LevelStars/Desc1"));
+        float side = 0;
+        RunLevel(0, 12, () => { side = Math.Max(side, Mathf.Abs(boss.transform.position.x)); return LevelStatistic.m_pIns.BeatTime > 8.5f; });
+        Assert.True(side > 1); // its AI rows (CSV/LevelBossAI) make it change lanes
+        Assert.Equal((10 - (int)LevelStatistic.m_pIns.BeatTime) + "s", Text("/UI Root/MainPanel/bossTimeTxt"));
+        Assert.Equal(STAR_TYPE.STAR_1, LevelStatistic.m_pIns.CurLevelStarStatus); // the 8 s and 6 s stars are gone
+
+        RunLevel(0, 8, () => Shown("/UI Root/PopPackage/LevelTimeUpTip(Clone)"));
+        Assert.Equal("10秒", Text("/UI Root/PopPackage/LevelTimeUpTip(Clone)/Time"));
+        Run("click /UI Root/PopPackage/LevelTimeUpTip(Clone)/OKBtn", "wait 1");
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Lose"));
+        Assert.False(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.Equal("10S内\n打败BOSS", Text("/UI Root/LevelFinishPanel/Lose/BossGoal"));
+        Assert.Equal("ICON_ Huanxiong", GameObject.Find("/UI Root/LevelFinishPanel/Lose/BossIcon").GetComponent<UISprite>().spriteName);
+        Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("Lv_5_LevelStar", 0));
+    }
+
+    [Fact]
+    public void NpcLevelRacesTheRivalAndReachingTheLineFirstWinsTheLevel()
+    {
+        StartAfterPassing(4);
+        Run("click " + Map + "Level4/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("比大头儿子先到终点", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+
+        Run("click /UI Root/LevelInfoPanel/StartBtn", "wait 1");
+        PKControl rival = Singleton<LevelNPCLogic>.Instance.CurNPCControl;
+        Assert.Equal(PKNPCType.Role1, rival.CurNPCType); // CSV/LevelNPCConfig's rival of level 4
+        Assert.Equal("Head_Son", GameObject.Find("/UI Root/MainPanel/npcIcon").GetComponent<UISprite>().spriteName);
+        float z0 = rival.transform.position.z;
+        RunLevel(0, 5, () => false);
+        Assert.True(rival.transform.position.z > z0 + 30); // it races along the road
+
+        RunLevel(0, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 1");
+        Assert.Equal(LEVEL_FINISH_STATE.WIN, Singleton<LevelFinishLogic>.Instance.RoleWinFlag);
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.True((LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar & STAR_TYPE.STAR_1) == STAR_TYPE.STAR_1); // ahead of the rival
+        Assert.Equal(4, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+    }
+
+    [Fact]
+    public void FreshSaveStartsTheStoryThenTheFirstLevelTeachesLanesJumpsGoalsAndOpensItsBox()
+    {
+        Run("wait 3", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5");
+        Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
+        Assert.False(Shown("/UI Root/CharacterPanel")); // the tutorial's story opens instead
+        Assert.Equal("爸爸，", Text(Dialog + "/Content")); // CSV/TutorialLv0, letter by letter
+        Run("click " + Dialog + "/Mask"); // shows the whole line
+        Assert.Equal("爸爸，乐园里要举办跑酷大赛啦！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "click " + Dialog + "/Mask"); // next line, whole, next, whole
+        Assert.Equal("路上小心，比赛马上就要开始了！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "wait 4"); // the story's third line starts level 1
+        Assert.True(Singleton<LevelTargetManager>.Instance.IsInLevelModel);
+        Assert.Equal(1, Singleton<LevelRoadConfigManager>.Instance.CurLevelId);
+        Assert.Equal("欢迎来到乐园跑酷大赛！", Text(Dialog + "/Content")); // after the camera's fly-in
+        for (int i = 0; i < 3; i++) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+        Assert.Equal(TUTORIAL_STAGE.LV_1, Singleton<TutorialControl>.Instance.TutorialProgress);
+        Assert.Equal((int)TUTORIAL_STAGE.LV_1, LocalInfoLogic.m_pIns.GetInt("TutorialProgress", -1));
+
+        // the run stops at each arrow until the player does what it shows
+        bool left = false, right = false, up = false;
+        for (float t = 0; t < 30 && !Shown(Dialog + "/Mask"); t += 0.5f)
+        {
+            Run("wait 0.5");
+            if (Shown("/Managers/TutorialManager/SwitchRoad/LeftArrow") && TutorialSwitchRoad.LeftTutorialFlag) { left = true; Run("swipe left"); }
+            else if (Shown("/Managers/TutorialManager/SwitchRoad/RightArrow") && TutorialSwitchRoad.RightTutorialFlag) { right = true; Run("swipe right"); }
+            else if (Shown("/Managers/TutorialManager/Jump/UpArrow") && TutorialJump.JumpTutorialFlag) { up = true; Assert.True(GameUIController.m_pIns.m_PauseGame); Run("swipe up"); }
+        }
+        Assert.True(left && right && up);
+        Assert.True(RoleControl.MoveLeftTutorialFinishFlag && RoleControl.MoveRightTutorialFinishFlag && RoleControl.JumpTutorialFinishFlag);
+        // then the level's goals are explained, the game paused meanwhile
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        Assert.True(Shown("/Managers/DialogManager/Arrow"));
+        Run("click " + Dialog + "/Mask");
+        Assert.Equal("看，这里是本关的目标，完成它才能过关！", Text(Dialog + "/Content"));
+        for (int i = 0; i < 3; i++) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+        Assert.False(Shown(Dialog));
+
+        // the forced new-player flow (UpgradeTutorial): the level's box is unlocked at once with the gems the tutorial gives
+        RunLevel(0, 30, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal("过关啦！点这里看看我们的宝箱！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 1",
+            "click /UI Root/LevelChoicePanel/Boxes/Box1/Frame", "wait 0.5", "click /UI Root/PopPackage/CheckLevelBoxTip(Clone)/CouldUnlockRootObj/StartTimingBtn", "wait 0.5");
+        Assert.Equal(TUTORIAL_STAGE.LV_2, Singleton<TutorialControl>.Instance.TutorialProgress);
+        int gems = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
+        Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "click /UI Root/LevelChoicePanel/Boxes/Box1/Frame", "wait 0.5");
+        int cost = int.Parse(Text("/UI Root/PopPackage/CheckLevelBoxTip(Clone)/OpenImmediatelyCost_Timing"));
+        Assert.True(gems >= cost); // StartTimingTutorial gave the gems the box needs
+        Run("click /UI Root/PopPackage/CheckLevelBoxTip(Clone)/TimingRootObj/OpenBtn", "wait 1");
+        Assert.True(Shown("/UI Root/OpenBoxPanel"));
+        int gemsLeft = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
+        Assert.True(gemsLeft < gems && gemsLeft >= 0); // the unlock cost gems
+        Run("click " + Dialog + "/Mask");
+        Assert.Equal("宝箱解锁好了，快打开看看！", Text(Dialog + "/Content"));
+    }
+}
