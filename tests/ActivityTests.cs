@@ -9,14 +9,7 @@ public class ActivityTests : GameTest
     public ActivityTests() : base(true)
     {
         WaitFor(() => Singleton<ServerTimeManager>.Instance.TickEnable && Singleton<ActivityItemManager>.Instance.ItemLst.Count > 0, 5);
-        // A player past the tutorial (the tutorial keeps these buttons closed).
-        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
-        Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
-        // Today's login award pops up on the home panel once the server's date is in: take it.
-        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 3);
-        Run("wait 0.2");
-        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
-            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+        PastTheTutorialTakingTodaysAward();
         Android.GameActivity.Calls.Clear();
     }
 

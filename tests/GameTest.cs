@@ -42,6 +42,18 @@ public abstract class GameTest : IDisposable
         return "http://127.0.0.1:" + port;
     }
 
+    /// <summary>A player past the tutorial (which keeps the home panel's buttons closed), who takes today's login award
+    /// when it pops up on the home panel once the server's date is in.</summary>
+    protected void PastTheTutorialTakingTodaysAward()
+    {
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
+        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 3);
+        Run("wait 0.2");
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
+            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+    }
+
     /// <summary>Runs frames until the condition holds (the server answers on other threads), at most the given seconds.</summary>
     protected void WaitFor(Func<bool> condition, float seconds)
     {
