@@ -191,6 +191,57 @@ public class HeroTests : GameTest
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
     }
 
+    /// <summary>One parent-child round: the goal's continue, the first hero, start, the middle lane until dead, no revive, the finish's continue.</summary>
+    int QinZiRound()
+    {
+        Run("click /UI Root/QinZiPanel/Goal/ContinueBtn", "wait 0.5");
+        FirstHero();
+        Run("click " + Panel + "/StartBtn", "wait 0.5", "click /UI Root/ItemBeginPanel/StartBtn");
+        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        for (int i = 0; i < 80 && !RoleControl.m_pIns.m_bDead; i++) Run("wait 0.5");
+        Run("wait 1", "click /UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/NoBtn", "wait 3");
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        int result = (int)QinZiLogic.m_pIns.CurrentGameResult;
+        Assert.Equal(result.ToString(), Label("/UI Root/FinishPanel/TotalScoreText"));
+        Run("click /UI Root/FinishPanel/QinZiContinueBtn", "wait 0.5");
+        return result;
+    }
+
+    [Fact]
+    public void ParentChildModePlaysBothRoundsComparesTheResultsAndTheWinnerSpinsTheSlot()
+    {
+        Run("wait 3");
+        LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1); // died before: no tutorial revive
+        Start(0, 0);
+        Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click /UI Root/QinZiPanel/Regulation/StartBtn", "wait 0.5");
+        bool childFirst = QinZiLogic.m_pIns.ChildInfo.IsChild;
+        int first = QinZiRound();
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("第二局", Label("/UI Root/QinZiPanel/Goal/GameNumber"));
+        Assert.Equal(first.ToString(), MainPanelLogic.m_pIns.FormerScore.text); // the run shows the first result to beat
+        Run("click /UI Root/QinZiPanel/ReturnBtn", "click " + Tips + "QinZiExitTip(Clone)/NoBtn"); // leaving is asked: no stays
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        int second = QinZiRound();
+        Assert.Equal(PANEL_NAME.QINZIRESULT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(first.ToString(), Label("/UI Root/QinZiResultPanel/Former/Result"));
+        Assert.Equal(second.ToString(), Label("/UI Root/QinZiResultPanel/Latter/Result"));
+        Assert.Equal("大头儿子", Label("/UI Root/QinZiResultPanel/Latter/Role"));
+        QinZiLogic.QinZiInfo child = QinZiLogic.m_pIns.ChildInfo, parent = QinZiLogic.m_pIns.ParentInfo;
+        Assert.Equal(childFirst ? first : second, (int)child.Result);
+        bool childWin = child.Result == parent.Result ? child.Distance <= parent.Distance : child.Result > parent.Result;
+        Assert.Equal(childWin, QinZiLogic.m_pIns.ChildWin);
+
+        Run("click /UI Root/QinZiResultPanel/LotteryBtn", "wait 0.5");
+        Assert.Equal(childWin ? "请宝贝抽奖" : "请爸爸妈妈抽奖", QZSlotManager.m_pIns.LotteryResultDesc.text); // it flashes
+        Run("click /UI Root/QZLotteryPanel/StartBtn");
+        WaitFor(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.QINZI_PANEL, 10);
+        Assert.Equal(QZSlotManager.m_pIns.GetResult(), Label("/UI Root/QinZiPanel/Result/LotteryResult"));
+        Assert.Equal(childWin ? "★爸爸妈妈帮宝贝买1个玩具★" : "★宝贝周末按时起床1次★", QZSlotManager.m_pIns.rewardListLab[0].text);
+        Assert.False(QZSlotManager.m_pIns.gameObject.activeSelf);
+        string exception = System.Linq.Enumerable.FirstOrDefault(Log, l => l.StartsWith("Exception"));
+        Assert.True(exception == null, exception);
+    }
+
     [Fact]
     public void PreRunItemsAreBoughtWithGoldShortGoldOpensTheNeedMoreTip()
     {

@@ -210,4 +210,33 @@ public class LevelTests : GameTest
         Run("click " + Dialog + "/Mask");
         Assert.Equal("宝箱解锁好了，快打开看看！", Text(Dialog + "/Content"));
     }
+
+    [Fact]
+    public void AnUpgradedHerosThrowsKillTheWolfInTimeAndTheBossLevelIsWon()
+    {
+        Run("wait 3");
+        LocalInfoLogic.m_pIns.SetInt("1HP", 30); // the first hero at level 30, as the upgrade panel saves it: attack 69 (CSV/BHSonProperty)
+        StartAfterPassing(5);
+        Run("click " + Map + "Level5/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(0, 15, () => LevelBossManager.Instance.CurLevelBoss != null);
+        Character boss = LevelBossManager.Instance.CurLevelBoss;
+        int hp = boss.CurHealth;
+        for (int i = 0; i < 30 && !boss.IsDie; i++) // keeps to the boss's lane, where the hero throws at it
+        {
+            Run("wait 0.5");
+            boss = LevelBossManager.Instance.CurLevelBoss; // at half health it changes into the flying wolf (CSV/LevelBossSkill 104)
+            float dx = boss.transform.position.x - RoleControl.m_pIns.transform.position.x;
+            if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+            else if (Mathf.Abs(dx) > 1) Run(dx < 0 ? "swipe left" : "swipe right");
+            if (boss.CurHealth < hp && boss.CurHealth > 0) { Assert.Equal(0, (hp - boss.CurHealth) % 67); hp = boss.CurHealth; } // 69 less the wolf's defence 2 a hit
+        }
+        Assert.True(boss.IsDie);
+        Assert.True(LevelStatistic.m_pIns.BeatTime < 10);
+        RunLevel(0, 10, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 1");
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.Equal(LEVEL_FINISH_STATE.WIN, Singleton<LevelFinishLogic>.Instance.RoleWinFlag);
+        Assert.Equal(5, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+        Assert.True(LocalInfoLogic.m_pIns.GetInt("Lv_5_LevelStar", 0) > 0);
+    }
 }

@@ -283,4 +283,21 @@ public class RunTests : GameTest
         Assert.False(Singleton<VipRunningData>.Instance.CanRevive());
         Assert.Equal(0, GamePlayerPrefsData.Instance.ReviveAnswerChance);
     }
+
+    [Fact]
+    public void ATapThrowsTheHerosWeaponAheadWhichKnocksTheHenOffBeforeHeReachesIt()
+    {
+        StartRun();
+        Run("swipe right");
+        RoadMonsterType3 hen = null;
+        WaitFor(() => (hen = Object.FindObjectOfType<RoadMonsterType3>()) != null && hen.transform.position.z < RoleControl.m_pIns.transform.position.z + 25, 10);
+        float henZ = hen.transform.position.z;
+        Run("tap", "wait 0.4");
+        Weapon weapon = Object.FindObjectsOfType<Weapon>().Single();
+        Assert.Equal(WeaponType.BigHeadWeapon, weapon.WeaponType); // the first hero's, no suit
+        Assert.True(weapon.transform.position.z > RoleControl.m_pIns.transform.position.z + 2);
+        WaitFor(() => Info.MonsterKill > 0, 2);
+        Assert.True(hen.isFlayAway);
+        Assert.True(RoleControl.m_pIns.transform.position.z < henZ - 3);
+    }
 }

@@ -63,8 +63,12 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
-        public void AddForce(Vector3 force) { velocity += force / mass; }
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.VelocityChange || mode == ForceMode.Acceleration ? force : force / mass; }
+        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force, ForceMode mode)
+        {
+            if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force *= Time.fixedDeltaTime;
+            velocity += mode == ForceMode.Force || mode == ForceMode.Impulse ? force / mass : force;
+        }
         public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
@@ -168,9 +172,15 @@ namespace UnityEngine
             if (ignore) s_Ignored.Add((a, b)); else { s_Ignored.Remove((a, b)); s_Ignored.Remove((b, a)); }
         }
 
-        /// <summary>One physics step: trigger and collision messages for the bodies (Rigidbody or CharacterController) that overlap colliders.</summary>
+        /// <summary>One physics step: non-kinematic rigidbodies move (gravity, velocity), then trigger and collision messages for the bodies (Rigidbody or CharacterController) that overlap colliders.</summary>
         internal static void Step()
         {
+            foreach (Rigidbody r in Engine.AllGameObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray())
+            {
+                if (r.isKinematic) continue;
+                if (r.useGravity) r.velocity += gravity * Time.deltaTime;
+                r.transform.position += r.velocity * Time.deltaTime;
+            }
             Collider[] all = All().ToArray();
             var now = new HashSet<(Collider, Collider)>();
             foreach (Collider body in all)
