@@ -117,6 +117,15 @@ public class RunTests : GameTest
         Assert.Equal(score, GameRunningData.m_pIns.SingleStatisticsInfo.Score);
     }
 
+    const string StoryDialog = "/Managers/DialogManager/Dialog(Clone)";
+
+    /// <summary>Taps through a story's lines until the run goes.</summary>
+    void PlayThroughStory()
+    {
+        for (int i = 0; i < 40 && GameUIController.m_pIns.m_PauseGame; i++)
+            Run(GameObject.Find(StoryDialog + "/Mask") != null ? "click " + StoryDialog + "/Mask" : "wait 0.2");
+    }
+
     [Fact]
     public void PauseHoldsTheRunBackResumesAfterTheCountdownALevelRunRestartsAndLeavesToTheMap()
     {
@@ -137,7 +146,11 @@ public class RunTests : GameTest
         Run("click /UI Root/CharacterPanel/ReturnBtn", "wait 0.5", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
         StartFromCharacterPanel("/UI Root/LevelChoicePanel");
         Run("click /UI Root/LevelChoicePanel/Map/Level1/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
-        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        // level 1 opens with its story (CSV/StoryLv1) once the camera has flown in; the run starts at its end
+        WaitFor(() => GameObject.Find(StoryDialog) != null, 5);
+        Run("click " + StoryDialog + "/Mask");
+        Assert.Equal("爸爸，今天我们去乐园玩吧！", Label(StoryDialog + "/Content"));
+        PlayThroughStory();
         Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.LEVELPAUSE_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("快乐出发", Label("/UI Root/LevelPausePanel/levelName"));
@@ -147,7 +160,7 @@ public class RunTests : GameTest
         Run("click /UI Root/LevelPausePanel/RestartBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(0, Info.Length);
-        WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
+        PlayThroughStory();
         Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5", "click /UI Root/LevelPausePanel/ExitBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
     }
@@ -299,5 +312,42 @@ public class RunTests : GameTest
         WaitFor(() => Info.MonsterKill > 0, 2);
         Assert.True(hen.isFlayAway);
         Assert.True(RoleControl.m_pIns.transform.position.z < henZ - 3);
+    }
+
+    [Fact]
+    public void ASeesawCarriesTwoPillowsFromTheManagersPoolAndAPillowRunIntoHurtsAndDropsBackToThePool()
+    {
+        StartRun();
+        ObstacleQiaoqiaoban seesaw = Object.FindObjectsOfType<ObstacleQiaoqiaoban>().OrderBy(o => o.transform.position.z).First(); // the first road's middle lane, past a parked car
+        BaoZhen[] pillows = seesaw.GetComponentsInChildren<BaoZhen>();
+        Assert.Equal(2, pillows.Length);
+        Assert.All(pillows, b => Assert.Equal("Qiaoqiaoban", b.tag));
+        Run("swipe left");
+        DismissDialog();
+        WaitFor(() => RoleControl.m_pIns.transform.position.z > 17, 5);
+        Run("swipe right");
+        WaitFor(() => RoleControl.m_pIns.transform.position.z > 28, 5);
+        Run("swipe left", "wait 0.5");
+        Assert.Equal(Info.MaxHP - 1, Info.GetHP());
+        Assert.False(seesaw.gameObject.activeSelf); // the pillow knocked off takes the seesaw with it
+        Assert.All(pillows, b => Assert.True(!b.gameObject.activeSelf && b.transform.parent.name == "zzzObstacleRoot"));
+    }
+
+    [Fact]
+    public void TheChasingBossAppearsFarAheadWaitsWithinThrowAndTheHerosWeaponsHurtItAndDropCoins()
+    {
+        StartRun();
+        BossLogic boss = BossLogicManager.m_pIns.CurBossLogic;
+        Assert.Equal(BossLogic.BossStatus.Prepare, boss.BStatus);
+        boss.Distancer.Reset(20); // a shorter way to the boss than the run's 500 m
+        WaitFor(() => boss.BStatus == BossLogic.BossStatus.NormalAppear, 5);
+        Assert.True(DeathControl.m_pIns.transform.position.z > RoleControl.m_pIns.transform.position.z + 50);
+        Assert.Equal(0, DeathControl.m_pIns.getRoleSpeed());
+        for (int i = 0; i < 10 && boss.CurHP == boss.HP; i++) Run("tap", "wait 0.3");
+        Assert.True(boss.CurHP < boss.HP);
+        Assert.True(Object.FindObjectsOfType<DropCoin>().Length > 0);
+        WaitFor(() => Vector3.Distance(DeathControl.m_pIns.transform.position, RoleControl.m_pIns.transform.position) < boss.NearDistance, 3);
+        Run("wait 0.1");
+        Assert.Equal(RoleControl.m_pIns.m_runSpeed, DeathControl.m_pIns.m_runSpeed); // near now, it keeps pace
     }
 }

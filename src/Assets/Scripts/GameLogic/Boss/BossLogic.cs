@@ -22,6 +22,7 @@ public class BossLogic : MonoBehaviour
 	public int HPSegmentCount = 3;
 	public float AppearDistance = 500f;
 	public float RunAwayTime = 30f;
+	public float NearDistance = 25f;
 	public int DieRewardCoin = 100;
 	public Animation Anim;
 	public AudioClip BeAttackClip;
@@ -177,6 +178,8 @@ public class BossLogic : MonoBehaviour
 		if (BStatus == BossStatus.NormalAppear)
 		{
 			BossViewLogic.m_pIns.SetHPPos(transform.position + new Vector3(0, 2f, 0));
+			// appeared far ahead, the boss waits for the hero within its throw, then keeps pace
+			DeathControl.m_pIns.m_runSpeed = RoleControl.m_pIns.m_runSpeed * (Vector3.Distance(transform.position, RoleControl.m_pIns.transform.position) > NearDistance ? 0f : 1f);
 			BossAttackInfoManager.m_pIns.UpdateAttack(Time.deltaTime);
 			runAwayTimer += Time.deltaTime;
 			if (runAwayTimer >= RunAwayTime)

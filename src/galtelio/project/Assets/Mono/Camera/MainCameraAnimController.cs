@@ -19,7 +19,25 @@ public class MainCameraAnimController : MonoBehaviour
 
 	private void onAnimEnd()
 	{
-		Singleton<UpgradeTutorial>.Instance.CameraAnimTutorial(RealyStartGame);
+		Singleton<UpgradeTutorial>.Instance.CameraAnimTutorial(startLevelStoryOrGame);
+	}
+
+	/// <summary>
+	/// 关卡有剧情时先播剧情（剧情结束后由LevelStoryBase真正开始游戏）
+	/// </summary>
+	private void startLevelStoryOrGame()
+	{
+		int _levelId = Singleton<LevelRoadConfigManager>.Instance.CurLevelId;
+		if (Singleton<LevelTargetManager>.Instance.IsInLevelModel && Singleton<LevelStoryManager>.Instance.ContainStory(_levelId - 1)
+			&& !Singleton<LevelStoryManager>.Instance.IsLevelPlayed(_levelId))
+		{
+			GameUIController.m_pIns.PauseGame(true);
+			Singleton<LevelStoryManager>.Instance.GetCurLeveStory(_levelId).StoryDialogLogic();
+		}
+		else
+		{
+			RealyStartGame();
+		}
 	}
 
 	public void RealyStartGame()
