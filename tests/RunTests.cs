@@ -350,4 +350,26 @@ public class RunTests : GameTest
         Run("wait 0.1");
         Assert.Equal(RoleControl.m_pIns.m_runSpeed, DeathControl.m_pIns.m_runSpeed); // near now, it keeps pace
     }
+
+    [Fact]
+    public void TheChestMonsterWaitsAheadWakesAndRunsTheHerosWeaponsHurtItItDropsItsRewardsAndDiesLeavingItsGem()
+    {
+        StartRun(0, false, 0, null, () => LocalInfoLogic.m_pIns.SetInt("EatMonsterPauseTip", 1)); // as its pause dialog saves it
+        ChestMonsterLogicManager.m_pIns.ChanageChestMonsterInfo(0); // the chest's turn, as ChestMonsterLogic.changeLogic gives it after the third boss
+        ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
+        Assert.Equal(3, chest.CurHP); // CSV/ChestMonster row 1
+        Run("swipe left"); // off the middle lane's parked car
+        chest.Distancer.Reset(20); // a shorter way than its 150-300 m
+        WaitFor(() => chest.CurState == ChestMonsterState.StartAppear, 5);
+        float z = chest.transform.position.z;
+        Assert.True(z > RoleControl.m_pIns.transform.position.z + 20);
+        Run("wait 0.2");
+        Assert.Equal(z, chest.transform.position.z); // it waits until the hero is within its 20 m, then wakes and runs
+        WaitFor(() => chest.CurState == ChestMonsterState.ConstantRate, 5);
+        int gems = Info.Gem;
+        for (int i = 0; i < 15 && chest.CurState != ChestMonsterState.Dead; i++) Run("tap", "wait 0.3");
+        Assert.Equal(ChestMonsterState.Dead, chest.CurState);
+        Assert.Equal(gems + 1, Info.Gem); // its death reward Gem;1
+        Assert.True(Object.FindObjectsOfType<DropItemAnim>().Length > 0);
+    }
 }

@@ -7,13 +7,11 @@ public class ChestMonsterControl : MonoBehaviour
 
 	public float RunSpeed;
 
-	private ChestMonsterLogicManager curManager;
 	private bool freeze = true;
 	private bool pause;
 
 	public void Init(ChestMonsterLogicManager _manager)
 	{
-		curManager = _manager;
 		RunSpeed = 0;
 		MoveToFarAway();
 	}
@@ -45,7 +43,7 @@ public class ChestMonsterControl : MonoBehaviour
 
 	private void setColliders(bool _enable)
 	{
-		foreach (Collider c in curManager.GetComponentsInChildren<Collider>(true))
+		foreach (Collider c in GetComponentsInChildren<Collider>(true))
 		{
 			c.enabled = _enable;
 		}
