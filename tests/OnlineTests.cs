@@ -147,9 +147,10 @@ public class RankLadderTests : GameTest
     [Fact]
     public void TheLadderPutsANewPlayerLastBehindTheRivals()
     {
-        WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
-        Run("click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial", "click /UI Root/OptionsPanel Invoke_BringInLastPanel",
-            "wait 0.5", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5", "click /UI Root/CharacterPanel Invoke_EnterRank", "wait 0.5");
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Host.Start();
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
         var rows = Object.FindObjectsOfType<RankItemInfo>().Where(r => r.transform.parent.name == "Items").OrderByDescending(r => r.transform.localPosition.y).ToList();
         Assert.Equal(new[] { "别人家的孩子", "女神玛丽苏", "窗外的班主任", "球场流川疯", "上铺的室友", "你" }, rows.Select(r => r.Name.text));

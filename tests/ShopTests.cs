@@ -80,7 +80,7 @@ public class ShopTests : GameTest
     [Fact]
     public void PackagesOpenCloseAndSellTheirGoods()
     {
-        Run("click /UI Root/CharacterPanel Invoke_ShowSummerPackage");
+        Run("click /UI Root/CharacterPanel/summerPackageObj");
         Assert.True(Shown("SummerPackageTip"));
         Run("click /UI Root/PopPackage/SummerPackageTip(Clone)/CloseBtn");
         Assert.False(Shown("SummerPackageTip"));
@@ -139,9 +139,13 @@ public class ShopTestsOnline : GameTest
     [Fact]
     public void RedeemCodeGrantsItsAwardOnceThenFails()
     {
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Host.Start();
+        Run("wait 3");
         WaitFor(() => UserAccount.Instance.UID != "", 3);
+        PastTheTutorialTakingTodaysAward();
         int gold = Gold, gems = Gems;
-        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
+        Run("click /UI Root/InitPanel/SetBtn", "click /UI Root/OptionsPanel/redeemBtn");
         PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
         Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
@@ -150,12 +154,14 @@ public class ShopTestsOnline : GameTest
         Assert.Equal(gems + 20, Gems);
 
         Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
-        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
+        Run("click /UI Root/OptionsPanel/redeemBtn");
         PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
         Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
         Assert.False(PopPackageLogic.m_pIns.RedeemNetFailedPanel.activeSelf);
         Assert.Equal(gold + 2000, Gold);
+        Run("click /UI Root/PopPackage/RedeemFailedPanel/CloseBtn");
+        Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
     }
 }
