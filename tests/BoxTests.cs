@@ -32,6 +32,19 @@ public abstract class BoxTestBase : GameTest
         if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
             Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.2");
     }
+    // a returning player's level map, with a box won in each of the four slots (as LevelFinishPanel puts them)
+    protected void OpenLevelMapWithFourBoxes()
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Host.Start();
+        Run("wait 3");
+        DismissDailyLog();
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
+        if (!Shown("/UI Root/LevelChoicePanel")) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1"); // a locked hero is shown first
+        for (int i = 0; i < 4; i++) LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[i].PutABox(BoxContentManager.Instance.GetLevelBox(1, 1, 0));
+    }
+    protected const string Level1 = "/UI Root/LevelChoicePanel/Map/Level1/LevelBtn(Clone)";
     protected static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
     protected static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
 }
@@ -85,6 +98,21 @@ public class BoxTests : BoxTestBase
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(LocalInfoLogic.m_pIns.HasKey("FreeBox_LastTime"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void FourBoxesStopALevelTheWarningOffersTheOtherModes()
+    {
+        OpenLevelMapWithFourBoxes();
+        Run("click " + Level1, "wait 0.5");
+        const string tip = "/UI Root/PopPackage/FullBoxWarningTip(Clone)";
+        Assert.True(Shown(tip));
+        Run("click " + tip + "/YesBtn");
+        Assert.False(Shown(tip));
+        Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+        Run("click " + Level1, "wait 0.5", "click " + tip + "/PKBtn", "wait 0.5");
+        Assert.False(Shown(tip));
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
     }
 
     // endless mode offline: the grand prix button offers the endless run, whose start shows the begin-items panel
@@ -229,6 +257,19 @@ public class BoxOnlineTests : BoxTestBase
         WaitFor(() => false, 1);
         Assert.False(Singleton<DailyLogLogic>.Instance.WhetherShowDailyLog);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+    [Fact]
+    public void FourBoxesAskBeforeALevelWhereTheServerAllowsIt()
+    {
+        OpenLevelMapWithFourBoxes();
+        Run("click " + Level1, "wait 0.5");
+        const string tip = "/UI Root/PopPackage/FullBoxTip(Clone)";
+        Assert.True(Shown(tip)); // the server's BOX_CHAPTER=1
+        Run("click " + tip + "/NOBtn");
+        Assert.False(Shown(tip));
+        Run("click " + Level1, "wait 0.5", "click " + tip + "/OKBtn", "wait 0.5");
+        Assert.False(Shown(tip));
+        Assert.Equal(PANEL_NAME.LEVELINFO_PANEL, UILogic.m_pIns.CurPanelName);
     }
     // the quiz: waits for the options of the next question, then clicks the right one or a wrong one
     void Answer(bool right)

@@ -134,6 +134,11 @@ public class HeroTests : GameTest
         FirstHero();
         Run("click " + Panel + "/Suit/Suit2");
         Assert.Equal("100", Label(Panel + "/Suit/Access/Price"));
+        Run("click " + Panel + "/Suit/Access/GoToGetBtn"); // won in level 2, not open yet
+        Assert.True(Shown("LevelNotGoTip"));
+        Run("click " + Tips + "LevelNotGoTip(Clone)/OKBtn");
+        Assert.False(Shown("LevelNotGoTip"));
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
         Run("click " + Panel + "/Suit/Access/BuySuitBtn", "click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
         Assert.Equal(150, Gems);
         Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.SECOND));

@@ -65,6 +65,8 @@ public class OnlineTests : GameTest
         WaitFor(() => FailTip().Contains("已被使用"), 3);
         Assert.Contains("已被使用", FailTip());
         Assert.False(UserAccount.Instance.IsRegisted);
+        Run("click /UI Root/PopPackage/RequestFailNewTip(Clone)/CloseBtn");
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/RequestFailNewTip(Clone)"));
     }
 
     [Fact]
