@@ -47,7 +47,7 @@ public class ActivityTests : GameTest
     [Fact]
     public void VipIsBoughtThroughBillingAndGivesItsPerks()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterVipSystemPanel", "wait 0.5");
+        Run("click /UI Root/InitPanel/VipBtn", "wait 0.5");
         Assert.Equal("仅需6元", OnlineTests.Text("/UI Root/VIPInfoPannel/BuyBtn/Price"));
         Assert.Equal("1", OnlineTests.Text("/UI Root/VIPInfoPannel/DailyNum"));
 
@@ -62,6 +62,23 @@ public class ActivityTests : GameTest
         Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
         Assert.Equal(1, Singleton<VipRunningData>.Instance.FreeReviveCount);   // CSV/VIP, level 1
         Assert.Equal(1, Singleton<VipRunningData>.Instance.GetcurRoomCount(2));
+
+        // The level-up tip closes onto today's VIP award (CSV/VIP_Items, level 1: 2 dashes, 2 shields), which closes too.
+        const string Tips = "/UI Root/PopPackage/";
+        int dashes = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash);
+        Run("click " + Tips + "VipUpgradeSuccessTip(Clone)/CloseBtn");
+        Assert.Null(GameObject.Find(Tips + "VipUpgradeSuccessTip(Clone)"));
+        Assert.Equal("1", OnlineTests.Text(Tips + "VipDailyGetAwardTip(Clone)/Dash"));
+        Assert.Equal(dashes + 2, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash));
+        Run("click " + Tips + "VipDailyGetAwardTip(Clone)/CloseBtn");
+        Assert.Null(GameObject.Find(Tips + "VipDailyGetAwardTip(Clone)"));
+
+        // The little VIP tip of the shop's props buys the next level.
+        Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardProp");
+        Android.GameActivity.BillingPaid = true;
+        try { Run("click " + Tips + "VipTip(Clone)/BuyBtn", "wait 0.5"); }
+        finally { Android.GameActivity.BillingPaid = false; }
+        Assert.Equal(2, Singleton<VipRunningData>.Instance.CurVipLevel);
     }
 }
 

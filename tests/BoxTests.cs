@@ -250,8 +250,10 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(coins[day], Gold - gold);
         Assert.Equal(gems[day], Gem - gem);
         gem = Gem;
-        Run("click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.2");
+        Run("click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/BoxAnimation", "wait 0.2");
         Assert.Equal(gem + 10, Gem); // the day-3 box: 10 gems, a chip or a plane and a draw from box D
+        Run("click /UI Root/DailyLogPanel/AddUpLogAward/OKBtn", "wait 0.5");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         // claimed: the next server time answer of the same day offers no second award
         ServerTime.m_pIns.SendMessage("OnApplicationPause", false);
         WaitFor(() => false, 1);

@@ -111,6 +111,8 @@ public class RunTests : GameTest
         Assert.Equal(Info.Gold.ToString(), Label("/UI Root/FinishPanel/CoinNumText"));
         Assert.Equal(gold + Info.Gold, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
         Assert.Equal("历史最高分" + score, Label("/UI Root/FinishPanel/text_highRecord"));
+        Run("wait 2", "click /UI Root/FinishPanel/rankBtn", "wait 0.5"); // the local rank ladder (J35)
+        Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
 
         Host.Start();
         Run("wait 3");
