@@ -165,3 +165,31 @@ public class ShopTestsOnline : GameTest
         Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
     }
 }
+
+/// <summary>J22 at noon, when the server puts the role gifts on sale: the character panel offers the browsed locked hero's package.</summary>
+public class RoleGiftTests : GameTest
+{
+    static bool Clock(string time) { System.Environment.SetEnvironmentVariable("SERVER_TIME", time); return true; }
+    readonly bool m_Clock = Clock("2026-12-10 12:30:00");
+    public RoleGiftTests() : base(true) { System.Environment.SetEnvironmentVariable("SERVER_TIME", null); }
+
+    [Fact]
+    public void AtNoonALockedHerosPackageOpensFromTheCharacterPanel()
+    {
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        Host.Start();
+        Run("wait 3");
+        PastTheTutorialTakingTodaysAward();
+        WaitFor(() => Singleton<RoleGiftManager>.Instance.EnableGodGift, 5);
+        // the summer package comes first, once; the next visit offers the role gifts
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/ReturnBtn", "wait 0.5", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
+        while (GameObject.Find("/UI Root/CharacterPanel/LastRoleBtn") != null) Run("click /UI Root/CharacterPanel/LastRoleBtn");
+        Run("click /UI Root/CharacterPanel/NextRoleBtn", "click /UI Root/CharacterPanel/NextRoleBtn");
+        Assert.Null(GameObject.Find("/UI Root/CharacterPanel/summerPackageObj"));
+        Run("click /UI Root/CharacterPanel/mrRightPackageObj");
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/MrRightPackageTip(Clone)"));
+        Run("click /UI Root/PopPackage/MrRightPackageTip(Clone)/CloseBtn");
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/MrRightPackageTip(Clone)"));
+    }
+}
