@@ -68,7 +68,7 @@ public class ActivityTests : GameTest
         int dashes = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash);
         Run("click " + Tips + "VipUpgradeSuccessTip(Clone)/CloseBtn");
         Assert.Null(GameObject.Find(Tips + "VipUpgradeSuccessTip(Clone)"));
-        Assert.Equal("1", OnlineTests.Text(Tips + "VipDailyGetAwardTip(Clone)/Dash"));
+        Assert.Equal("1", OnlineTests.Text(Tips + "VipDailyGetAwardTip(Clone)/Num0"));
         Assert.Equal(dashes + 2, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash));
         Run("click " + Tips + "VipDailyGetAwardTip(Clone)/CloseBtn");
         Assert.Null(GameObject.Find(Tips + "VipDailyGetAwardTip(Clone)"));
