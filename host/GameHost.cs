@@ -1,8 +1,7 @@
 // The host: does Unity's part for the game. It loads the first scene (the splash) and runs frames at 30 per second of
-// game time; commands, one a line: click <path> [handler], swipe left|right|up|down, tap, key <KeyCode>, wait <seconds>,
-// show <path>, quit.
+// game time; commands, one a line: click <path> [handler], swipe left|right|up|down, tap, key <KeyCode>, type <text>,
+// wait <seconds>, show <path>, quit. A path segment Name#n is the n-th active child of that name.
 using System;
-using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -40,7 +39,12 @@ public class GameHost
                 var d = arg == "left" ? new Vector3(-200, 0, 0) : arg == "right" ? new Vector3(200, 0, 0) : arg == "up" ? new Vector3(0, 200, 0) : new Vector3(0, -200, 0);
                 Mouse(Vector3.zero, d);
                 break;
-            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); break;
+            case "key":
+                KeyCode key;
+                if (!Enum.TryParse(arg, true, out key) || !Enum.IsDefined(typeof(KeyCode), key)) { m_Out("unknown key: " + arg); break; }
+                Input.PressKey(key); Engine.Step();
+                break;
+            case "type": Input.Type(arg); Engine.Step(); break;
             case "show": Show(arg); break;
             case "quit": Engine.QuitRequested = true; break;
             default: m_Out("unknown command: " + cmd); break;
@@ -55,30 +59,42 @@ public class GameHost
         Input.SetMouse(0, start + delta, TouchPhase.Ended); Engine.Step();
     }
 
-    /// <summary>What tapping the button does: its OnClick message (NGUI delivers it with the button's delegates), or only the named handler its delegate targets.</summary>
+    /// <summary>What tapping an active object does: its OnClick message (NGUI delivers it with its enabled button's delegates),
+    /// or only the named handler among its enabled button's delegates.</summary>
     void Click(string arg)
     {
         string path = arg, handler = null;
         int sp = arg.LastIndexOf(' ');
-        if (sp > 0 && !arg.Substring(sp + 1).Contains("/") && arg.Substring(sp + 1).StartsWith("Invoke_")) { path = arg.Substring(0, sp); handler = arg.Substring(sp + 1); }
-        GameObject go = GameObject.Find(path);
+        if (sp > 0 && arg.Substring(sp + 1).StartsWith("Invoke_")) { path = arg.Substring(0, sp); handler = arg.Substring(sp + 1); }
+        GameObject go = Find(path);
         if (go == null) { m_Out("no active object " + path); return; }
-        if (handler == null) { go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver); return; }
-        foreach (Component c in go.GetComponents<Component>())
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-            {
-                IEnumerable list = f.GetValue(c) as IEnumerable;
-                if (list == null || list is string) continue;
-                foreach (object del in list)
+        if (handler == null) { UICamera.Notify(go, "OnClick", null); return; }
+        foreach (NGUIButton button in go.GetComponents<NGUIButton>())
+            foreach (EventDelegate del in button.onClick)
+                if (button.isActiveAndEnabled && button.isEnabled && del.methodName == handler)
                 {
-                    if (del == null) continue;
-                    PropertyInfo m = del.GetType().GetProperty("methodName");
-                    if (m == null || (string)m.GetValue(del) != handler) continue;
-                    del.GetType().GetMethod("Execute", Type.EmptyTypes).Invoke(del, null);
+                    NGUIButton.current = button;
+                    try { del.Execute(); } finally { NGUIButton.current = null; }
                     return;
                 }
-            }
-        go.SendMessage(handler, SendMessageOptions.DontRequireReceiver);
+        m_Out("no enabled button on " + path + " runs " + handler);
+    }
+
+    /// <summary>GameObject.Find, where a path segment Name#n is the n-th active child of that name, counted from 1.</summary>
+    static GameObject Find(string path)
+    {
+        if (!path.Contains("#")) return GameObject.Find(path);
+        Transform found = null;
+        foreach (string part in path.TrimStart('/').Split('/'))
+        {
+            int hash = part.LastIndexOf('#'), n;
+            string name = part;
+            if (hash < 0 || !int.TryParse(part.Substring(hash + 1), out n)) n = 1; else name = part.Substring(0, hash);
+            var level = found == null ? Engine.Roots().Select(g => g.transform) : Enumerable.Range(0, found.childCount).Select(found.GetChild);
+            found = level.Where(t => t.name == name && t.gameObject.activeInHierarchy).Skip(n - 1).FirstOrDefault();
+            if (found == null) return null;
+        }
+        return found.gameObject;
     }
 
     void Show(string path)
@@ -108,11 +124,7 @@ public static class Program
         var host = new GameHost(Console.WriteLine);
         host.Start();
         string line;
-        while (!host.Quit && (line = Console.ReadLine()) != null)
-        {
-            if (line.Trim().StartsWith("#")) continue;
-            host.Execute(line);
-        }
+        while (!host.Quit && (line = Console.ReadLine()) != null) host.Execute(line);
         return 0;
     }
 }

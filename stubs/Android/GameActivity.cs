@@ -13,7 +13,7 @@ namespace Android
         /// <summary>Billing answers unpaid unless a test sets this.</summary>
         public static bool BillingPaid;
 
-        /// <summary>What the game asked of the activity, one "Method(arg, arg)" a call.</summary>
+        /// <summary>What the game asked of the activity, one "Method(arg, arg)" a call (each also logged).</summary>
         public static readonly List<string> Calls = new List<string>();
 
         static string s_PayObject, s_PayMethod;
@@ -21,7 +21,9 @@ namespace Android
 
         internal static object Call(string method, object[] args)
         {
-            Calls.Add(method + "(" + string.Join(", ", args) + ")");
+            string call = method + "(" + string.Join(", ", args) + ")";
+            Calls.Add(call);
+            Debug.Log("Android: " + call);
             switch (method)
             {
                 case "Init":

@@ -210,7 +210,7 @@ class GameServer
 
     void AddMail(string to, string title, string content, string attach)
     {
-        mails.Add(new Mail { Id = nextMail++, To = to, Title = title, Content = content, Attach = attach, Sent = DateTime.Now });
+        mails.Add(new Mail { Id = nextMail++, To = to, Title = title, Content = content, Attach = attach, Sent = DateTime.Now + Shift });
     }
 
     // A season's players; a season first asked for starts with the seeded players' runs.

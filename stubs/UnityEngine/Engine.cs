@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly HashSet<Animation> s_Animations = new HashSet<Animation>();
         static string s_PendingLevel;
         static AsyncOperation s_PendingOp;
+        static readonly System.Diagnostics.Stopwatch s_Frame = System.Diagnostics.Stopwatch.StartNew();
 
         /// <summary>Folder holding Resources/ and Scenes/ (the game's output folder).</summary>
         public static string DataPath = AppContext.BaseDirectory;
@@ -65,13 +66,21 @@ namespace UnityEngine
             foreach (GameObject go in Roots().ToArray()) if (!go.m_DontDestroy) go.DestroyNow();
             LoadedLevel = name;
             Time.LevelLoaded();
-            foreach (GameObject root in ViewFile.Load(file).Build()) Lifecycle.Enter(root);
+            List<GameObject> roots = ViewFile.Load(file).Build();
+            foreach (GameObject root in roots) Lifecycle.Enter(root);
+            // as the player's start: the scene's scripts hear that the application runs (not paused) before their Start
+            foreach (GameObject root in roots)
+                foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>())
+                    if (!mb.m_Destroyed && mb.isActiveAndEnabled) Messages.Invoke(mb, "OnApplicationPause", false, true);
         }
         internal static void RequestLevel(string name, AsyncOperation op) { s_PendingLevel = name; s_PendingOp = op; }
 
         /// <summary>Runs one frame of the player loop.</summary>
         public static void Step()
         {
+            // while a request is pending, frames keep pace with real time, so the game's time-outs are real seconds
+            if (WWW.Pending > 0) { int wait = (int)(FrameTime * 1000 - s_Frame.ElapsedMilliseconds); if (wait > 0) System.Threading.Thread.Sleep(wait); }
+            s_Frame.Restart();
             Time.Advance(FrameTime);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) Lifecycle.StartIfNeeded(mb);
             foreach (MonoBehaviour mb in s_Behaviours.ToArray()) if (Lifecycle.Runs(mb)) Lifecycle.Tick(mb, "FixedUpdate");

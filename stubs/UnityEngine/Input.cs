@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input: what the host feeds (touches, mouse, keys, acceleration) for the current frame.
+// Stand-in for UnityEngine.Input: what the host feeds (touches, mouse, keys, typed text, acceleration) for the current frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -26,6 +26,8 @@ namespace UnityEngine
         static readonly HashSet<int> s_MouseUp = new HashSet<int>();
 
         public static Vector3 mousePosition { get; set; }
+        /// <summary>The characters typed this frame ('\b' for Backspace), as the phone's keyboard gives them.</summary>
+        public static string inputString { get; private set; } = "";
         public static Vector3 acceleration { get; set; }
         public static bool multiTouchEnabled { get; set; }
         public static Touch[] touches { get { return s_Touches.ToArray(); } }
@@ -40,7 +42,9 @@ namespace UnityEngine
         public static float GetAxis(string axisName) { return 0f; }
 
         /// <summary>Host side: a key pressed during the next frame.</summary>
-        public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); }
+        public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); if (key == KeyCode.Backspace) inputString += "\b"; }
+        /// <summary>Host side: text typed during the next frame.</summary>
+        public static void Type(string text) { inputString += text; }
         /// <summary>Host side: a touch in the next frame.</summary>
         public static void AddTouch(Touch t) { s_Touches.Add(t); }
         /// <summary>Host side: the mouse button goes down, is held or comes up at a position in the next frame.</summary>
@@ -51,7 +55,7 @@ namespace UnityEngine
             else if (phase == TouchPhase.Ended) { s_MouseHeld.Remove(button); s_MouseUp.Add(button); }
             else s_MouseHeld.Add(button);
         }
-        internal static void EndFrame() { s_Touches.Clear(); s_Down.Clear(); s_Held.Clear(); s_MouseDown.Clear(); s_MouseUp.Clear(); }
+        internal static void EndFrame() { inputString = ""; s_Touches.Clear(); s_Down.Clear(); s_Held.Clear(); s_MouseDown.Clear(); s_MouseUp.Clear(); }
         internal static void Reset() { EndFrame(); s_MouseHeld.Clear(); acceleration = Vector3.zero; }
     }
 }

@@ -1,9 +1,11 @@
 // Stand-in for UnityEngine.WWW and WWWForm: real HTTP requests; the setting GAME_SERVER (e.g. http://127.0.0.1:5080)
 // points every URL the game names at this machine, keeping its path and query. Without it there is no network.
+// As in Unity, a request is done from the frame after its answer came, never in the frame that asked.
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace UnityEngine
@@ -19,8 +21,12 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
+        static int s_Pending;
+        /// <summary>Requests still waiting for their answer.</summary>
+        internal static int Pending { get { return s_Pending; } }
         readonly Task m_Task;
         volatile bool m_Done;
+        volatile int m_AnswerFrame;
         byte[] m_Bytes = new byte[0];
         string m_Error;
 
@@ -30,6 +36,7 @@ namespace UnityEngine
         WWW(string url, HttpContent content)
         {
             this.url = url;
+            m_AnswerFrame = Time.frameCount;
             string server = Environment.GetEnvironmentVariable("GAME_SERVER");
             Uri uri;
             if (string.IsNullOrEmpty(server) || !Uri.TryCreate(url, UriKind.Absolute, out uri))
@@ -39,6 +46,7 @@ namespace UnityEngine
                 return;
             }
             string target = server.TrimEnd('/') + uri.PathAndQuery;
+            Interlocked.Increment(ref s_Pending);
             m_Task = Task.Run(async () =>
             {
                 try
@@ -48,16 +56,18 @@ namespace UnityEngine
                     if (!r.IsSuccessStatusCode) m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
                 }
                 catch (Exception e) { m_Error = e.Message; }
+                m_AnswerFrame = Time.frameCount;
                 m_Done = true;
+                Interlocked.Decrement(ref s_Pending);
             });
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return m_Done; } }
-        public float progress { get { return m_Done ? 1f : 0f; } }
-        public string error { get { return m_Done ? m_Error : null; } }
-        public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return m_Done ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
+        public bool isDone { get { return m_Done && Time.frameCount > m_AnswerFrame; } }
+        public float progress { get { return isDone ? 1f : 0f; } }
+        public string error { get { return isDone ? m_Error : null; } }
+        public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
+        public string text { get { return isDone ? Encoding.UTF8.GetString(m_Bytes) : ""; } }
         public Texture2D texture { get { return new Texture2D(); } }
         public void Dispose() { }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
