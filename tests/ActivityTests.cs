@@ -16,7 +16,7 @@ public class ActivityTests : GameTest
     [Fact]
     public void ActivityCenterListsTheServersActivitiesAndOpensTheirPages()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterActivityCenter", "wait 0.5");
+        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5");
         var items = UnityEngine.Object.FindObjectsOfType<ActivityViewItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
         Assert.Equal(new[] { "Activity_PK", "Activity_Question" }, items.Select(i => i.GetComponent<UISprite>().spriteName).OrderBy(s => s));
         items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_PK").SendMessage("OnClick");
@@ -25,7 +25,7 @@ public class ActivityTests : GameTest
         Assert.NotEqual(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
 
         // The quiz item opens the quiz.
-        Run("click /UI Root/InitPanel Invoke_EnterActivityCenter", "wait 0.5");
+        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5");
         items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_Question").SendMessage("OnClick");
         Run("wait 0.5");
         Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
@@ -35,19 +35,19 @@ public class ActivityTests : GameTest
     public void TheLimitedOffersCountDown()
     {
         // Entering the character panel starts the home panel's one-minute offer; the preference package's packs run out.
-        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 1.5");
+        Run("click /UI Root/InitPanel/StartBtn", "wait 1.5");
         int left = int.Parse(InitPanelLogic.m_pIns.OneMinCountDown_lab.text.Substring(11, 2));
         Assert.InRange(left, 58, 59);
         Run("wait 2");
         Assert.Equal("00:[ed3504]" + (left - 2) + "[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
-        Run("click /UI Root/CharacterPanel Invoke_OpenIconFacePackage", "wait 1");
+        Run("click /UI Root/CharacterPanel/IconFaceBtn", "wait 1");
         Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }
 
     [Fact]
     public void VipIsBoughtThroughBillingAndGivesItsPerks()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterVipSystemPanel", "wait 0.5");
+        Run("click /UI Root/InitPanel/VipBtn", "wait 0.5");
         Assert.Equal("仅需6元", OnlineTests.Text("/UI Root/VIPInfoPannel/BuyBtn/Price"));
         Assert.Equal("1", OnlineTests.Text("/UI Root/VIPInfoPannel/DailyNum"));
 

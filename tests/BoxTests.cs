@@ -91,8 +91,8 @@ public class BoxTests : BoxTestBase
     void OpenItemBeginPanel()
     {
         Run("click /UI Root/InitPanel/RankBtn", "wait 0.3", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone)/Btn1", "wait 0.3",
-            "click /UI Root/CharacterPanel Invoke_StartGame", "wait 0.3");
-        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.CHARACTER_PANEL) Run("click /UI Root/CharacterPanel Invoke_StartGame", "wait 0.3"); // a locked hero is shown first
+            "click /UI Root/CharacterPanel/StartBtn", "wait 0.3");
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.CHARACTER_PANEL) Run("click /UI Root/CharacterPanel/StartBtn", "wait 0.3"); // a locked hero is shown first
         Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
     }
     void AnswerPreWar(bool right)

@@ -29,7 +29,7 @@ public class HeroTests : GameTest
     /// <summary>The endless mode's character panel: offline, the grand prix button offers the endless mode.</summary>
     void EnterEndless()
     {
-        Run("click /UI Root/InitPanel/RankBtn", "wait 0.5", "click " + Tips + "RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
+        Run("click /UI Root/InitPanel/RankBtn", "wait 0.5", "click " + Tips + "RequestFailEndlessTip(Clone)/Btn1", "wait 0.5");
         FirstHero();
     }
 

@@ -12,19 +12,21 @@ public class LevelTests : GameTest
     string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     bool Shown(string path) { return GameObject.Find(path) != null; }
 
-    /// <summary>Home → options (tutorial off) → character panel → start: the level map.</summary>
+    /// <summary>A returning player (the tutorial off, as saved) → character panel → start: the level map.</summary>
     void OpenLevelMap()
     {
-        Run("wait 3", "click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial",
-            "click /UI Root/OptionsPanel Invoke_BringInLastPanel", "wait 0.5");
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
+        Host.Start();
+        Run("wait 3");
         StartFromCharacterPanel();
     }
 
     /// <summary>The character panel's start; a press that offers a locked hero or suit first is followed by another, as a player does.</summary>
     void StartFromCharacterPanel()
     {
-        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5", "click /UI Root/CharacterPanel Invoke_StartGame", "wait 1");
-        for (int i = 0; i < 3 && !Shown("/UI Root/LevelChoicePanel"); i++) Run("click /UI Root/CharacterPanel Invoke_StartGame", "wait 1");
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
+        for (int i = 0; i < 3 && !Shown("/UI Root/LevelChoicePanel"); i++) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1");
     }
 
     /// <summary>A returning player who has passed the levels before the given one (saved as the game saves them), started again.</summary>
@@ -156,7 +158,7 @@ public class LevelTests : GameTest
     [Fact]
     public void FreshSaveStartsTheStoryThenTheFirstLevelTeachesLanesJumpsGoalsAndOpensItsBox()
     {
-        Run("wait 3", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5");
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
         Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
         Assert.False(Shown("/UI Root/CharacterPanel")); // the tutorial's story opens instead
         Assert.Equal("爸爸，", Text(Dialog + "/Content")); // CSV/TutorialLv0, letter by letter

@@ -18,7 +18,7 @@ public class OnlineTests : GameTest
 
     void Register()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         Run("click /UI Root/RegistPanel/RegistBtn");
         WaitFor(() => UserAccount.Instance.IsRegisted, 3);
@@ -28,7 +28,7 @@ public class OnlineTests : GameTest
     [Fact]
     public void RegistrationTakesAServerNameAndOpensTheGrandPrix()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         string first = NameShown();
         Run("click /UI Root/RegistPanel/RndNameBtn");
@@ -49,7 +49,7 @@ public class OnlineTests : GameTest
     [Fact]
     public void RegistrationRefusesBadNames()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         foreach (var bad in new[] { new[] { "", "用户名不能为空" }, new[] { "跑酷乐园的小熊猫们", "多于8个字符" }, new[] { "小 熊", "空格" }, new[] { "2015", "纯数字" } })
         {
@@ -101,7 +101,7 @@ public class OnlineTests : GameTest
         var gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD];
         var gem = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];
         float gold0 = gold.CurrencyValue, gem0 = gem.CurrencyValue;
-        Run("click /UI Root/InitPanel Invoke_OpenMailPanel");
+        Run("click /UI Root/InitPanel/MailBtn");
         WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 2, 3);
         Run("wait 0.5");
         Assert.Equal(2, Object.FindObjectsOfType<MailViewItem>().Count(m => m.gameObject.activeInHierarchy));
@@ -135,7 +135,7 @@ public class OfflineOnlineTests : GameTest
         WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel", "wait 0.5");
+        Run("click /UI Root/InitPanel/RankBtn", "wait 0.5");
         Assert.Null(GameObject.Find("/UI Root/RegistPanel"));
         Assert.True(Object.FindObjectOfType<FailTip>().gameObject.activeInHierarchy);
     }
@@ -148,8 +148,9 @@ public class RankLadderTests : GameTest
     public void TheLadderPutsANewPlayerLastBehindTheRivals()
     {
         WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
-        Run("click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial", "click /UI Root/OptionsPanel Invoke_BringInLastPanel",
-            "wait 0.5", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5", "click /UI Root/CharacterPanel Invoke_EnterRank", "wait 0.5");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
+        Host.Start();
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5"); // the rank button: issue 15 (J35)
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
         var rows = Object.FindObjectsOfType<RankItemInfo>().Where(r => r.transform.parent.name == "Items").OrderByDescending(r => r.transform.localPosition.y).ToList();
         Assert.Equal(new[] { "别人家的孩子", "女神玛丽苏", "窗外的班主任", "球场流川疯", "上铺的室友", "你" }, rows.Select(r => r.Name.text));

@@ -19,10 +19,7 @@ public class PKTests : GameTest
     {
         Run("wait 1");
         WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
-        Run("click /UI Root/InitPanel Invoke_OptionsPanel", "click /UI Root/OptionsPanel Invoke_EnableTutorial", "click /UI Root/OptionsPanel Invoke_BringInLastPanel", "wait 0.5");
-        WaitFor(() => Panel == PANEL_NAME.DAILYLOG_PANEL, 2);
-        if (Panel == PANEL_NAME.DAILYLOG_PANEL)
-            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+        PastTheTutorialTakingTodaysAward();
     }
 
     /// <summary>Registers with the random name the server offers.</summary>
@@ -335,7 +332,7 @@ public class PKTests : GameTest
         WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Any(m => m.Title == "PK赛转盘奖励"), 5);
 
         // no ticket left: candy pays, if there is enough
-        Run("click /UI Root/MailPanel Invoke_Return", "wait 0.5");
+        Run("click /UI Root/MailPanel/Root/ReturnBtn", "wait 0.5");
         Run("click /UI Root/PKLotteryPanel/LotteryBtn");
         Assert.True(GameObject.Find("/UI Root/PKLotteryPanel/NeedUseCandyPop") != null);
         Assert.Equal("x" + TICKET_TYPE.Cu.GetTicketPrice().CurrencyValue, Text("/UI Root/PKLotteryPanel/NeedUseCandyPop/NeedCandyNumber"));

@@ -19,7 +19,7 @@ public class RunTests : GameTest
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.SwitchTutorialProgress(TUTORIAL_STAGE.LV_3);
         Host.Start();
-        Run("wait 3", "click /UI Root/InitPanel/RankBtn", "wait 0.5", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
+        Run("wait 3", "click /UI Root/InitPanel/RankBtn", "wait 0.5", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone)/Btn1", "wait 0.5");
         StartFromCharacterPanel("/UI Root/ItemBeginPanel");
         if (beginItem != null) Run("click /UI Root/ItemBeginPanel/" + beginItem);
         Run("click /UI Root/ItemBeginPanel/StartBtn");

@@ -80,7 +80,7 @@ public class ShopTests : GameTest
     [Fact]
     public void PackagesOpenCloseAndSellTheirGoods()
     {
-        Run("click /UI Root/CharacterPanel Invoke_ShowSummerPackage");
+        Run("click /UI Root/CharacterPanel/summerPackageObj");
         Assert.True(Shown("SummerPackageTip"));
         Run("click /UI Root/PopPackage/SummerPackageTip(Clone)/CloseBtn");
         Assert.False(Shown("SummerPackageTip"));
