@@ -40,6 +40,7 @@ public class ActivityTests : GameTest
         Assert.InRange(left, 58, 59);
         Run("wait 2");
         Assert.Equal("00:[ed3504]" + (left - 2) + "[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
+        for (int i = 0; i < 8 && GameObject.Find("/UI Root/CharacterPanel/IconFaceBtn") == null; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn"); // shown with the iron-faced hero
         Run("click /UI Root/CharacterPanel/IconFaceBtn", "wait 1");
         Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }

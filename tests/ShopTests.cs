@@ -107,7 +107,9 @@ public class ShopTests : GameTest
     public void LanternShopExchangesGiftsOnceAndSuits()
     {
         GameRunningData.m_pIns.AcceptReward(ChipType.Lantern, 260);
-        Run("click /UI Root/CharacterPanel Invoke_EnterLanternShop", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
+        // Sugar's third suit is got in the lantern shop: its "go to get" opens the shop.
+        for (int i = 0; i < 8 && CharacterPanelLogic.m_pIns.PreSeeRoleType != (int)GameLogicNew.RoleLogicNew.HeroType.Sugar; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn");
+        Run("click /UI Root/CharacterPanel/Suit/Suit3", "click /UI Root/CharacterPanel/Suit/Access/GoToGetBtn", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
         Assert.True(Shown("ExchangeFailTip")); // the suit costs 300
         Assert.Equal(260, Lanterns);
 
