@@ -16,18 +16,18 @@ public class ActivityTests : GameTest
     [Fact]
     public void ActivityCenterListsTheServersActivitiesAndOpensTheirPages()
     {
+        const string Rows = "/UI Root/ActivityCenterPanel/List/Grid/Item(Clone)";
         Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5");
         var items = UnityEngine.Object.FindObjectsOfType<ActivityViewItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
         Assert.Equal(new[] { "Activity_PK", "Activity_Question" }, items.Select(i => i.GetComponent<UISprite>().spriteName).OrderBy(s => s));
-        items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_PK").SendMessage("OnClick");
-        Assert.Contains("OpenURL(http://activity.example/pk.html?ch=" + ServerControl.m_pIns.ChannelID + "&idg=runner)", Android.GameActivity.Calls);
+        // The second row, the PK activity, opens its page in the phone's web view, with the phone's channel.
+        Run("click " + Rows + "#2");
+        Assert.Contains("Log: Android: OpenURL(http://activity.example/pk.html?ch=" + Channel + "&idg=runner)", Log);
         Run("click /UI Root/ActivityCenterPanel/CloseBtn", "wait 0.5");
         Assert.NotEqual(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
 
-        // The quiz item opens the quiz.
-        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5");
-        items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_Question").SendMessage("OnClick");
-        Run("wait 0.5");
+        // The first row, the quiz, opens the quiz.
+        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5", "click " + Rows + "#1", "wait 0.5");
         Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
     }
 

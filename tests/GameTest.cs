@@ -19,6 +19,8 @@ public abstract class GameTest : IDisposable
     readonly string m_Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
     Process m_Server;
+    /// <summary>The phone's channel (the setting GAME_CHANNEL) in every test.</summary>
+    protected const string Channel = "test-channel";
 
     /// <summary>Starts the game offline, or with the server stand-in on a free loopback port.</summary>
     protected GameTest() : this(false) { }
@@ -26,6 +28,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_Dir);
         Environment.SetEnvironmentVariable("GAME_SERVER", withServer ? StartServer() : null);
+        Environment.SetEnvironmentVariable("GAME_CHANNEL", Channel);
         Debug.Logged += OnLog;
         Host = new GameHost(Log.Add);
         Host.Start();
@@ -69,6 +72,7 @@ public abstract class GameTest : IDisposable
         Engine.Reset();
         if (m_Server != null) { m_Server.Kill(); m_Server.Dispose(); }
         Environment.SetEnvironmentVariable("GAME_SERVER", null);
+        Environment.SetEnvironmentVariable("GAME_CHANNEL", null);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", null);
         try { Directory.Delete(m_Dir, true); } catch (IOException) { }
     }
