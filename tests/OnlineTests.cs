@@ -14,7 +14,13 @@ public class OnlineTests : GameTest
     internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     internal static string FailTip() { return Object.FindObjectOfType<RequestFailNewTip>().GetComponentInChildren<UILabel>().text; }
     string NameShown() { return GameObject.Find("/UI Root/RegistPanel/NameInput/Name") == null ? "" : Text("/UI Root/RegistPanel/NameInput/Name"); }
-    void Type(string name) { GameObject.Find("/UI Root/RegistPanel/NameInput").GetComponent<UIInput>().value = name; }
+    /// <summary>Taps the name field, deletes what was typed there and types the name.</summary>
+    void Type(string name)
+    {
+        Run("click /UI Root/RegistPanel/NameInput");
+        for (int i = NameShown().Length; i > 0; i--) Run("key Backspace");
+        if (name != "") Run("type " + name);
+    }
 
     void Register()
     {
@@ -47,7 +53,7 @@ public class OnlineTests : GameTest
     }
 
     [Fact]
-    public void RegistrationRefusesBadNames()
+    public void RegistrationRefusesBadNamesAndTakesATypedOne()
     {
         Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
@@ -65,6 +71,12 @@ public class OnlineTests : GameTest
         WaitFor(() => FailTip().Contains("已被使用"), 3);
         Assert.Contains("已被使用", FailTip());
         Assert.False(UserAccount.Instance.IsRegisted);
+
+        Type("小熊跑跑");
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => UserAccount.Instance.IsRegisted, 3);
+        Run("wait 0.5");
+        Assert.Equal("小熊跑跑", Text("/UI Root/CurRankPanel/Root/Own/unameTxt"));
     }
 
     [Fact]

@@ -138,23 +138,30 @@ public class ShopTestsOnline : GameTest
     int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
     int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
+    /// <summary>The options panel's redeem button, the code typed into the tip's field, submit.</summary>
+    void Redeem(string code)
+    {
+        Run("click /UI Root/OptionsPanel/redeemBtn", "click /UI Root/PopPackage/RedeemGiftTip(Clone)/CDK", "type " + code, "click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+    }
+
     [Fact]
     public void RedeemCodeGrantsItsAwardOnceThenFails()
     {
         WaitFor(() => UserAccount.Instance.UID != "", 3);
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
+        Host.Start();
+        Run("wait 3");
+        PastTheTutorialTakingTodaysAward();
         int gold = Gold, gems = Gems;
-        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
-        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
-        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        Run("click /UI Root/InitPanel/SetBtn", "wait 0.5");
+        Redeem("runner2015");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.redeemGiftSuccessTipObj.gameObject.activeSelf);
         Assert.Equal(gold + 2000, Gold);
         Assert.Equal(gems + 20, Gems);
 
         Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
-        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
-        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
-        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        Redeem("runner2015");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
         Assert.False(PopPackageLogic.m_pIns.RedeemNetFailedPanel.activeSelf);
