@@ -65,7 +65,7 @@ public class GameHost
     {
         string path = arg, handler = null;
         int sp = arg.LastIndexOf(' ');
-        if (sp > 0 && arg.Substring(sp + 1).StartsWith("Invoke_")) { path = arg.Substring(0, sp); handler = arg.Substring(sp + 1); }
+        if (sp > 0 && !arg.Substring(sp + 1).Contains("/") && arg.Substring(sp + 1).StartsWith("Invoke_")) { path = arg.Substring(0, sp); handler = arg.Substring(sp + 1); }
         GameObject go = Find(path);
         if (go == null) { m_Out("no active object " + path); return; }
         if (handler == null) { UICamera.Notify(go, "OnClick", null); return; }
@@ -99,7 +99,7 @@ public class GameHost
 
     void Show(string path)
     {
-        GameObject go = GameObject.Find(path);
+        GameObject go = Find(path);
         if (go == null) { m_Out("no active object " + path); return; }
         foreach (Component c in go.GetComponentsInChildren<Component>())
         {

@@ -126,7 +126,7 @@ public class VersionGateTests : GameTest
         WaitFor(() => GameUIController.m_pIns != null && GameUIController.m_pIns.OpenNewVersionTip, 5);
         Assert.True(UnityEngine.Object.FindObjectOfType<NewVersionTip>().gameObject.activeSelf);
         Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("AllowPlayGame", 1));
-        UnityEngine.Object.FindObjectOfType<NewVersionTip>().transform.Find("CloseBtn").SendMessage("OnClick");
+        Run("click /UI Root/PopPackage/HaveNewVersionPanel(Clone)/CloseBtn");
         Assert.True(Host.Quit);
     }
 }
@@ -144,7 +144,7 @@ public class Login360Tests : GameTest
         finally { Environment.SetEnvironmentVariable("GAME_360SDK", null); }
         var success = UnityEngine.Object.FindObjectsOfType<_360LoginTip>().Single(t => t.gameObject.activeSelf);
         Assert.StartsWith("360LoginSuccess", success.name);
-        success.transform.Find("CloseBtn").SendMessage("OnClick");
+        Run("click /UI Root/PopPackage/360LoginSuccess(Clone)/CloseBtn");
         Assert.False(success.gameObject.activeSelf);
         Assert.False(LayoutManager4360SDK.m_pIns.Is360LoginState);
     }

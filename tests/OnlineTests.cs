@@ -98,7 +98,7 @@ public class OnlineTests : GameTest
         Assert.Equal(scores, rows.Select(r => int.Parse(r.transform.Find("uScoreTxt").GetComponent<UILabel>().text)).ToArray());
 
         // The second row's detail comes from the server.
-        rows[1].SendMessage("OnClick");
+        Run("click /UI Root/CurRankPanel/Root/List/Grid/Item(Clone)#2");
         WaitFor(() => GameObject.Find("/UI Root/CurRankDetailPanel") != null, 3);
         Assert.Equal(rows[1].transform.Find("unameTxt").GetComponent<UILabel>().text, Text("/UI Root/CurRankDetailPanel/userNameTxt"));
         Assert.Equal(scores[1].ToString(), Text("/UI Root/CurRankDetailPanel/highestScoreTxt"));
@@ -126,9 +126,7 @@ public class OnlineTests : GameTest
         Assert.True(Object.FindObjectOfType<MailPopTip>().transform.Find("ReceiveAll").gameObject.activeSelf);
 
         // Read the other mail, then delete all read mails.
-        MailViewItem left = Object.FindObjectsOfType<MailViewItem>().Single(m => m.gameObject.activeInHierarchy);
-        left.SendMessage("OnClick");
-        Run("wait 0.5");
+        Run("click /UI Root/MailPanel/Root/List/Grid/Item(Clone)", "wait 0.5");
         Assert.Equal("大奖赛开启", Text("/UI Root/MailDetailPanel/titleTxt"));
         Run("click /UI Root/MailDetailPanel/ReturnBtn", "wait 0.5", "click /UI Root/MailPanel/Root/DeleteAllBtn", "click /UI Root/PopPackage/MailPopTip(Clone)/DeleteAll/YesBtn");
         WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 0, 3);
