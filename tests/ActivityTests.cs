@@ -16,18 +16,18 @@ public class ActivityTests : GameTest
     [Fact]
     public void ActivityCenterListsTheServersActivitiesAndOpensTheirPages()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterActivityCenter", "wait 0.5");
+        const string Rows = "/UI Root/ActivityCenterPanel/List/Grid/Item(Clone)";
+        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5");
         var items = UnityEngine.Object.FindObjectsOfType<ActivityViewItem>().Where(i => i.gameObject.activeInHierarchy).ToList();
         Assert.Equal(new[] { "Activity_PK", "Activity_Question" }, items.Select(i => i.GetComponent<UISprite>().spriteName).OrderBy(s => s));
-        items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_PK").SendMessage("OnClick");
-        Assert.Contains("OpenURL(http://activity.example/pk.html?ch=" + ServerControl.m_pIns.ChannelID + "&idg=runner)", Android.GameActivity.Calls);
+        // The second row, the PK activity, opens its page in the phone's web view, with the phone's channel.
+        Run("click " + Rows + "#2");
+        Assert.Contains("Log: Android: OpenURL(http://activity.example/pk.html?ch=" + Channel + "&idg=runner)", Log);
         Run("click /UI Root/ActivityCenterPanel/CloseBtn", "wait 0.5");
         Assert.NotEqual(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
 
-        // The quiz item opens the quiz.
-        Run("click /UI Root/InitPanel Invoke_EnterActivityCenter", "wait 0.5");
-        items.Single(i => i.GetComponent<UISprite>().spriteName == "Activity_Question").SendMessage("OnClick");
-        Run("wait 0.5");
+        // The first row, the quiz, opens the quiz.
+        Run("click /UI Root/InitPanel/ActivityBtn", "wait 0.5", "click " + Rows + "#1", "wait 0.5");
         Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
     }
 
@@ -35,12 +35,13 @@ public class ActivityTests : GameTest
     public void TheLimitedOffersCountDown()
     {
         // Entering the character panel starts the home panel's one-minute offer; the preference package's packs run out.
-        Run("click /UI Root/InitPanel Invoke_CharacterPanel", "wait 1.5");
+        Run("click /UI Root/InitPanel/StartBtn", "wait 1.5");
         int left = int.Parse(InitPanelLogic.m_pIns.OneMinCountDown_lab.text.Substring(11, 2));
         Assert.InRange(left, 58, 59);
         Run("wait 2");
         Assert.Equal("00:[ed3504]" + (left - 2) + "[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
-        Run("click /UI Root/CharacterPanel Invoke_OpenIconFacePackage", "wait 1");
+        for (int i = 0; i < 8 && GameObject.Find("/UI Root/CharacterPanel/IconFaceBtn") == null; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn"); // shown with the iron-faced hero
+        Run("click /UI Root/CharacterPanel/IconFaceBtn", "wait 1");
         Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }
 
@@ -142,7 +143,7 @@ public class VersionGateTests : GameTest
         WaitFor(() => GameUIController.m_pIns != null && GameUIController.m_pIns.OpenNewVersionTip, 5);
         Assert.True(UnityEngine.Object.FindObjectOfType<NewVersionTip>().gameObject.activeSelf);
         Assert.Equal(0, LocalInfoLogic.m_pIns.GetInt("AllowPlayGame", 1));
-        UnityEngine.Object.FindObjectOfType<NewVersionTip>().transform.Find("CloseBtn").SendMessage("OnClick");
+        Run("click /UI Root/PopPackage/HaveNewVersionPanel(Clone)/CloseBtn");
         Assert.True(Host.Quit);
     }
 }
@@ -160,7 +161,7 @@ public class Login360Tests : GameTest
         finally { Environment.SetEnvironmentVariable("GAME_360SDK", null); }
         var success = UnityEngine.Object.FindObjectsOfType<_360LoginTip>().Single(t => t.gameObject.activeSelf);
         Assert.StartsWith("360LoginSuccess", success.name);
-        success.transform.Find("CloseBtn").SendMessage("OnClick");
+        Run("click /UI Root/PopPackage/360LoginSuccess(Clone)/CloseBtn");
         Assert.False(success.gameObject.activeSelf);
         Assert.False(LayoutManager4360SDK.m_pIns.Is360LoginState);
     }

@@ -14,11 +14,17 @@ public class OnlineTests : GameTest
     internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     internal static string FailTip() { return Object.FindObjectOfType<RequestFailNewTip>().GetComponentInChildren<UILabel>().text; }
     string NameShown() { return GameObject.Find("/UI Root/RegistPanel/NameInput/Name") == null ? "" : Text("/UI Root/RegistPanel/NameInput/Name"); }
-    void Type(string name) { GameObject.Find("/UI Root/RegistPanel/NameInput").GetComponent<UIInput>().value = name; }
+    /// <summary>Taps the name field, deletes what was typed there and types the name.</summary>
+    void Type(string name)
+    {
+        Run("click /UI Root/RegistPanel/NameInput");
+        for (int i = NameShown().Length; i > 0; i--) Run("key Backspace");
+        if (name != "") Run("type " + name);
+    }
 
     void Register()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         Run("click /UI Root/RegistPanel/RegistBtn");
         WaitFor(() => UserAccount.Instance.IsRegisted, 3);
@@ -28,7 +34,7 @@ public class OnlineTests : GameTest
     [Fact]
     public void RegistrationTakesAServerNameAndOpensTheGrandPrix()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         string first = NameShown();
         Run("click /UI Root/RegistPanel/RndNameBtn");
@@ -47,9 +53,9 @@ public class OnlineTests : GameTest
     }
 
     [Fact]
-    public void RegistrationRefusesBadNames()
+    public void RegistrationRefusesBadNamesAndTakesATypedOne()
     {
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel");
+        Run("click /UI Root/InitPanel/RankBtn");
         WaitFor(() => NameShown() != "", 3);
         foreach (var bad in new[] { new[] { "", "用户名不能为空" }, new[] { "跑酷乐园的小熊猫们", "多于8个字符" }, new[] { "小 熊", "空格" }, new[] { "2015", "纯数字" } })
         {
@@ -67,6 +73,12 @@ public class OnlineTests : GameTest
         Assert.False(UserAccount.Instance.IsRegisted);
         Run("click /UI Root/PopPackage/RequestFailNewTip(Clone)/CloseBtn");
         Assert.Null(GameObject.Find("/UI Root/PopPackage/RequestFailNewTip(Clone)"));
+
+        Type("小熊跑跑");
+        Run("click /UI Root/RegistPanel/RegistBtn");
+        WaitFor(() => UserAccount.Instance.IsRegisted, 3);
+        Run("wait 0.5");
+        Assert.Equal("小熊跑跑", Text("/UI Root/CurRankPanel/Root/Own/unameTxt"));
     }
 
     [Fact]
@@ -88,7 +100,7 @@ public class OnlineTests : GameTest
         Assert.Equal(scores, rows.Select(r => int.Parse(r.transform.Find("uScoreTxt").GetComponent<UILabel>().text)).ToArray());
 
         // The second row's detail comes from the server.
-        rows[1].SendMessage("OnClick");
+        Run("click /UI Root/CurRankPanel/Root/List/Grid/Item(Clone)#2");
         WaitFor(() => GameObject.Find("/UI Root/CurRankDetailPanel") != null, 3);
         Assert.Equal(rows[1].transform.Find("unameTxt").GetComponent<UILabel>().text, Text("/UI Root/CurRankDetailPanel/userNameTxt"));
         Assert.Equal(scores[1].ToString(), Text("/UI Root/CurRankDetailPanel/highestScoreTxt"));
@@ -103,7 +115,7 @@ public class OnlineTests : GameTest
         var gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD];
         var gem = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM];
         float gold0 = gold.CurrencyValue, gem0 = gem.CurrencyValue;
-        Run("click /UI Root/InitPanel Invoke_OpenMailPanel");
+        Run("click /UI Root/InitPanel/MailBtn");
         WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 2, 3);
         Run("wait 0.5");
         Assert.Equal(2, Object.FindObjectsOfType<MailViewItem>().Count(m => m.gameObject.activeInHierarchy));
@@ -116,9 +128,7 @@ public class OnlineTests : GameTest
         Assert.True(Object.FindObjectOfType<MailPopTip>().transform.Find("ReceiveAll").gameObject.activeSelf);
 
         // Read the other mail, then delete all read mails.
-        MailViewItem left = Object.FindObjectsOfType<MailViewItem>().Single(m => m.gameObject.activeInHierarchy);
-        left.SendMessage("OnClick");
-        Run("wait 0.5");
+        Run("click /UI Root/MailPanel/Root/List/Grid/Item(Clone)", "wait 0.5");
         Assert.Equal("大奖赛开启", Text("/UI Root/MailDetailPanel/titleTxt"));
         Run("click /UI Root/MailDetailPanel/ReturnBtn", "wait 0.5", "click /UI Root/MailPanel/Root/DeleteAllBtn", "click /UI Root/PopPackage/MailPopTip(Clone)/DeleteAll/YesBtn");
         WaitFor(() => Singleton<MailManager>.Instance.ItemLst.Count == 0, 3);
@@ -137,7 +147,7 @@ public class OfflineOnlineTests : GameTest
         WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
-        Run("click /UI Root/InitPanel Invoke_EnterRankModel", "wait 0.5");
+        Run("click /UI Root/InitPanel/RankBtn", "wait 0.5");
         Assert.Null(GameObject.Find("/UI Root/RegistPanel"));
         Assert.True(Object.FindObjectOfType<FailTip>().gameObject.activeInHierarchy);
     }
@@ -149,10 +159,10 @@ public class RankLadderTests : GameTest
     [Fact]
     public void TheLadderPutsANewPlayerLastBehindTheRivals()
     {
-        Run("wait 3");
-        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
         Host.Start();
-        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5");
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5"); // the rank button: issue 15 (J35)
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
         var rows = Object.FindObjectsOfType<RankItemInfo>().Where(r => r.transform.parent.name == "Items").OrderByDescending(r => r.transform.localPosition.y).ToList();
         Assert.Equal(new[] { "别人家的孩子", "女神玛丽苏", "窗外的班主任", "球场流川疯", "上铺的室友", "你" }, rows.Select(r => r.Name.text));

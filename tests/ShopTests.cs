@@ -107,7 +107,9 @@ public class ShopTests : GameTest
     public void LanternShopExchangesGiftsOnceAndSuits()
     {
         GameRunningData.m_pIns.AcceptReward(ChipType.Lantern, 260);
-        Run("click /UI Root/CharacterPanel Invoke_EnterLanternShop", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
+        // Sugar's third suit is got in the lantern shop: its "go to get" opens the shop.
+        for (int i = 0; i < 8 && CharacterPanelLogic.m_pIns.PreSeeRoleType != (int)GameLogicNew.RoleLogicNew.HeroType.Sugar; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn");
+        Run("click /UI Root/CharacterPanel/Suit/Suit3", "click /UI Root/CharacterPanel/Suit/Access/GoToGetBtn", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
         Assert.True(Shown("ExchangeFailTip")); // the suit costs 300
         Assert.Equal(260, Lanterns);
 
@@ -136,27 +138,30 @@ public class ShopTestsOnline : GameTest
     int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
     int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
+    /// <summary>The options panel's redeem button, the code typed into the tip's field, submit.</summary>
+    void Redeem(string code)
+    {
+        Run("click /UI Root/OptionsPanel/redeemBtn", "click /UI Root/PopPackage/RedeemGiftTip(Clone)/CDK", "type " + code, "click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+    }
+
     [Fact]
     public void RedeemCodeGrantsItsAwardOnceThenFails()
     {
-        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        WaitFor(() => UserAccount.Instance.UID != "", 3);
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
         Host.Start();
         Run("wait 3");
-        WaitFor(() => UserAccount.Instance.UID != "", 3);
         PastTheTutorialTakingTodaysAward();
         int gold = Gold, gems = Gems;
-        Run("click /UI Root/InitPanel/SetBtn", "click /UI Root/OptionsPanel/redeemBtn");
-        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
-        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        Run("click /UI Root/InitPanel/SetBtn", "wait 0.5");
+        Redeem("runner2015");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.redeemGiftSuccessTipObj.gameObject.activeSelf);
         Assert.Equal(gold + 2000, Gold);
         Assert.Equal(gems + 20, Gems);
 
         Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
-        Run("click /UI Root/OptionsPanel/redeemBtn");
-        PopPackageLogic.m_pIns.redeemGiftTipObj.CDK.value = "runner2015";
-        Run("click /UI Root/PopPackage/RedeemGiftTip(Clone)/SubmitBtn");
+        Redeem("runner2015");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
         Assert.False(PopPackageLogic.m_pIns.RedeemNetFailedPanel.activeSelf);
