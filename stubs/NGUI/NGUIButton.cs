@@ -10,7 +10,6 @@ public class NGUIButton : MonoBehaviour
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-	public Color disabledColor = Color.grey;
 	[SerializeField] string mNormalSprite;
 	Color mDefaultColor;
 	bool mInit, mPressed;

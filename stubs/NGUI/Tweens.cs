@@ -15,7 +15,6 @@ public class TweenPosition : UITweener
 
 	protected override void OnUpdate(float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
-	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos) { return Begin(go, duration, pos, false); }
 	public static TweenPosition Begin(GameObject go, float duration, Vector3 pos, bool worldSpace)
 	{
 		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);

@@ -12,8 +12,6 @@ namespace UnityEngine
     {
         public bool isDone { get; private set; }
         public float progress { get; private set; }
-        public bool allowSceneActivation { get; set; } = true;
-        public int priority { get; set; }
         internal void Complete() { isDone = true; progress = 1f; }
     }
 
@@ -24,10 +22,7 @@ namespace UnityEngine
         {
             get { RuntimePlatform p; return Enum.TryParse(Environment.GetEnvironmentVariable("GAME_PLATFORM"), out p) ? p : RuntimePlatform.LinuxPlayer; }
         }
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
         public static int targetFrameRate { get; set; }
-        public static bool runInBackground { get; set; }
         public static string dataPath { get { return Engine.DataPath; } }
         public static string persistentDataPath
         {
@@ -39,7 +34,6 @@ namespace UnityEngine
                 return dir;
             }
         }
-        public static string temporaryCachePath { get { return persistentDataPath; } }
         public static NetworkReachability internetReachability
         {
             get { return string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER")) ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; }
@@ -58,7 +52,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float timeSinceLevelLoad { get { return time - s_LevelStart; } }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -80,13 +73,10 @@ namespace UnityEngine
         public static int height { get; set; } = 720;
         public static int sleepTimeout { get; set; }
     }
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
         public static string deviceUniqueIdentifier { get { return Environment.GetEnvironmentVariable("GAME_DEVICE_ID") ?? Environment.MachineName.ToLowerInvariant() + "-device"; } }
-        public static string deviceModel { get { return "Linux"; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
     }
 
     public static class Debug
@@ -99,15 +89,8 @@ namespace UnityEngine
             else Console.Error.WriteLine((type == LogType.Log ? "" : type + ": ") + s);
         }
         public static void Log(object message) { Write(message, LogType.Log); }
-        public static void Log(object message, Object context) { Write(message, LogType.Log); }
         public static void LogWarning(object message) { Write(message, LogType.Warning); }
-        public static void LogWarning(object message, Object context) { Write(message, LogType.Warning); }
         public static void LogError(object message) { Write(message, LogType.Error); }
-        public static void LogError(object message, Object context) { Write(message, LogType.Error); }
         public static void LogException(Exception e) { Write(e, LogType.Exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void Break() { }
     }
 }

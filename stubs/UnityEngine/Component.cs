@@ -25,33 +25,18 @@ namespace UnityEngine
         public Collider collider { get { return m_GameObject.GetComponent<Collider>(); } }
         public Animation animation { get { return m_GameObject.GetComponent<Animation>(); } }
         public Rigidbody rigidbody { get { return m_GameObject.GetComponent<Rigidbody>(); } }
-        public AudioSource audio { get { return m_GameObject.GetComponent<AudioSource>(); } }
-        public Camera camera { get { return m_GameObject.GetComponent<Camera>(); } }
         public ParticleSystem particleSystem { get { return m_GameObject.GetComponent<ParticleSystem>(); } }
         public bool active { get { return m_GameObject.active; } set { m_GameObject.active = value; } }
 
         public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public Component[] GetComponents(Type type) { return m_GameObject.GetComponents(type); }
-        public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-        public Component GetComponentInChildren(Type type) { return m_GameObject.GetComponentInChildren(type); }
         public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return m_GameObject.GetComponentsInChildren(type, includeInactive); }
-        public Component[] GetComponentsInChildren(Type type) { return m_GameObject.GetComponentsInChildren(type, false); }
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
 
         public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-        public void BroadcastMessage(string methodName) { m_GameObject.BroadcastMessage(methodName); }
-        public void BroadcastMessage(string methodName, object parameter) { m_GameObject.BroadcastMessage(methodName, parameter); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, parameter, options); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
 
         internal override void DestroyNow()
         {
@@ -90,8 +75,6 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
@@ -105,9 +88,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal readonly List<Coroutine> m_Coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
-
-        public static void print(object message) { Debug.Log(message); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -116,7 +96,6 @@ namespace UnityEngine
             object r = Messages.Invoke(this, methodName, value, true);
             return StartCoroutine(r as IEnumerator, methodName);
         }
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
         Coroutine StartCoroutine(IEnumerator routine, string name)
         {
             var co = new Coroutine { m_Owner = this, m_Method = name };
@@ -126,22 +105,10 @@ namespace UnityEngine
             Coroutines.Step(co);
             return co;
         }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Method == methodName) Coroutines.Stop(c);
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Stack.Contains(routine)) Coroutines.Stop(c);
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) Coroutines.Stop(routine); }
         public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) Coroutines.Stop(c); }
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-        public bool IsInvoking() { return Engine.IsInvoking(this, null); }
     }
 }

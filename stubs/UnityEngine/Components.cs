@@ -16,17 +16,11 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
         public Color color { get; set; } = Color.white;
-        public int renderQueue { get; set; }
         public bool HasProperty(string name) { return name == "_Color" || name == "_MainTex" || m_Props.ContainsKey(name); }
         public void SetColor(string name, Color c) { if (name == "_Color") color = c; else m_Props[name] = c; }
         public Color GetColor(string name) { object o; return name == "_Color" ? color : m_Props.TryGetValue(name, out o) ? (Color)o : Color.white; }
-        public void SetFloat(string name, float v) { m_Props[name] = v; }
-        public float GetFloat(string name) { object o; return m_Props.TryGetValue(name, out o) ? (float)o : 0f; }
         public void SetTexture(string name, Texture t) { if (name == "_MainTex") mainTexture = t; else m_Props[name] = t; }
-        public Texture GetTexture(string name) { object o; return name == "_MainTex" ? mainTexture : m_Props.TryGetValue(name, out o) ? (Texture)o : null; }
         public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public void SetTextureOffset(string name, Vector2 offset) { mainTextureOffset = offset; }
     }
 
     public class Renderer : Component
@@ -37,13 +31,8 @@ namespace UnityEngine
         public Material material { get { Material m = sharedMaterial; if (m != null && m.m_Owner != this) { m = new Material(m) { m_Owner = this }; m_Materials[0] = m; } return m; } set { sharedMaterial = value; } }
         public Material sharedMaterial { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
         public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
-        public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public bool castShadows { get; set; }
         public string sortingLayerName { get; set; }
         public int sortingOrder { get; set; }
-        public bool receiveShadows { get; set; }
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
         bool m_Seen;
         // As Unity does when it renders: OnBecameVisible/OnBecameInvisible when a renderer comes into or leaves the view of a camera that draws its layer.
         internal static void UpdateVisibility()
@@ -68,22 +57,18 @@ namespace UnityEngine
         public float gravityModifier { get; set; }
         public float startRotation { get; set; }
     }
-    public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh { get; set; } public Transform[] bones { get; set; } = new Transform[0]; public Transform rootBone { get; set; } }
-    public class MeshFilter : Component { public Mesh mesh { get; set; } public Mesh sharedMesh { get; set; } }
+    public class SkinnedMeshRenderer : Renderer { }
+    public class MeshFilter : Component { public Mesh mesh { get; set; } }
 
     public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-    public enum QueueMode { CompleteOthers = 0, PlayNow = 5 }
-    public enum AnimationBlendMode { Blend, Additive }
 
-    public class AnimationEvent { public string functionName { get; set; } public float time { get; set; } public string stringParameter { get; set; } public int intParameter { get; set; } public float floatParameter { get; set; } }
+    public class AnimationEvent { public string functionName { get; set; } public float time { get; set; } public string stringParameter { get; set; } }
     public class AnimationClip : Object
     {
         internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
         public float length { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
-        public float frameRate { get; set; } = 30f;
-        public void AddEvent(AnimationEvent e) { m_Events.Add(e); }
         public AnimationEvent[] events { get { return m_Events.ToArray(); } set { m_Events.Clear(); m_Events.AddRange(value); } }
     }
     public class AnimationState
@@ -97,11 +82,7 @@ namespace UnityEngine
         public bool enabled { get; set; }
         public int layer { get; set; }
         public WrapMode wrapMode { get; set; }
-        public AnimationBlendMode blendMode { get; set; }
         public float length { get { return clip.length; } }
-        public float normalizedTime { get { return length <= 0f ? 0f : time / length; } set { time = value * length; } }
-        public float normalizedSpeed { get { return length <= 0f ? speed : speed / length; } set { speed = value * length; } }
-        public void AddMixingTransform(Transform mix) { }
     }
 
     /// <summary>Plays clips in game time; clip events ("animation events" in the asset) are sent to the object when passed.</summary>
@@ -110,9 +91,7 @@ namespace UnityEngine
         [SerializeField] AnimationClip[] m_Clips = new AnimationClip[0];
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
-        public bool animatePhysics { get; set; }
 
         AnimationState State(string name)
         {
@@ -136,14 +115,11 @@ namespace UnityEngine
             m_Clips = m_Clips.Where(x => x == null || x.name != newName).Concat(new[] { c }).ToArray();
             m_States.Remove(newName);
         }
-        public void RemoveClip(string name) { m_Clips = m_Clips.Where(x => x == null || x.name != name).ToArray(); m_States.Remove(name); }
-        public void RemoveClip(AnimationClip c) { if (c != null) RemoveClip(c.name); }
 
         public bool isPlaying { get { return m_States.Values.Any(s => s.enabled); } }
         public bool IsPlaying(string name) { AnimationState s; return m_States.TryGetValue(name, out s) && s.enabled; }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string name) { return Play(name, PlayMode.StopSameLayer); }
-        public bool Play(PlayMode mode) { return Play(); }
         public bool Play(string name, PlayMode mode)
         {
             AnimationState s = State(name);
@@ -155,18 +131,8 @@ namespace UnityEngine
         }
         public void CrossFade(string name) { Play(name); }
         public void CrossFade(string name, float fadeLength) { Play(name); }
-        public void CrossFade(string name, float fadeLength, PlayMode mode) { Play(name, mode); }
-        public AnimationState CrossFadeQueued(string name) { Play(name); return State(name); }
-        public AnimationState CrossFadeQueued(string name, float fadeLength, QueueMode queue) { Play(name); return State(name); }
-        public AnimationState PlayQueued(string name) { Play(name); return State(name); }
-        public AnimationState PlayQueued(string name, QueueMode queue) { Play(name); return State(name); }
-        public void Blend(string name) { Play(name); }
-        public void Blend(string name, float targetWeight, float fadeLength) { Play(name); }
         public void Stop() { foreach (AnimationState s in m_States.Values) { s.enabled = false; s.time = 0f; } }
-        public void Stop(string name) { AnimationState s = State(name); if (s != null) { s.enabled = false; s.time = 0f; } }
-        public void Sample() { }
         public void Rewind() { foreach (AnimationState s in m_States.Values) s.time = 0f; }
-        public void Rewind(string name) { AnimationState s = State(name); if (s != null) s.time = 0f; }
 
         /// <summary>Advances the playing clips by the frame's time and fires the events they pass.</summary>
         internal void Advance(float dt)
@@ -191,37 +157,24 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public bool isPlaying { get; private set; }
-        public float time { get; set; }
         public void Play() { isPlaying = clip != null; }
-        public void Play(ulong delay) { Play(); }
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
-    public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; public static bool pause { get; set; } }
+    public class AudioListener : Behaviour { public static bool pause { get; set; } }
 
     public class Camera : Behaviour
     {
         public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera" && c.enabled); } }
-        public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
         public float fieldOfView { get; set; } = 60f;
         public float orthographicSize { get; set; } = 1f;
         public bool orthographic { get; set; }
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         // A plain pinhole camera looking along its forward: enough for the game's screen/world conversions.
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -237,7 +190,6 @@ namespace UnityEngine
             if (orthographic) return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) * orthographicSize * 2f / Screen.height, (s.y - Screen.height / 2f) * orthographicSize * 2f / Screen.height, s.z));
             return transform.TransformPoint(new Vector3((s.x - Screen.width / 2f) * s.z / f, (s.y - Screen.height / 2f) * s.z / f, s.z));
         }
-        public Vector3 ViewportToWorldPoint(Vector3 v) { return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z)); }
         public Ray ScreenPointToRay(Vector3 s)
         {
             Vector3 far = ScreenToWorldPoint(new Vector3(s.x, s.y, 1f));
@@ -245,5 +197,4 @@ namespace UnityEngine
             return new Ray(origin, (far - origin).normalized);
         }
     }
-    public class Light : Behaviour { public float intensity { get; set; } = 1f; public Color color { get; set; } = Color.white; }
 }

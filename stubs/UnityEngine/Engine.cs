@@ -39,7 +39,6 @@ namespace UnityEngine
             s_Invokes.Add(new InvokeEntry { Target = mb, Method = method, Time = Time.time + delay, Repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string method) { s_Invokes.RemoveAll(e => e.Target == (object)mb && (method == null || e.Method == method)); }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) { return s_Invokes.Any(e => e.Target == (object)mb && (method == null || e.Method == method)); }
         internal static void Animate(Animation a) { s_Animations.Add(a); }
         internal static void DestroyAtEndOfFrame(Object o) { if (!s_DestroyQueue.Contains(o)) s_DestroyQueue.Add(o); }
         internal static void DestroyLater(Object o, float time) { s_DestroyLater.Add(new KeyValuePair<float, Object>(time, o)); }

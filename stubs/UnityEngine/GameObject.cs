@@ -56,17 +56,9 @@ namespace UnityEngine
             bool nowActive = activeInHierarchy;
             if (wasActive != nowActive && m_InScene) Lifecycle.ActiveChanged(this, nowActive);
         }
-        public void SetActiveRecursively(bool state)
-        {
-            foreach (Transform t in m_Transform.AllBelow()) t.gameObject.SetActive(state);
-        }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
-        public Collider collider { get { return GetComponent<Collider>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
-        public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
@@ -97,7 +89,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return GetComponents(typeof(T)).Cast<T>().ToArray(); }
         public Component GetComponentInChildren(Type type) { return GetComponentsInChildren(type, false).FirstOrDefault(); }
         public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentsInChildren(typeof(T), includeInactive).FirstOrDefault(); }
         public Component[] GetComponentsInChildren(Type type, bool includeInactive)
         {
             var list = new List<Component>();
@@ -125,8 +116,6 @@ namespace UnityEngine
             if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
-        public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-        public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
         {
@@ -134,10 +123,6 @@ namespace UnityEngine
             foreach (Transform t in m_Transform.AllBelow())
                 if (t.gameObject.activeInHierarchy) any |= Messages.Send(t.gameObject, methodName, parameter);
             if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-        }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-        {
-            for (Transform t = m_Transform; t != null; t = t.parent) Messages.Send(t.gameObject, methodName, value);
         }
 
         public static GameObject Find(string name)

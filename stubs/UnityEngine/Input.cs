@@ -8,12 +8,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
     }
 
     public static class Input
@@ -29,20 +24,14 @@ namespace UnityEngine
         public static Vector3 acceleration { get; set; }
         public static bool multiTouchEnabled { get; set; }
         public static Touch[] touches { get { return s_Touches.ToArray(); } }
-        public static int touchCount { get { return s_Touches.Count; } }
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
         public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
         public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
         public static bool GetMouseButton(int button) { return s_MouseHeld.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return s_MouseUp.Contains(button); }
-        public static float GetAxis(string axisName) { return 0f; }
 
         /// <summary>Host side: a key pressed during the next frame.</summary>
         public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); }
-        /// <summary>Host side: a touch in the next frame.</summary>
-        public static void AddTouch(Touch t) { s_Touches.Add(t); }
         /// <summary>Host side: the mouse button goes down, is held or comes up at a position in the next frame.</summary>
         public static void SetMouse(int button, Vector3 position, TouchPhase phase)
         {

@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return m_Id; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.m_Destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -33,7 +32,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) { return Instantiate(original, null, false, Vector3.zero, Quaternion.identity); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate(original, null, true, position, rotation); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiate(original, parent, false, Vector3.zero, Quaternion.identity); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 
@@ -55,12 +53,6 @@ namespace UnityEngine
             if (IsNull(obj)) return;
             if (t > 0f) { Engine.DestroyLater(obj, Time.time + t); return; }
             Engine.DestroyAtEndOfFrame(obj);
-        }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
-            if (IsNull(obj)) return;
-            obj.DestroyNow();
         }
         internal virtual void DestroyNow() { m_Destroyed = true; }
 

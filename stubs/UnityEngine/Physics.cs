@@ -9,15 +9,6 @@ namespace UnityEngine
 {
     [Flags] public enum CollisionFlags { None = 0, Sides = 1, CollidedSides = 1, Above = 2, CollidedAbove = 2, Below = 4, CollidedBelow = 4 }
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
-        public static int NameToLayer(string name) { return -1; }
-    }
 
     public class Collider : Component
     {
@@ -55,7 +46,6 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public override Bounds bounds { get { return WorldBounds(center, new Vector3(radius * 2f, Math.Max(height, radius * 2f), radius * 2f)); } }
     }
-    public class MeshCollider : BoxCollider { }
 
     public class Rigidbody : Component
     {
@@ -69,7 +59,6 @@ namespace UnityEngine
             if (mode == ForceMode.Force || mode == ForceMode.Acceleration) force *= Time.fixedDeltaTime;
             velocity += mode == ForceMode.Force || mode == ForceMode.Impulse ? force / mass : force;
         }
-        public void MovePosition(Vector3 position) { transform.position = position; }
     }
 
     public class Collision
@@ -77,17 +66,14 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get; internal set; }
         public ContactPoint[] contacts { get; internal set; }
     }
-    public struct ContactPoint { public Vector3 point { get; internal set; } public Vector3 normal { get; internal set; } public Collider thisCollider { get; internal set; } public Collider otherCollider { get; internal set; } }
+    public struct ContactPoint { public Vector3 point { get; internal set; } public Collider thisCollider { get; internal set; } public Collider otherCollider { get; internal set; } }
     public class ControllerColliderHit
     {
         public CharacterController controller { get; internal set; }
         public Collider collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public Vector3 moveDirection { get; internal set; }
@@ -99,17 +85,11 @@ namespace UnityEngine
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public class CharacterController : CapsuleCollider
     {
-        public float slopeLimit { get; set; } = 45f;
-        public float stepOffset { get; set; } = 0.3f;
-        public bool detectCollisions { get; set; } = true;
         public CollisionFlags collisionFlags { get; private set; }
-        public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
         public Vector3 velocity { get; private set; }
 
         public CollisionFlags Move(Vector3 motion)
@@ -148,7 +128,6 @@ namespace UnityEngine
             foreach (ControllerColliderHit h in hits) gameObject.SendMessage("OnControllerColliderHit", h, SendMessageOptions.DontRequireReceiver);
             return flags;
         }
-        public bool SimpleMove(Vector3 speed) { Move((speed + Physics.gravity) * Time.deltaTime); return isGrounded; }
     }
 
     public static class Physics
@@ -222,10 +201,7 @@ namespace UnityEngine
             }
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
         public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return RaycastAll(new Ray(origin, direction), distance, DefaultRaycastLayers); }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return RaycastAll(new Ray(origin, direction), distance, layerMask); }
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {
             var hits = new List<RaycastHit>();
@@ -239,7 +215,6 @@ namespace UnityEngine
             }
             return hits.OrderBy(h => h.distance).ToArray();
         }
-        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray, out hit, distance, DefaultRaycastLayers); }
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
         {
@@ -247,11 +222,6 @@ namespace UnityEngine
             hit = hits.FirstOrDefault();
             return hits.Length > 0;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit h; return Raycast(new Ray(origin, direction), out h); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit h; return Raycast(new Ray(origin, direction), out h, distance, layerMask); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(new Ray(origin, direction), out hit); }
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(new Ray(origin, direction), out hit, distance); }
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { return Raycast(new Ray(origin, direction), out hit, distance, layerMask); }
 
         static float At(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }

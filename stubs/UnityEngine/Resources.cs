@@ -13,7 +13,6 @@ namespace UnityEngine
         readonly byte[] m_Bytes;
         public TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
         public string text { get { return Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
-        public byte[] bytes { get { return m_Bytes; } }
         public override string ToString() { return text; }
     }
     public class Texture : Object { public int width { get; set; } public int height { get; set; } public FilterMode filterMode { get; set; } }
@@ -47,7 +46,6 @@ namespace UnityEngine
         public void Clear() { vertices = null; colors = null; uv = null; triangles = null; }
     }
     public class AudioClip : Object { public float length { get; set; } }
-    public class Font : Object { }
     public enum FilterMode { Point, Bilinear, Trilinear }
 
     public static class Resources
@@ -92,13 +90,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object[] LoadAll(string path, Type type)
-        {
-            string dir = Path.Combine(Engine.DataPath, "Resources", path);
-            if (!Directory.Exists(dir)) return new Object[0];
-            return Directory.GetFiles(dir).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)), type)).Where(o => o != null).Distinct().ToArray();
-        }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static void UnloadAsset(Object assetToUnload) { }
         public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Complete(); return op; }
     }

@@ -61,6 +61,5 @@ namespace UnityEngine
         public Texture2D texture { get { return new Texture2D(); } }
         public void Dispose() { }
         public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
     }
 }

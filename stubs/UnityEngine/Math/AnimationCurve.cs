@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's AnimationCurve and Keyframe (engine value types): the members the game calls.
+// Stand-in for UnityEngine's AnimationCurve (engine class) and Keyframe (engine value type): the members the game calls.
 using System;
 
 namespace UnityEngine

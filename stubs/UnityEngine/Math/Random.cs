@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Random (engine value type): the members the game calls.
+// Stand-in for UnityEngine's Random (engine static class, the random number generator): the members the game calls.
 using System;
 
 namespace UnityEngine
