@@ -510,7 +510,7 @@ public static class ExMethod
 		{
 			if (keyInt == -1)
 			{
-				keyInt = System.Math.Abs(BitConverter.ToInt32(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier)), 0)); // string.GetHashCode differs per process on .NET
+				keyInt = System.Math.Abs(BitConverter.ToInt32(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier)), 0));
 			}
 			return keyInt;
 		}
@@ -862,7 +862,7 @@ public static class ExMethod
 		{
 			if (intKey == -1)
 			{
-				intKey = System.Math.Abs(BitConverter.ToInt32(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier)), 0)); // string.GetHashCode differs per process on .NET
+				intKey = System.Math.Abs(BitConverter.ToInt32(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(SystemInfo.deviceUniqueIdentifier)), 0));
 			}
 			return intKey;
 		}

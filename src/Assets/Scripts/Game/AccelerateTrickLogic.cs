@@ -231,7 +231,7 @@ public class BounceTrick : MonoBehaviour
 		}
 		if (this._arrowCollider == null && ArrowObj != null)
 			this._arrowCollider = ArrowObj.GetComponent<BoxCollider>();
-		if (this.BounceArrowType == BounceArrowType.Old)
+		if (this.BounceArrowType == BounceArrowType.Normal)
 		{
 			if (this._arrowCollider != null)
 				this._arrowCollider.enabled = false;

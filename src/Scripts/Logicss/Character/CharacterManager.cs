@@ -111,7 +111,7 @@ public class CharacterManager : MonoBehaviour {
 
     public void HideAll()
     {
-        if (Character != null) Character.HideModel();
+        Character.HideModel();
 
         for (int i = 0; i < HeroModelLst.Count; i++)
         {
