@@ -1,4 +1,3 @@
-// A level boss (LevelBossManager.CreateLevelBoss): runs ahead of the hero, takes the hero's hits, runs its AI rows (CSV/LevelBossAI) through its SkillController.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,7 +42,7 @@ public class Character : MonoBehaviour
 		SkillCtrl = new SkillController();
 		SkillCtrl.Init(this);
 		AnimaCtrl.ChangeState(AnimaStateType.AnimaStateMove);
-		LevelStatistic.m_pIns.UpdateCurLevelTarget(LevelBossData.BossDestType, 0); // the boss's appearance starts the level's boss timer
+		LevelStatistic.m_pIns.UpdateCurLevelTarget(LevelBossData.BossDestType, 0);
 	}
 
 	public void Damage(int _attack, Vector3 _point)
@@ -85,7 +84,6 @@ public class Character : MonoBehaviour
 		PoolManager.Instance.ReturnResource(ResourcePath, gameObject);
 	}
 
-	// moves and skills run also while the game is paused by a skill (the air boss's change); the behaviours check the pause themselves
 	void Update()
 	{
 		if (IsDie || LevelBossData == null)

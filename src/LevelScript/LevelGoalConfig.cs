@@ -1,4 +1,3 @@
-// One row of CSV/LevelGoalConfig: how a level goal is described ("X" stands for the goal's number).
 public class LevelGoalConfig
 {
     public LEVEL_GOAL_TYPE GoalType { get; set; }

@@ -1,16 +1,13 @@
-// Study items (numbers, fruits, lanterns, hero chips) collected: this run's pickups and the saved totals.
 using Io;
 using System;
 using System.Collections.Generic;
 
 public class CollectionItemInfo
 {
-    public StudyItemType ItemType;
     public Int ItemCount;
 
-    public CollectionItemInfo(StudyItemType _itemType, int _count)
+    public CollectionItemInfo(int _count)
     {
-        ItemType = _itemType;
         ItemCount = _count;
     }
 }
@@ -34,7 +31,7 @@ public class ItemCollectionManager
         foreach (StudyItemType type in Enum.GetValues(typeof(StudyItemType)))
         {
             if (!PersistantCollectionMap.ContainsKey(type))
-                PersistantCollectionMap.Add(type, new CollectionItemInfo(type, LocalInfoLogic.m_pIns.GetInt(key(type), 0)));
+                PersistantCollectionMap.Add(type, new CollectionItemInfo(LocalInfoLogic.m_pIns.GetInt(key(type), 0)));
         }
     }
 

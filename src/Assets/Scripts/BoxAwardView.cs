@@ -1,4 +1,3 @@
-// One reward shown in a box tip (Prefabs/Level/BoxAward): its icon and how many the box may give.
 using UnityEngine;
 
 public class BoxAwardView : MonoBehaviour

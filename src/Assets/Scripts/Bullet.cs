@@ -1,4 +1,3 @@
-// A bullet a boss shoots along the road toward the hero; hitting the hero hurts him by Data.Strength (RoleControl).
 using UnityEngine;
 
 public class Bullet : MonoBehaviour

@@ -1,4 +1,3 @@
-// Stands in for the analytics SDK reporter: every event the game reports is kept in EventLst and written to the log.
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-// The items a dead chest monster scatters: thrown in an arc from the monster to a spot around it, then drawn to the hero.
 using UnityEngine;
 
 public class DropItemAnim : MonoBehaviour

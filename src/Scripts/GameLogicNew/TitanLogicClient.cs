@@ -1,4 +1,3 @@
-// The hero's titan: grows on RoleRunLogic.OnTitanStateChange(true), shrinks back on false, driven by RoleControl.CallUpdate.
 using UnityEngine;
 
 public class TitanLogicClient

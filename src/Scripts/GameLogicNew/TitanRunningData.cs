@@ -1,4 +1,3 @@
-// The titan item's state on the hero and its tuning (also read by the NPC's own titan logic in PKControl).
 public class TitanRunningData
 {
 	private TitanRunningData() {}

@@ -7,12 +7,9 @@ public class MusicController : MonoBehaviour
 {
 	public static MusicController m_pIns { get { return Singleton<MusicController>.Instance; } }
 
-	public int CurMusicIndex = -1;
-
 	public void PlayMusicByIndex(int _index)
 	{
 		AudioSource _source = GetComponent<AudioSource>();
-		CurMusicIndex = _index;
 		_source.clip = Resources.Load<AudioClip>("Music/Music_" + _index);
 		_source.loop = true;
 		_source.volume = AudioManager.m_pIns.m_MusicVolume;

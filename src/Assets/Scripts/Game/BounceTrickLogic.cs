@@ -1,4 +1,3 @@
-// The hero's bounce on a bounce trick (like NPCBounceTrickLogic for the NPC): a high jump at the trick's speed, then back.
 using UnityEngine;
 
 public class BounceTrickLogic : MonoBehaviour

@@ -1,4 +1,3 @@
-// The mud over the screen (prefab Tip/MudTrpLogic under the main panel): while the hero wipes it off he takes no command.
 using UnityEngine;
 
 public class MudTrpLogic : MonoBehaviour

@@ -1,4 +1,3 @@
-// Settings of the road tricks (accelerate, decelerate, bounce, mud) by type, read from CSV/TrickConfig.
 using System.Collections.Generic;
 
 public class TrickConfig
@@ -38,19 +37,18 @@ public class TrickConfig
                     AccelerateTrickInfoMap.Add((AccelerateType)r.Type, new AccelerateInfo((AccelerateType)r.Type, r.ZDistance, r.ZSpeed, r.SpeedFactor, r.Param));
                     break;
                 case "Decelerate":
-                    DecelerateTrickInfoMap.Add((DecelerateType)r.Type, new DecelerateInfo((DecelerateType)r.Type, r.ZDistance, r.ZSpeed, r.SpeedFactor));
+                    DecelerateTrickInfoMap.Add((DecelerateType)r.Type, new DecelerateInfo(r.ZDistance, r.ZSpeed, r.SpeedFactor));
                     break;
                 case "Bounce":
                     BounceTrickInfoMap.Add((BounceType)r.Type, new BounceInfo((BounceType)r.Type, r.ZSpeed, r.Param, r.SpeedFactor));
                     break;
                 case "Mud":
-                    MudTrickInfoMap.Add((MudTrpType)r.Type, new MudInfo((MudTrpType)r.Type, r.Param));
+                    MudTrickInfoMap.Add((MudTrpType)r.Type, new MudInfo(r.Param));
                     break;
             }
         }
     }
 
-    // one row of CSV/TrickConfig; Param is the UV speed (accelerate), the jump height (bounce) or the erase time (mud)
     public class TrickRow
     {
         public string Kind { get; set; }
@@ -64,14 +62,12 @@ public class TrickConfig
 
 public struct DecelerateInfo
 {
-	public DecelerateType DType;
 	public float ZDistance;
 	public float ZSpeed;
 	public float SpeedFactor;
 
-	public DecelerateInfo(DecelerateType _type, float _dis, float _speed, float _factor)
+	public DecelerateInfo(float _dis, float _speed, float _factor)
 	{
-		this.DType = _type;
 		this.ZDistance = _dis;
 		this.ZSpeed = _speed;
 		this.SpeedFactor = _factor;
@@ -80,12 +76,10 @@ public struct DecelerateInfo
 
 public struct MudInfo
 {
-	public MudTrpType MType;
 	public float EraseTime;
 
-	public MudInfo(MudTrpType _type, float _eraseTime)
+	public MudInfo(float _eraseTime)
 	{
-		this.MType = _type;
 		this.EraseTime = _eraseTime;
 	}
 }

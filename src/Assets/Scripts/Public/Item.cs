@@ -1,4 +1,3 @@
-// Base of the items the server sends as JSON lists (mails, rank rows, activities, icons): an id, filled from JSON.
 using LitJson;
 
 public abstract class Item

@@ -1,4 +1,3 @@
-// Keeps the list of items built from a JSON array, and finds one by its id.
 using System;
 using System.Collections.Generic;
 using LitJson;

@@ -1,4 +1,3 @@
-// A list row's view: shows one item.
 using UnityEngine;
 
 public class ViewItem<T> : MonoBehaviour where T : Item

@@ -1,4 +1,3 @@
-// Shows a list of items in a grid of a scroll view: one view per item id, made from the item prefab and kept for reuse.
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-// Moves the camera to look at a level boss from a distance over a time (the air boss's change of shape), then calls back.
 using System;
 using System.Collections;
 using UnityEngine;

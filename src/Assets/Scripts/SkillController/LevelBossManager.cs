@@ -1,4 +1,3 @@
-// The level boss of a boss level: appears at the level's LevelBossAppearDis (LevelConfig), made from CSV/LevelBoss, and changes shape through CreateLevelBoss.
 using UnityEngine;
 
 public class LevelBossManager

@@ -1,4 +1,3 @@
-// A range from Min to Max.
 public class Range<T>
 {
     public T Min;

@@ -1,4 +1,3 @@
-// The score multiple on the HUD: killing monsters fills the bar, a full bar raises the multiple, a hit lowers it.
 using UnityEngine;
 
 public class ScoreMultipleLogic : MonoBehaviour

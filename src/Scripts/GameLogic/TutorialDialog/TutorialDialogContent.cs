@@ -1,4 +1,3 @@
-// One line of a tutorial or story dialog CSV: who speaks, on which side, what, and at what height.
 public class TutorialDialogContent
 {
     public Role DialogRoleType { get; set; }

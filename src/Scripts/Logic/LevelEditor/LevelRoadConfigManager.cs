@@ -1,4 +1,3 @@
-// Which roads a level lays, in order (CSV/LevelRoadConfig), and the level being played.
 using System.Collections.Generic;
 
 /// <summary>

@@ -1,4 +1,3 @@
-// One row of CSV/SuitResourcesPath: the texture of a hero's suit.
 public class SuitResourcePath
 {
     public string RoleTypeName { get; set; }

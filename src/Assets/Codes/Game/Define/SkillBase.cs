@@ -1,4 +1,3 @@
-// The hero's skills (RoleRunLogic.RoleCurSkillLst), their managers and the CSV rows they read.
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -118,7 +117,6 @@ public class SkillAddLantern : SkillBase
 
 	public SkillAddLantern() : base(SkillType.EndlessAddLantern) {}
 
-	// one lantern each SkillEV metres run
 	public void UseLanternSkill(int _length)
 	{
 		int count = _length / (int)SkillEV;

@@ -1,4 +1,3 @@
-// The level and box tables: level settings, level goals, the box each level star gives, the shop boxes and what boxes hold.
 using System.Collections.Generic;
 using UnityEngine;
 

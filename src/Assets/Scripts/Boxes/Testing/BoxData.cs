@@ -1,4 +1,3 @@
-// A box in one of the four level box slots: its type, contents, unlock state and times, kept in the local archive.
 using System;
 using System.Collections.Generic;
 

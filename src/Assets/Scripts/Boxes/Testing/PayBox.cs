@@ -1,4 +1,3 @@
-// One row of CSV/PayBox: a box sold in the shop for gems.
 public class PayBox
 {
     public BOX_TYPE BoxTypeID { get; set; }

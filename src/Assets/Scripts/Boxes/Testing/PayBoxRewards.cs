@@ -1,4 +1,3 @@
-// One row of CSV/BoxRewards: what a box of one type holds from a level progress on; each reward is "ChipType:min-max".
 public class PayBoxRewards
 {
     public BOX_TYPE BoxTypeID { get; set; }

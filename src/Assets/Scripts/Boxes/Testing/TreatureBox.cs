@@ -1,4 +1,3 @@
-// One row of CSV/TreatureBox: how a box of one type is unlocked.
 public class TreatureBox
 {
     public BOX_TYPE BoxTypeID { get; set; }

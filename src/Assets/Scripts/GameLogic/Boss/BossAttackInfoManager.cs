@@ -1,4 +1,3 @@
-// The bombs a boss throws (BossWeapon): a warning mark on a lane ahead of the hero, then the bomb thrown from the boss onto it.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

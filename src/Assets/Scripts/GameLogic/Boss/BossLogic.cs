@@ -1,4 +1,3 @@
-// An endless-run boss model under BossLogicManager (the "Death" chaser, DeathControl): counts down a distance, appears ahead of the hero, takes hits, throws bombs, dies or runs away.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -178,7 +177,6 @@ public class BossLogic : MonoBehaviour
 		if (BStatus == BossStatus.NormalAppear)
 		{
 			BossViewLogic.m_pIns.SetHPPos(transform.position + new Vector3(0, 2f, 0));
-			// appeared far ahead, the boss waits for the hero within its throw, then keeps pace
 			DeathControl.m_pIns.m_runSpeed = RoleControl.m_pIns.m_runSpeed * (Vector3.Distance(transform.position, RoleControl.m_pIns.transform.position) > NearDistance ? 0f : 1f);
 			BossAttackInfoManager.m_pIns.UpdateAttack(Time.deltaTime);
 			runAwayTimer += Time.deltaTime;

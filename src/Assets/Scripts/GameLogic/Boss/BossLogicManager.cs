@@ -1,4 +1,3 @@
-// The endless-run bosses (BossLogic children of this chaser object) one after another, and the current level boss (Character).
 using System.Collections.Generic;
 using UnityEngine;
 

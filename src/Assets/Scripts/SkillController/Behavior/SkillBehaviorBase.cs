@@ -1,4 +1,3 @@
-// Base of a level boss's skill behaviours (SkillBehaviorJump, Turn, Summon, Generade, ShapeChange) run by SkillController.
 using UnityEngine;
 
 public class SkillBehaviorBase

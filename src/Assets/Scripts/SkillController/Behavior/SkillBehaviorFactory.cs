@@ -1,4 +1,3 @@
-// Makes the behaviour (and its parameters) a boss skill's SkillBehaviorType names.
 public static class SkillBehaviorFactory
 {
 	public static SkillBehaviorBase CreateSkillBehavior(SkillController skillCtrl, LevelBossSkillConfig data)

@@ -1,4 +1,3 @@
-// Base of the parameters of a boss skill behaviour: parsed from and written to a ';'-separated string.
 public class SkillBehaviorParamBase
 {
 	protected string _param;

@@ -1,5 +1,3 @@
-// CSV rows of the heroes: CSV/NewRoleConfig (one row a hero) and CSV/<Hero>Property (one row a level).
-
 /// <summary>
 /// 英雄配置 CSV/NewRoleConfig
 /// </summary>

@@ -1,4 +1,3 @@
-// Local push notices for boxes: when the free and star boxes fill up and when timing level boxes unlock.
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +27,6 @@ public class BoxPush
 		return ret;
 	}
 
-	// a daily box not set up yet (no server time) has no times
 	private void addPush(IList<string> _ret, DailyBoxBase _box, DateTime _now, string _content)
 	{
 		if (_box.MinutesInterval > 0) addPush(_ret, _box.GetPushTimeLst(_now), _content);

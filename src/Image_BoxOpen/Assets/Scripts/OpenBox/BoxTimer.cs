@@ -1,4 +1,3 @@
-// Counts a box down from its start to its end time, driven by the server time, and calls back once when it ends.
 using System;
 using UnityEngine;
 
@@ -60,7 +59,6 @@ public class BoxTimer
 		return TimeLeft.GetTimeStr(_length, true);
 	}
 
-	// time left till the next box of a box that gives one every _minutes
 	public string GetTimeLeftStr(int _minutes, int _length)
 	{
 		TimeSpan left = TimeLeft;

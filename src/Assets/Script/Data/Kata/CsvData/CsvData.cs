@@ -1,4 +1,3 @@
-// The game's CSV table: the header row names the columns, each later row fills one T by its [CsvColumn] properties.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,7 +44,6 @@ public class CsvData<T> where T : new()
         }
     }
 
-    // comma separated; a field in double quotes may hold commas
     static IList<string> splitLine(string _line)
     {
         IList<string> ret = new List<string>();

@@ -1,4 +1,3 @@
-// One row of CSV/VIP: what a VIP level gives.
 public class Vip
 {
     public int CurVipLevel { get; set; }

@@ -1,4 +1,3 @@
-// One row of CSV/VIP_Items: an item given at a VIP level (Index is the level).
 public class VipItems
 {
     public int Index { get; set; }

@@ -1,4 +1,3 @@
-// Moves the chest monster (ChestMonsterLogicManager's object): spawned ahead of the hero, runs at RunSpeed, sent far away when done.
 using UnityEngine;
 
 public class ChestMonsterControl : MonoBehaviour
