@@ -54,7 +54,7 @@ public class ActivityTests : GameTest
 
         // Billing answers unpaid: nothing changes.
         Run("click /UI Root/VIPInfoPannel/BuyBtn", "wait 0.5");
-        Assert.Contains(Android.GameActivity.Calls, c => c.StartsWith("Billing("));
+        Assert.Equal(new[] { "Billing(231)" }, Android.GameActivity.Calls); // PayThreeNet: 231 黄金VIP, 6 yuan
         Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
 
         Android.GameActivity.BillingPaid = true;

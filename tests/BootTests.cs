@@ -16,8 +16,17 @@ public class BootTests : GameTest
     }
 
     [Fact]
-    public void OfflineTheGameStartsToTheInitPanel()
+    public void OfflineTheSplashShowsItsLogosThenTheGameStartsToTheInitPanel()
     {
+        var drawn = new System.Collections.Generic.HashSet<string>();
+        for (int frame = 0; frame < 90 && Application.loadedLevelName == "splash"; frame++)
+        {
+            drawn.UnionWith(GUI.Drawn);
+            Run("wait 0.033");
+        }
+        Assert.Contains("logo_company", drawn);
+        Assert.Contains("logo_game", drawn);
+        Assert.Null(Object.FindObjectOfType<LogoGUI>());
         Boot();
         Assert.Equal("game", Application.loadedLevelName);
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);

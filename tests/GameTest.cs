@@ -30,6 +30,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SERVER", withServer ? StartServer() : null);
         Environment.SetEnvironmentVariable("GAME_CHANNEL", Channel);
         Debug.Logged += OnLog;
+        Android.GameActivity.Calls.Clear();
         Host = new GameHost(Log.Add);
         Host.Start();
     }
