@@ -145,7 +145,7 @@ public class BossLogic : MonoBehaviour
 		BossLogicManager.m_pIns.isBossTime = false;
 		DeathControl.m_pIns.MoveToFarAway();
 		DeathControl.m_pIns.Reset();
-		BossLogicManager.m_pIns.ChangeBoss();
+		ChestMonsterLogicManager.m_pIns.ChanageChestMonsterInfo();
 	}
 
 	/// <summary>

@@ -28,7 +28,7 @@ public class ChestMonsterControl : MonoBehaviour
 	public void MoveToFarAway()
 	{
 		freeze = true;
-		transform.position = Common.ROLE_DEAD_POS;
+		transform.position = Common.ROLE_DEAD_POS.SetZ(float.MaxValue);
 	}
 
 	public void ActiveController()
