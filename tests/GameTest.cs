@@ -59,6 +59,16 @@ public abstract class GameTest : IDisposable
     {
         for (float t = 0; t < seconds && !condition(); t += 0.1f) { Run("wait 0.1"); System.Threading.Thread.Sleep(5); }
     }
+    /// <summary>A bomb's mark or an obstacle on the hero's lane just ahead: the side a player steps aside to, else null.</summary>
+    protected string StepAside()
+    {
+        Vector3 hero = RoleControl.m_pIns.transform.position;
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if ((t.name == "DropTip(Clone)" || t.GetComponent<ObstacleBase>() != null) && t.gameObject.activeInHierarchy
+                && Mathf.Abs(t.position.x - hero.x) < 1.5f && t.position.z > hero.z && t.position.z < hero.z + 25)
+                return hero.x < 0 ? "swipe right" : "swipe left";
+        return null;
+    }
     void OnLog(string message, LogType type) { Log.Add(type + ": " + message); }
 
     protected void Run(params string[] commands) { foreach (string c in commands) Host.Execute(c); }

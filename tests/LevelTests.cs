@@ -46,13 +46,9 @@ public class LevelTests : GameTest
         {
             Run("wait 0.5");
             if (done()) break;
-            Vector3 hero = RoleControl.m_pIns.transform.position;
-            bool ahead = false; // a bomb's mark or an obstacle on the hero's lane just ahead
-            foreach (Transform t2 in UnityEngine.Object.FindObjectsOfType<Transform>())
-                if ((t2.name == "DropTip(Clone)" || t2.GetComponent<ObstacleBase>() != null) && t2.gameObject.activeInHierarchy
-                    && Mathf.Abs(t2.position.x - hero.x) < 1.5f && t2.position.z > hero.z && t2.position.z < hero.z + 25) ahead = true;
+            string aside = StepAside();
             if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
-            else if (ahead) Run(hero.x < 0 ? "swipe right" : "swipe left");
+            else if (aside != null) Run(aside);
             else if (jumps > 0 && t > 5 && t % 1 == 0) { Run("swipe up"); jumps--; }
         }
     }

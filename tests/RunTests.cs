@@ -351,25 +351,54 @@ public class RunTests : GameTest
         Assert.Equal(RoleControl.m_pIns.m_runSpeed, DeathControl.m_pIns.m_runSpeed); // near now, it keeps pace
     }
 
-    [Fact]
-    public void TheChestMonsterWaitsAheadWakesAndRunsTheHerosWeaponsHurtItItDropsItsRewardsAndDiesLeavingItsGem()
+    /// <summary>Runs on as a player: reads a tutorial line, steps aside from what is ahead on the lane, else keeps to the lane of
+    /// a boss or chest within reach and throws at it.</summary>
+    void Play(float seconds, System.Func<bool> done)
     {
-        StartRun(0, false, 0, null, () => LocalInfoLogic.m_pIns.SetInt("EatMonsterPauseTip", 1)); // as its pause dialog saves it
-        ChestMonsterLogicManager.m_pIns.ChanageChestMonsterInfo(0); // the chest's turn, as ChestMonsterLogic.changeLogic gives it after the third boss
+        for (float t = 0; t < seconds && !done(); t += 0.25f)
+        {
+            Run("wait 0.25");
+            string aside = StepAside();
+            Transform target = null;
+            if (BossLogicManager.m_pIns.CurBossLogic.BStatus == BossLogic.BossStatus.NormalAppear) target = DeathControl.m_pIns.transform;
+            else if (ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic.CanBeAttack) target = ChestMonsterLogicManager.m_pIns.transform;
+            float dx = target == null ? 0 : target.position.x - RoleControl.m_pIns.transform.position.x;
+            if (GameObject.Find(Dialog + "/Mask") != null) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask"); // a first number's or fruit's tutorial line
+            else if (aside != null) Run(aside);
+            else if (Mathf.Abs(dx) > 1) Run(dx < 0 ? "swipe left" : "swipe right");
+            else if (target != null) Run("tap");
+        }
+    }
+
+    [Fact]
+    public void AfterTheFirstBossTheChestMonsterWaitsAheadWakesAndRunsTheHerosWeaponsHurtItItDropsItsRewardsAndDiesThenTheSecondBossComes()
+    {
+        // a hero upgraded to level 30 (attack 69, CSV/BHSonProperty), past the chest's pause dialog, as they are saved
+        StartRun(0, false, 0, null, () => { LocalInfoLogic.m_pIns.SetInt("1HP", 30); LocalInfoLogic.m_pIns.SetInt("EatMonsterPauseTip", 1); });
+        BossLogic boss = BossLogicManager.m_pIns.CurBossLogic;
         ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
-        Assert.Equal(3, chest.CurHP); // CSV/ChestMonster row 1
         Run("swipe left"); // off the middle lane's parked car
-        chest.Distancer.Reset(20); // a shorter way than its 150-300 m
-        WaitFor(() => chest.CurState == ChestMonsterState.StartAppear, 5);
+        Play(60, () => boss.BStatus == BossLogic.BossStatus.Dismiss);
+        Assert.True(Info.Length > boss.AppearDistance); // it came after its 500 m and was killed by throws
+        Assert.Equal(BossLogic.BossStatus.Dismiss, boss.BStatus);
+        Assert.Equal(3, chest.CurHP); // now the chest's turn: CSV/ChestMonster row 1
+        float length = Info.Length;
+        Play(30, () => chest.CurState == ChestMonsterState.StartAppear);
+        Assert.True(Info.Length - length >= 150); // its distance 150;300 on the road
+        Assert.Equal(0, BossLogicManager.m_pIns.Index); // the next boss waits for the chest's end
         float z = chest.transform.position.z;
         Assert.True(z > RoleControl.m_pIns.transform.position.z + 20);
         Run("wait 0.2");
         Assert.Equal(z, chest.transform.position.z); // it waits until the hero is within its 20 m, then wakes and runs
-        WaitFor(() => chest.CurState == ChestMonsterState.ConstantRate, 5);
         int gems = Info.Gem;
-        for (int i = 0; i < 15 && chest.CurState != ChestMonsterState.Dead; i++) Run("tap", "wait 0.3");
+        Play(10, () => chest.CurState == ChestMonsterState.Dead);
         Assert.Equal(ChestMonsterState.Dead, chest.CurState);
         Assert.Equal(gems + 1, Info.Gem); // its death reward Gem;1
         Assert.True(Object.FindObjectsOfType<DropItemAnim>().Length > 0);
+        WaitFor(() => BossLogicManager.m_pIns.Index == 1, 3); // then the second boss counts down its way
+        Assert.IsType<BaldLogic>(BossLogicManager.m_pIns.CurBossLogic);
+        Assert.Equal(BossLogic.BossStatus.Prepare, BossLogicManager.m_pIns.CurBossLogic.BStatus);
+        Assert.NotNull(GameObject.Find("/UI Root/MainPanel/BossView/BossIcon2"));
+        Assert.Null(GameObject.Find("/UI Root/MainPanel/BossView/BossIcon1"));
     }
 }
