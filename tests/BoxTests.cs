@@ -21,10 +21,6 @@ public abstract class BoxTestBase : GameTest
     }
     protected static bool Shown(string path) { GameObject o = GameObject.Find(path); return o != null && o.activeInHierarchy; }
     protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    protected void CloseOpenBoxPanel()
-    {
-        for (int i = 0; i < 10 && UILogic.m_pIns.CurPanelName == PANEL_NAME.OPENBOX_PANEL; i++) Run("click /UI Root/OpenBoxPanel/Card", "wait 1");
-    }
     // today's login award pops up once the server day is known (if the tutorial is off by then): claim it
     protected void DismissDailyLog()
     {

@@ -69,6 +69,10 @@ public abstract class GameTest : IDisposable
                 return hero.x < 0 ? "swipe right" : "swipe left";
         return null;
     }
+    protected void CloseOpenBoxPanel()
+    {
+        for (int i = 0; i < 10 && UILogic.m_pIns.CurPanelName == PANEL_NAME.OPENBOX_PANEL; i++) Run("click /UI Root/OpenBoxPanel/Card", "wait 1");
+    }
     void OnLog(string message, LogType type) { Log.Add(type + ": " + message); }
 
     protected void Run(params string[] commands) { foreach (string c in commands) Host.Execute(c); }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -39,16 +40,24 @@ public class LevelTests : GameTest
         StartFromCharacterPanel();
     }
 
-    /// <summary>Runs the level as a player: jumps now and then, reads the one-time dialogs, steps aside from an obstacle or a bomb's mark on the hero's lane.</summary>
-    void RunLevel(int jumps, float seconds, Func<bool> done)
+    /// <summary>Runs the level as a player: jumps now and then, reads the one-time dialogs, steps aside from an obstacle or a bomb's mark on the hero's lane;
+    /// one who collects also keeps to the lane of the next number or fruit ahead and throws at the chest monster.</summary>
+    void RunLevel(int jumps, float seconds, Func<bool> done, bool collect = false)
     {
-        for (float t = 0; t < seconds && !done(); t += 0.5f)
+        for (float t = 0; t < seconds && !done(); t += collect ? 0.25f : 0.5f)
         {
-            Run("wait 0.5");
+            Run(collect ? "wait 0.25" : "wait 0.5");
             if (done()) break;
             string aside = StepAside();
+            Vector3 hero = RoleControl.m_pIns.transform.position;
+            StudyItem next = collect ? UnityEngine.Object.FindObjectsOfType<StudyItem>().Where(i => i.gameObject.activeInHierarchy && i.transform.position.z > hero.z + 2
+                && i.transform.position.z < hero.z + 30).OrderBy(i => i.transform.position.z).FirstOrDefault() : null;
+            float dx = next == null ? 0 : next.transform.position.x - hero.x;
+            ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
             if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
             else if (aside != null) Run(aside);
+            else if (Mathf.Abs(dx) > 1) Run(dx < 0 ? "swipe left" : "swipe right");
+            else if (collect && chest != null && chest.CanBeAttack) Run("tap");
             else if (jumps > 0 && t > 5 && t % 1 == 0) { Run("swipe up"); jumps--; }
         }
     }
@@ -96,12 +105,61 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LevelsOneTwoAndThreeAreWonWithAllStarsByPlayTheChestMonsterComesInLevelThreeTheMapsOrnamentsAppearOnTheWayAndLevelFourOpens()
+    {
+        OpenLevelMap();
+        Run("click " + Map + "Level1/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 2", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
+        Run("click " + Map + "Point1/RewardBox(Clone)", "wait 1"); // level 2's reward box appears under the finger: it opens, then the map goes on
+        CloseOpenBoxPanel();
+
+        Run("click " + Map + "Level2/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("收集10个数字", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+        Run("click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(0, 45, () => Shown("/UI Root/LevelFinishPanel"), true);
+        Run("wait 2");
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 10 numbers, 20 and 40 coins
+        Assert.Equal(2, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+        Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
+        Run("click " + Map + "Point2/ModelIcon(Clone)", "wait 0.5"); // level 3's PK entry (CSV/LevelOrnament) under the finger: offline, the PK rooms
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
+        Host.Start(); // the player leaves and comes back to the map as saved
+        Run("wait 3");
+        StartFromCharacterPanel();
+
+        Run("click " + Map + "Level3/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("收集5个冰淇淋", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+        Run("click /UI Root/LevelInfoPanel/StartBtn");
+        bool chestCame = false; // CSV/LevelRoadConfig: level 3 holds chest 1
+        RunLevel(0, 45, () =>
+        {
+            ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
+            chestCame |= chest != null && chest.CurState == ChestMonsterState.StartAppear;
+            return Shown("/UI Root/LevelFinishPanel");
+        }, true);
+        Run("wait 2");
+        Assert.True(chestCame);
+        Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+        Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 5 ice creams, 20 and 40 coins
+        Assert.Equal(3, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+        Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
+        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        Run("click " + Map + "Point5/BearBox(Clone)", "wait 2"); // level 4's bear box: its 800 coins, then the VIP offer
+        Assert.Equal(gold + 800, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 2");
+        Run("click " + Map + "Level4/LevelBtn(Clone)", "wait 0.5");
+        Assert.Equal("比大头儿子先到终点", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+    }
+
+    [Fact]
     public void BossLevelSpawnsTheWolfWhoseTimeRunsOutIntoTheTimeUpTipAndTheFailSide()
     {
         StartAfterPassing(5);
         Run("click " + Map + "Level5/LevelBtn(Clone)", "wait 0.5");
         Assert.Equal("灰太狼来了", Text("/UI Root/LevelInfoPanel/levelName"));
-        Assert.Equal("打败灰太狼", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
+        Assert.Equal("10秒内打败灰太狼", Text("/UI Root/LevelInfoPanel/firstGoalDesc")); // CSV/LevelGoalConfig's X: LevelConfig's 10 s
 
         Run("click /UI Root/LevelInfoPanel/StartBtn");
         RunLevel(0, 15, () => LevelBossManager.Instance.CurLevelBoss != null);
