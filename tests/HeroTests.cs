@@ -162,6 +162,25 @@ public class HeroTests : GameTest
     }
 
     [Fact]
+    public void TheCharacterPanelBrowsesEveryHeroAndTriesEachOfItsSuits()
+    {
+        Start(0, 0);
+        EnterEndless();
+        int heroes = 0;
+        for (bool more = true; more; heroes++)
+        {
+            more = GameObject.Find(Panel + "/NextRoleBtn") != null;
+            string away = more ? "/NextRoleBtn" : "/LastRoleBtn", back = more ? "/LastRoleBtn" : "/NextRoleBtn";
+            for (int suit = 2; suit <= 4; suit++) // tried on, then the hero shown again in it: its appear animation, then its poses a while
+                Run("click " + Panel + "/Suit/Suit" + suit, "click " + Panel + away, "click " + Panel + back, suit == 4 ? "wait 8.5" : "wait 0.5");
+            if (more) Run("click " + Panel + "/NextRoleBtn", "wait 1.5");
+        }
+        Assert.Equal(8, heroes); // HeroType BHSon..Panada
+        string exception = Log.Find(l => l.StartsWith("Exception"));
+        Assert.True(exception == null, exception);
+    }
+
+    [Fact]
     public void ParentChildModeShowsTheGoalAndStartsTheFirstGameWithTheChosenHero()
     {
         Start(0, 0);
