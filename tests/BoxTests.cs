@@ -351,7 +351,7 @@ public class BoxOnlineTests : BoxTestBase
         const string map = "/UI Root/LevelChoicePanel/Map/";
         System.Func<string, string> icon = o => GameObject.Find(map + o).GetComponent<UISprite>().spriteName;
         Assert.Equal("Icon_Duizhan", icon("Point2/ModelIcon(Clone)"));
-        Assert.Equal("Icon_Dajiangsai", icon("Point6/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Qinzi", icon("Point6/ModelIcon(Clone)"));
         // the reward box of level 2 opens once
         int gold = Gold, gem = Gem;
         Run("click " + map + "Point1/RewardBox(Clone)", "wait 1");
@@ -375,13 +375,14 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(gold + 800, Gold);
         Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        // the PK and grand prix entries: an unregistered player is asked to register first
+        // the PK entry: an unregistered player is asked to register first; the parent-child entry opens its mode's rules
         Run("click " + map + "Point2/ModelIcon(Clone)", "wait 0.5");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("加入PK赛", Text("/UI Root/RegistPanel/titleTxt"));
         Run("click /UI Root/RegistPanel/CancelBtn", "wait 0.5", "click " + map + "Point6/ModelIcon(Clone)", "wait 0.5");
-        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.True(Shown("/UI Root/QinZiPanel/Regulation"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
