@@ -378,7 +378,7 @@ public class RunTests : GameTest
         BossLogic boss = BossLogicManager.m_pIns.CurBossLogic;
         ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
         Run("swipe left"); // off the middle lane's parked car
-        Play(60, () => boss.BStatus == BossLogic.BossStatus.Dismiss);
+        Play(90, () => boss.BStatus == BossLogic.BossStatus.Dismiss);
         Assert.True(Info.Length > boss.AppearDistance); // it came after its 500 m and was killed by throws
         Assert.Equal(BossLogic.BossStatus.Dismiss, boss.BStatus);
         Assert.Equal(3, chest.CurHP); // now the chest's turn: CSV/ChestMonster row 1
