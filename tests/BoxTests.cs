@@ -21,10 +21,6 @@ public abstract class BoxTestBase : GameTest
     }
     protected static bool Shown(string path) { GameObject o = GameObject.Find(path); return o != null && o.activeInHierarchy; }
     protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    protected void CloseOpenBoxPanel()
-    {
-        for (int i = 0; i < 10 && UILogic.m_pIns.CurPanelName == PANEL_NAME.OPENBOX_PANEL; i++) Run("click /UI Root/OpenBoxPanel/Card", "wait 1");
-    }
     // today's login award pops up once the server day is known (if the tutorial is off by then): claim it
     protected void DismissDailyLog()
     {
@@ -398,7 +394,7 @@ public class BoxOnlineTests : BoxTestBase
         const string map = "/UI Root/LevelChoicePanel/Map/";
         System.Func<string, string> icon = o => GameObject.Find(map + o).GetComponent<UISprite>().spriteName;
         Assert.Equal("Icon_Duizhan", icon("Point2/ModelIcon(Clone)"));
-        Assert.Equal("Icon_Dajiangsai", icon("Point6/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Qinzi", icon("Point6/ModelIcon(Clone)"));
         // the reward box of level 2 opens once
         int gold = Gold, gem = Gem;
         Run("click " + map + "Point1/RewardBox(Clone)", "wait 1");
@@ -422,13 +418,14 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(gold + 800, Gold);
         Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        // the PK and grand prix entries: an unregistered player is asked to register first
+        // the PK entry: an unregistered player is asked to register first; the parent-child entry opens its mode's rules
         Run("click " + map + "Point2/ModelIcon(Clone)", "wait 0.5");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("加入PK赛", Text("/UI Root/RegistPanel/titleTxt"));
         Run("click /UI Root/RegistPanel/CancelBtn", "wait 0.5", "click " + map + "Point6/ModelIcon(Clone)", "wait 0.5");
-        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.True(Shown("/UI Root/QinZiPanel/Regulation"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
