@@ -9,7 +9,7 @@ public class RunTests : GameTest
 
     /// <summary>A returning player (saved as the forced tutorial's end saves it), offline: the grand prix offers the endless mode →
     /// the character panel, the first hero → start → the begin items' start.</summary>
-    void StartRun(int gems = 0, bool diedBefore = false, int gold = 0, string beginItem = null, System.Action saved = null)
+    void StartRun(int gems = 0, bool diedBefore = false, int gold = 0, string beginItem = null, System.Action saved = null, float look = 0)
     {
         Run("wait 3");
         if (saved != null) saved();
@@ -22,6 +22,7 @@ public class RunTests : GameTest
         Run("wait 3", "click /UI Root/InitPanel/RankBtn", "wait 0.5", "click /UI Root/PopPackage/RequestFailEndlessTip(Clone) Invoke_FailTipBtn1", "wait 0.5");
         StartFromCharacterPanel("/UI Root/ItemBeginPanel");
         if (beginItem != null) Run("click /UI Root/ItemBeginPanel/" + beginItem);
+        if (look > 0) Run("wait " + look);
         Run("click /UI Root/ItemBeginPanel/StartBtn");
         WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 5);
     }
@@ -58,6 +59,13 @@ public class RunTests : GameTest
     {
         StartRun();
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        // the first hero's 3 HP (CSV/BHSonProperty level 1): three full hearts, the other three slots hidden
+        for (int i = 1; i <= 6; i++)
+        {
+            GameObject heart = GameObject.Find("/UI Root/MainPanel/HP/H" + i);
+            Assert.Equal(i <= 3, heart != null);
+            if (heart != null) Assert.Equal("Icon_Blood1", heart.GetComponent<UISprite>().spriteName);
+        }
         float z0 = RoleControl.m_pIns.transform.position.z;
         Run("swipe left");
         DismissDialog(); // the first number ever: a tutorial line holds the run until tapped
@@ -75,6 +83,52 @@ public class RunTests : GameTest
         Assert.Contains("MainPanel/Coin_Txt: " + Info.Gold, Log);
         Assert.Contains("MainPanel/Score_Txt: " + Info.Score, Log);
         string exception = Log.FirstOrDefault(l => l.StartsWith("Exception"));
+        Assert.True(exception == null, exception);
+    }
+
+    [Fact]
+    public void MinutesOfEndlessRunBuildRoadThroughTheLowShapeAndTheWaysLightningTicketAndTitanAreTaken()
+    {
+        // the scene's changes follow the game's random seed, taken from the time of each coin's sound: started after
+        // looking at the begin items a moment, the first change (road 12, some 600 m in) goes down to the low road
+        StartRun(0, false, 0, null, null, 0.4f);
+        Run("swipe left"); // the left lane holds no obstacle on any road
+        System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
+        System.Collections.Generic.HashSet<RoadShapeType> shapes = new System.Collections.Generic.HashSet<RoadShapeType>();
+        GameObject lightning = null, ticket = null, titan = null;
+        bool wasTitan = false;
+        for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead; i++) // 200 s of run
+        {
+            if (GameObject.Find(Dialog + "/Mask") != null)
+            {
+                Run("click " + Dialog + "/Mask");
+                lines.Add(Label(Dialog + "/Content"));
+                Run("click " + Dialog + "/Mask");
+            }
+            foreach (Item_Trigger item in Object.FindObjectsOfType<Item_Trigger>())
+            {
+                if (item.ItemType == 11 && lightning == null) lightning = item.gameObject;
+                if (item.ItemType == 8 && ticket == null) ticket = item.gameObject;
+                if (item.ItemType == 10 && titan == null) titan = item.gameObject;
+            }
+            Run("wait 0.5");
+            shapes.Add(RoadInfoManager.GetSingleton().GetRoadInfo(SceneBuilder.m_pIns.m_NextLeftRoad.m_ID).m_shapeType);
+            wasTitan |= RoleRunLogic.m_pIns.BeInTitan && Bar(ProgressType.Titan);
+        }
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        Assert.True(SceneBuilder.m_pIns.m_RoadNum > 50);
+        Assert.Contains(RoadShapeType.ROAD_WALL_TO_LOW, shapes);
+        Assert.Contains(RoadShapeType.ROAD_LOW, shapes);
+        Assert.Contains(shapes, s => s == RoadShapeType.ROAD_LOW_TO_WALL || s == RoadShapeType.ROAD_LOW_TO_HIGH || s == RoadShapeType.ROAD_LOW_TO_SNOW);
+        // the pickups of the change of scene on the left lane: each taken as the hero runs through it
+        Assert.False(lightning.activeSelf);
+        Assert.Contains("闪电可以打中前面的对手，快试试！", lines); // its first pickup's line (CSV/PKTutroailDialog)
+        Assert.False(ticket.activeSelf);
+        Assert.True(Info.LotteryCoinCount >= 1); // a ticket a pickup at its first level (XML/Items), on each change of scene
+        Assert.False(titan.activeSelf);
+        Assert.True(wasTitan);
+        Assert.False(RoleRunLogic.m_pIns.BeInTitan); // its seconds are over
+        string exception = Log.FirstOrDefault(l => l.StartsWith("Exception") || l.Contains("Can't found road"));
         Assert.True(exception == null, exception);
     }
 

@@ -750,6 +750,7 @@ public class RoleRunLogic : MonoBehaviour
 	private void initStatisticsInfo()
 	{		
 		MainPanelLogic.m_pIns.BindCurStatisticsInfoShow(curInfo);
+		MainPanelLogic.m_pIns.UpdateMaxHPDisplay(curInfo.MaxHP);
 		
 		FinishPanelLogic.m_pIns.BindCurStatisticsInfoShow(curInfo);
 		
