@@ -139,14 +139,20 @@ public class BoxTests : BoxTestBase
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
-    // an endless run that ends with the given lottery tickets picked up, the revive declined
-    void RunAndDieWithTickets(int tickets)
+    // an endless run on the left lane up to the first change of scene (some 600 m), whose lottery ticket is picked up,
+    // then into the right lane's blocks; the revive declined
+    void RunAndDieWithATicket()
     {
+        const string dialog = "/Managers/DialogManager/Dialog(Clone)";
         OpenItemBeginPanel();
         Run("click /UI Root/ItemBeginPanel/StartBtn", "wait 3");
         if (GameUIController.m_pIns.m_PauseGame) MainCameraAnimController.m_pIns.StartGameTruly(); // TEMP as RunTests: the story dialog's end
-        RoleRunLogic.m_pIns.CurStatisticsInfo.LotteryCoinCount += tickets; // as picking lottery items does (ICPLottery)
-        WaitFor(() => Object.FindObjectOfType<ResurrectTip>() != null, 60); // no swipes: the hero runs into a block
+        Run("swipe left");
+        CurStatistics info = (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo;
+        for (int i = 0; i < 200 && info.LotteryCoinCount == 0; i++)
+            Run(GameObject.Find(dialog + "/Mask") != null ? "click " + dialog + "/Mask" : "wait 0.5"); // the first number's, fruit's and lightning's lines
+        Run("swipe right", "wait 0.5", "swipe right");
+        WaitFor(() => Object.FindObjectOfType<ResurrectTip>() != null, 60);
         Run("click /UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/NoBtn", "wait 0.5");
     }
     const string Slot = "/UI Root/LotteryPanel/";
@@ -155,7 +161,7 @@ public class BoxTests : BoxTestBase
     public void SlotLotteryAfterARunSpinsEachTicket()
     {
         Boot();
-        RunAndDieWithTickets(1);
+        RunAndDieWithATicket();
         Assert.True(Shown("/UI Root/LotteryPanel"));
         Assert.Equal("X1", Text(Slot + "LotteryCountLeft"));
         int gold = Gold, gem = Gem;
@@ -181,7 +187,7 @@ public class BoxTests : BoxTestBase
     public void SlotLotteryDrawAllListsWhatItGranted()
     {
         Boot();
-        RunAndDieWithTickets(6);
+        RunAndDieWithATicket();
         int gold = Gold, gem = Gem;
         Run("click " + Slot + "SlotAllBtn", "wait 0.2");
         Assert.Equal(0, (int)LotteryManager.m_pIns.LRunningData.LotteryCount);

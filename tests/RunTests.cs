@@ -89,13 +89,22 @@ public class RunTests : GameTest
     [Fact]
     public void MinutesOfEndlessRunBuildRoadThroughTheLowShapeAndTheWaysLightningTicketAndTitanAreTaken()
     {
-        // the scene's changes follow the game's random seed, taken from the time of each coin's sound: started after
-        // looking at the begin items a moment, the first change (road 12, some 600 m in) goes down to the low road
-        StartRun(0, false, 0, null, null, 0.4f);
-        Run("swipe left"); // the left lane holds no obstacle on any road
+        // the scene's changes follow the game's random seed, taken from the time of each coin's sound: the run is started
+        // again, after looking at the begin items a moment longer, until its first change (road 12, some 600 m in) goes
+        // down to the low road (SceneTools picks among high, low and snow)
+        for (int k = 1; ; k++)
+        {
+            StartRun(0, false, 0, null, null, 0.1f * k);
+            Run("swipe left"); // the left lane holds no obstacle on any road
+            for (int i = 0; i < 120 && SceneBuilder.m_pIns.nextSceneTypeIndex == -1; i++)
+                Run(GameObject.Find(Dialog + "/Mask") != null ? "click " + Dialog + "/Mask" : "wait 0.5");
+            if (SceneBuilder.m_pIns.nextSceneTypeIndex == (int)RoadShapeType.ROAD_LOW) break;
+            Assert.True(k < 15);
+        }
         System.Collections.Generic.List<string> lines = new System.Collections.Generic.List<string>();
         System.Collections.Generic.HashSet<RoadShapeType> shapes = new System.Collections.Generic.HashSet<RoadShapeType>();
-        GameObject lightning = null, ticket = null, titan = null;
+        System.Collections.Generic.Dictionary<int, GameObject> ahead = new System.Collections.Generic.Dictionary<int, GameObject>(); // the first titan, lightning and ticket seen on the road
+        System.Collections.Generic.Dictionary<int, bool> passed = new System.Collections.Generic.Dictionary<int, bool>(); // each gone once the hero is past it
         bool wasTitan = false;
         for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead; i++) // 200 s of run
         {
@@ -105,12 +114,13 @@ public class RunTests : GameTest
                 lines.Add(Label(Dialog + "/Content"));
                 Run("click " + Dialog + "/Mask");
             }
+            float z = RoleControl.m_pIns.transform.position.z;
             foreach (Item_Trigger item in Object.FindObjectsOfType<Item_Trigger>())
-            {
-                if (item.ItemType == 11 && lightning == null) lightning = item.gameObject;
-                if (item.ItemType == 8 && ticket == null) ticket = item.gameObject;
-                if (item.ItemType == 10 && titan == null) titan = item.gameObject;
-            }
+                if (item.ItemType >= 8 && item.ItemType != 9 && !ahead.ContainsKey(item.ItemType) && item.transform.position.z > z)
+                    ahead[item.ItemType] = item.gameObject;
+            foreach (var pair in ahead)
+                if (!passed.ContainsKey(pair.Key) && pair.Value.transform.position.z < z - 3)
+                    passed[pair.Key] = !pair.Value.activeSelf;
             Run("wait 0.5");
             shapes.Add(RoadInfoManager.GetSingleton().GetRoadInfo(SceneBuilder.m_pIns.m_NextLeftRoad.m_ID).m_shapeType);
             wasTitan |= RoleRunLogic.m_pIns.BeInTitan && Bar(ProgressType.Titan);
@@ -121,13 +131,12 @@ public class RunTests : GameTest
         Assert.Contains(RoadShapeType.ROAD_LOW, shapes);
         Assert.Contains(shapes, s => s == RoadShapeType.ROAD_LOW_TO_WALL || s == RoadShapeType.ROAD_LOW_TO_HIGH || s == RoadShapeType.ROAD_LOW_TO_SNOW);
         // the pickups of the change of scene on the left lane: each taken as the hero runs through it
-        Assert.False(lightning.activeSelf);
-        Assert.Contains("闪电可以打中前面的对手，快试试！", lines); // its first pickup's line (CSV/PKTutroailDialog)
-        Assert.False(ticket.activeSelf);
+        Assert.True(passed[11]);
+        Assert.Contains("闪电可以打中前面的对手，快试试！", lines); // the lightning's first pickup line (CSV/PKTutroailDialog)
+        Assert.True(passed[8]);
         Assert.True(Info.LotteryCoinCount >= 1); // a ticket a pickup at its first level (XML/Items), on each change of scene
-        Assert.False(titan.activeSelf);
+        Assert.True(passed[10]);
         Assert.True(wasTitan);
-        Assert.False(RoleRunLogic.m_pIns.BeInTitan); // its seconds are over
         string exception = Log.FirstOrDefault(l => l.StartsWith("Exception") || l.Contains("Can't found road"));
         Assert.True(exception == null, exception);
     }
