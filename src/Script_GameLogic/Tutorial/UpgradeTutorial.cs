@@ -312,6 +312,7 @@ public class UpgradeTutorial
 			&& IsUpgradeFinish)
 		{
 			UILogic.m_pIns.PushPanel(PANEL_NAME.CHARACTER_PANEL);
+			UILogic.m_pIns.BringLastPanelIn();
 		}
 		else if(Singleton<TutorialControl>.Instance.IsTutorialEnable
 			&& Singleton<TutorialControl>.Instance.TutorialProgress == TUTORIAL_STAGE.LV_2
@@ -376,6 +377,7 @@ public class UpgradeTutorial
 		{
 			UILogic.m_pIns.PushPanel(PANEL_NAME.CHARACTER_PANEL);
 			DialogManager.m_pIns.ResetArrowTip();
+			UILogic.m_pIns.BringLastPanelIn();
 		}
 		else if(Singleton<TutorialControl>.Instance.IsTutorialEnable)
 		{

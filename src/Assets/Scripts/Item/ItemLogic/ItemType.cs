@@ -27,7 +27,7 @@ namespace GameLogicNew.ItemLogic
 		public const int IPDash = 1000;
 		public const int IPHealHP = 1001;
 		public const int IPShield = 1002;
-		public const int ICPSuper = 12, ICPSeal = 13, IBRocket = 103, IBClover = 104, IAPRecover = 2000;
+		public const int ICPSuper = ICPPlane, ICPSeal = ICPDash, IBRocket = IBDash, IBClover = ICPBoxFever, IAPRecover = ICPHealHP;
 
         public static int GetTypeByName(string _typeName) {
             Type curType = typeof(ItemType);

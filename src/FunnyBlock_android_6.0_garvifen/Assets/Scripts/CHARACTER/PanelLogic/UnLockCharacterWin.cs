@@ -82,6 +82,11 @@ public class UnLockCharacterWin : MonoBehaviour
     public void Invoke_Unlock()
     {
         SoundController.m_pIns.PlaySoundByName("Button");
+        if (GameRunningData.m_pIns.LoadedHeroInfoMap[curRole].RoleRunningInfoObj.HeroState != HERO_STATE.LOCK)
+        {
+            OnExit();
+            return;
+        }
         if (unlockNeed == null)
         {
             Invoke_IAPBuy();
@@ -105,6 +110,10 @@ public class UnLockCharacterWin : MonoBehaviour
         OnExit();
         gameBuyRole = UILogic.m_pIns.CurPanelName != PANEL_NAME.CHARACTER_PANEL;
         gameBuyRoleIndex = curRole;
+        if (gameBuyRole)
+        {
+            MainPanelLogic.m_pIns.RefreshLockBtn();
+        }
     }
 
     /// <summary>

@@ -69,6 +69,10 @@ public class UpgradePanelLogic : BaseWin
     /// </summary>
     public void Invoke_Upgrade()
     {
+        if (Singleton<UpgradeTutorial>.Instance.TutorialUpgrade() == -1)
+        {
+            return;
+        }
         int heroType = GameRunningData.m_pIns.CurHeroType;
         if (GameRunningData.m_pIns.UpgradeHeroSkill(heroType, RolePropertyType.HP))
         {
@@ -109,7 +113,7 @@ public class UpgradePanelLogic : BaseWin
 
     public void Invoke_Return()
     {
-        UILogic.m_pIns.BringLastPanelIn();
+        Singleton<UpgradeTutorial>.Instance.UpgradePanelReturnTutorial();
         SoundController.m_pIns.PlaySoundByName("Button");
     }
 
