@@ -354,38 +354,34 @@ public class BoxOnlineTests : BoxTestBase
         Run("wait 0.5");
         const string map = "/UI Root/LevelChoicePanel/Map/";
         System.Func<string, string> icon = o => GameObject.Find(map + o).GetComponent<UISprite>().spriteName;
-        Assert.Equal("Icon_Duizhan", icon("Point2/ModelIcon(Clone)"));
-        Assert.Equal("Icon_Dajiangsai", icon("Point6/ModelIcon(Clone)"));
-        // the reward box of level 2 opens once
+        Assert.Equal("Icon_Duizhan", icon("Point4/ModelIcon(Clone)"));
+        // the reward box of level 3 opens once
         int gold = Gold, gem = Gem;
-        Run("click " + map + "Point1/RewardBox(Clone)", "wait 1");
+        Run("click " + map + "Point3/RewardBox(Clone)", "wait 1");
         Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(gold + 500, Gold);
         Assert.Equal(gem + 5, Gem);
         CloseOpenBoxPanel();
-        Assert.True(Shown(map + "Point1/RewardBox(Clone)/Open"));
+        Assert.True(Shown(map + "Point3/RewardBox(Clone)/Open"));
         Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("RewardBox1", 0));
-        Run("click " + map + "Point1/RewardBox(Clone)", "wait 1");
+        Run("click " + map + "Point3/RewardBox(Clone)", "wait 1");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(gold + 500, Gold);
-        // the bear's gift of level 4: 800 coins, then the VIP offer
+        // the bear's gift of level 5: 800 coins, then the VIP offer
         gold = Gold;
-        Run("click " + map + "Point5/BearBox(Clone)", "wait 0.2");
+        Run("click " + map + "Point7/BearBox(Clone)", "wait 0.2");
         Assert.Equal(gold + 800, Gold);
-        Assert.False(Shown(map + "Point5/BearBox(Clone)/Pop"));
+        Assert.False(Shown(map + "Point7/BearBox(Clone)/Pop"));
         Run("wait 1.5");
         Assert.Equal(PANEL_NAME.VIPSYSTEM_PANEL, UILogic.m_pIns.CurPanelName);
-        Run("click " + map + "Point5/BearBox(Clone)", "wait 0.2");
+        Run("click " + map + "Point7/BearBox(Clone)", "wait 0.2");
         Assert.Equal(gold + 800, Gold);
         Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        // the PK and grand prix entries: an unregistered player is asked to register first
-        Run("click " + map + "Point2/ModelIcon(Clone)", "wait 0.5");
+        // the PK entry: an unregistered player is asked to register first
+        Run("click " + map + "Point4/ModelIcon(Clone)", "wait 0.5");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("加入PK赛", Text("/UI Root/RegistPanel/titleTxt"));
-        Run("click /UI Root/RegistPanel/CancelBtn", "wait 0.5", "click " + map + "Point6/ModelIcon(Clone)", "wait 0.5");
-        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
