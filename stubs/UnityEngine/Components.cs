@@ -11,7 +11,8 @@ namespace UnityEngine
         readonly Dictionary<string, object> m_Props = new Dictionary<string, object>();
         public Material(Shader shader) { this.shader = shader; }
         public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; m_Props = new Dictionary<string, object>(source.m_Props); name = source.name; }
-        internal Material() { }
+        // As in Unity, a material always has a shader (a blank material or one loaded from the project: the default one).
+        internal Material() { shader = Shader.Find("Diffuse"); }
         internal Renderer m_Owner;
         public Shader shader { get; set; }
         public Texture mainTexture { get; set; }

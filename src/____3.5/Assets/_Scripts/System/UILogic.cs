@@ -331,6 +331,7 @@ public class UILogic : MonoBehaviour
                 else if (_panelName == PANEL_NAME.LEVELFINISH_PANEL)
                 {
                     HideItemProgress();
+                    SpeedManager.m_pIns.SetEnable(false);
                     RoleControl.m_pIns.Reset();
                     CameraFocus.m_pIns.ResetToInit();
                     PopPackageLogic.m_pIns.GameTimes4Summer ++;
