@@ -154,7 +154,7 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void FreshSaveStartsTheStoryThenTheFirstLevelTeachesLanesJumpsGoalsAndOpensItsBox()
+    public void FreshSaveStoryTutorialRunsByClicksThroughTheLevelsUpgradesAndPowerupsToItsEndThenTheHomeButtonsShow()
     {
         Run("wait 3", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5");
         Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
@@ -209,6 +209,58 @@ public class LevelTests : GameTest
         Assert.True(gemsLeft < gems && gemsLeft >= 0); // the unlock cost gems
         Run("click " + Dialog + "/Mask");
         Assert.Equal("宝箱解锁好了，快打开看看！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask");
+        for (int i = 0; i < 10 && UILogic.m_pIns.CurPanelName == PANEL_NAME.OPENBOX_PANEL; i++) Run("click /UI Root/OpenBoxPanel/Card", "wait 1");
+
+        // level 2: double coins, and a tap at the flying animal
+        Run("click " + Map + "Level2/LevelBtn(Clone)", "wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal("第二关开始了，点击开始吧！", Text(Dialog + "/Content")); // CSV/TutorialLv2
+        Run("click " + Dialog + "/Mask", "click /UI Root/LevelInfoPanel/ItemCoin/Frame", "wait 0.5",
+            "click /UI Root/LevelInfoPanel/StartBtn", "wait 1");
+        for (float t = 0; t < 20 && !Shown(Dialog + "/Mask"); t += 0.5f) Run("wait 0.5");
+        Run("click " + Dialog + "/Mask");
+        Assert.Equal("前面有飞来的动物，点击屏幕攻击它！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "tap");
+        RunLevel(0, 60, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 1", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal("真棒！我们去升级角色吧！", Text(Dialog + "/Content"));
+        // the level map's return leads to the character panel (a level may end with the hero still dashing)
+        Run("click " + Dialog + "/Mask", "click /UI Root/LevelChoicePanel/ReturnBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+
+        // the new player's 2888 coins, then three upgrades of the hero's HP (CSV/BHSonProperty: 200, 400, 600) and no more
+        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        Run("click /UI Root/CharacterPanel/UpgradeBtn", "wait 1", "click /UI Root/PopPackage/NewPlayer_Package(Clone)/GetBtn", "wait 1");
+        Assert.Equal(gold + 2888, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Run("click " + Dialog + "/Mask");
+        Assert.Equal("点击升级，让角色变得更强！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask");
+        for (int i = 0; i < 4; i++) Run("click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "wait 0.5");
+        Assert.Equal(gold + 2888 - 200 - 400 - 600, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Assert.Equal(4, GameRunningData.m_pIns.GetPropertyAndSkillLevel(GameLogicNew.RoleLogicNew.HeroType.BHSon));
+        Run("click /UI Root/UpgradePanel/ReturnBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+
+        // the magnet's and the start plane's first upgrades (XML/Items: 500 each)
+        Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal("道具也可以升级哦！", Text(Dialog + "/Content"));
+        Run("click " + Dialog + "/Mask", "click /UI Root/PowerupsPanel/TabProp/ICPMagnet/UpgradeBtn", "wait 0.5",
+            "click /UI Root/PowerupsPanel/TabProp/IBPlane/UpgradeBtn", "wait 0.5");
+        Assert.Equal(gold + 2888 - 1200 - 500 - 500, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Run("click /UI Root/PowerupsPanel/ReturnBtn", "wait 1", "click " + Dialog + "/Mask");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("准备好了，开始新的比赛吧！", Text(Dialog + "/Content"));
+
+        // the start ends the tutorial: the level map, and back home the options and back buttons show
+        Run("click " + Dialog + "/Mask", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
+        Assert.False(Singleton<TutorialControl>.Instance.IsTutorialEnable);
+        Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+        Run("click /UI Root/LevelChoicePanel/ReturnBtn", "wait 1", "click /UI Root/CharacterPanel/ReturnBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(Shown("/UI Root/InitPanel/SetBtn") && Shown("/UI Root/InitPanel/BackBtn"));
+        Run("click /UI Root/InitPanel/SetBtn", "wait 1");
+        Assert.Equal(PANEL_NAME.OPTIONS_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 
     [Fact]
