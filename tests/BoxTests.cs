@@ -354,7 +354,7 @@ public class BoxOnlineTests : BoxTestBase
         Run("wait 0.5");
         const string map = "/UI Root/LevelChoicePanel/Map/";
         System.Func<string, string> icon = o => GameObject.Find(map + o).GetComponent<UISprite>().spriteName;
-        Assert.Equal("Icon_Duizhan", icon("Point4/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Dajiangsai", icon("Point4/ModelIcon(Clone)"));
         // the reward box of level 3 opens once
         int gold = Gold, gem = Gem;
         Run("click " + map + "Point3/RewardBox(Clone)", "wait 1");
@@ -378,10 +378,10 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(gold + 800, Gold);
         Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        // the PK entry: an unregistered player is asked to register first
+        // the grand prix entry: an unregistered player is asked to register first
         Run("click " + map + "Point4/ModelIcon(Clone)", "wait 0.5");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("加入PK赛", Text("/UI Root/RegistPanel/titleTxt"));
+        Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }
