@@ -60,6 +60,30 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void EachPropUpgradesForItsPriceLevelByLevelToItsTop()
+    {
+        // XML/Items: level 1 to 2 costs 500 gold, 2 to 3 1500; box fever, jump, plane, heal and lottery have two levels
+        var props = new[] { ("IBPlane", 3), ("IBDash", 3), ("ICPBoxFever", 2), ("ICPMagnet", 3), ("ICPDash", 3), ("ICPJump", 2), ("ICPPlane", 2), ("ICPHealHP", 2), ("ICPLottery", 2) };
+        GameRunningData.m_pIns.UpdateGold(10500);
+        int start = Gold;
+        Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardProp");
+        foreach (var (name, top) in props)
+        {
+            int type = GameLogicNew.ItemLogic.ItemType.GetTypeByName(name);
+            for (int level = 1; level <= top; level++) // the last press, at the top, does nothing
+            {
+                int gold = Gold;
+                Assert.Equal(level, Level(type));
+                Run("click /UI Root/PowerupsPanel/TabProp/" + name + "/UpgradeBtn");
+                Assert.Equal(level < top ? level + 1 : top, Level(type));
+                Assert.Equal(gold - (level == top ? 0 : level == 1 ? 500 : 1500), Gold);
+            }
+        }
+        Assert.Equal(start - 10500, Gold);
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void CandyPurchaseIsUnpaidThenPaidGrantsDoubleFirstCandy()
     {
         Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardCandy");
