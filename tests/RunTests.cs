@@ -81,7 +81,7 @@ public class RunTests : GameTest
     [Fact]
     public void DeathOffersRevivesTheFreeOneResumesAfterTheCountdownNoRevivingShowsTheResultAndKeepsTheBestScore()
     {
-        StartRun();
+        StartRun(saved: () => { foreach (int hero in new[] { 2, 3, 4, 6, 7, 8 }) LocalInfoLogic.m_pIns.SetString(hero + "_HeroState", "ACTIVE"); });
         RunUntilDead();
         // the first death ever: a tutorial line, then a free revive
         Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "wait 0.5");
@@ -102,6 +102,13 @@ public class RunTests : GameTest
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SpecialOffer_Package(Clone)"));
         Assert.Contains(Android.GameActivity.Calls, c => c.StartsWith("Billing("));
         Assert.True(RoleControl.m_pIns.m_bDead);
+        // the one hero still locked is offered with it (小明: 40 chips at 6 candy, CSV/NewRoleConfig): unlocked and charged once, then no longer offered
+        GameRunningData.m_pIns.UpdateGem(300);
+        Run("click " + Tip + "/UnlockBtn", "click /UI Root/PopPackage/UnLockCharacterWin(Clone)/UnlockBtn", "wait 0.5");
+        Assert.NotEqual(HERO_STATE.LOCK, GameRunningData.m_pIns.LoadedHeroInfoMap[GameLogicNew.RoleLogicNew.HeroType.XiaoMing].RoleRunningInfoObj.HeroState);
+        Assert.Equal(60, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue);
+        Assert.Null(GameObject.Find(Tip + "/UnlockBtn"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/UnLockCharacterWin(Clone)"));
 
         int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
         Run("click " + Tip + "/NoBtn", "wait 3");
