@@ -156,7 +156,7 @@ public class LevelTests : GameTest
     [Fact]
     public void FreshSaveStoryTutorialRunsByClicksThroughTheLevelsUpgradesAndPowerupsToItsEndThenTheHomeButtonsShow()
     {
-        Run("wait 3", "click /UI Root/InitPanel Invoke_CharacterPanel", "wait 0.5");
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
         Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
         Assert.False(Shown("/UI Root/CharacterPanel")); // the tutorial's story opens instead
         Assert.Equal("爸爸，", Text(Dialog + "/Content")); // CSV/TutorialLv0, letter by letter
