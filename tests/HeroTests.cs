@@ -85,7 +85,7 @@ public class HeroTests : GameTest
 
         Android.GameActivity.Calls.Clear();
         Run("click /UI Root/UpgradePanel/Upgrade/OneClickBtn", "wait 0.5");
-        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.Equal(new[] { "Billing(15)" }, Android.GameActivity.Calls); // PayThreeNet: 15 一键满级
         Assert.Equal(2, Level(HeroType.BHSon));
     }
 
@@ -121,7 +121,7 @@ public class HeroTests : GameTest
         Assert.True(GameObject.Find(Tips + "BuyNewHeroTip(Clone)/NotEnough") != null);
         Android.GameActivity.Calls.Clear();
         Run("click " + Tips + "BuyNewHeroTip(Clone)/NotEnough/BuyBtn", "wait 0.5");
-        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.Equal(new[] { "Billing(17)" }, Android.GameActivity.Calls); // PayThreeNet: 17 250棒棒糖
         Assert.Equal(HERO_STATE.LOCK, State(HeroType.XiaoMing));
         Assert.Equal(70, Gems);
     }
@@ -153,7 +153,7 @@ public class HeroTests : GameTest
         Assert.Equal("棒棒糖不足，是否花费￥15购买", Label(Tips + "BuyNewSuitTip(Clone)/NotEnough/Txt")); // 50 short: the 100-candy pack
         Android.GameActivity.Calls.Clear();
         Run("click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
-        Assert.NotEmpty(Android.GameActivity.Calls);
+        Assert.Equal(new[] { "Billing(10)" }, Android.GameActivity.Calls); // PayThreeNet: 10 100棒棒糖
         Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.FOURTH));
         Assert.Equal(150, Gems);
 
@@ -183,25 +183,6 @@ public class HeroTests : GameTest
         Assert.Equal(8, heroes); // HeroType BHSon..Panada
         string exception = Log.Find(l => l.StartsWith("Exception"));
         Assert.True(exception == null, exception);
-    }
-
-    [Fact]
-    public void ParentChildModeShowsTheGoalAndStartsTheFirstGameWithTheChosenHero()
-    {
-        Start(0, 0);
-        const string QinZi = "/UI Root/QinZiPanel";
-        Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click " + QinZi + "/Regulation/StartBtn", "wait 0.5");
-        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
-        QinZiLogic.QinZiInfo child = QinZiLogic.m_pIns.ChildInfo;
-        Assert.Equal(QinZiConfig.GoalDescMap[child.CurGoal].GoalStr, Label(QinZi + "/Goal/GoalTxt"));
-        Assert.Equal("第一局", Label(QinZi + "/Goal/GameNumber"));
-
-        Run("click " + QinZi + "/Goal/ContinueBtn", "wait 0.5");
-        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
-        FirstHero();
-        Run("click " + Panel + "/StartBtn", "wait 0.5", "click /UI Root/ItemBeginPanel/StartBtn", "wait 0.5");
-        Assert.Equal(1, QinZiLogic.m_pIns.CurrentGameNum);
-        Assert.Equal(HeroType.BHSon, child.IsChild ? QinZiLogic.m_pIns.ChildInfo.RoleType : QinZiLogic.m_pIns.ParentInfo.RoleType);
     }
 
     [Fact]
@@ -238,6 +219,9 @@ public class HeroTests : GameTest
         LocalInfoLogic.m_pIns.SetInt("ReviveCount4Tutorial", 1); // died before: no tutorial revive
         Start(0, 0);
         Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click /UI Root/QinZiPanel/Regulation/StartBtn", "wait 0.5");
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.Equal(QinZiConfig.GoalDescMap[QinZiLogic.m_pIns.ChildInfo.CurGoal].GoalStr, Label("/UI Root/QinZiPanel/Goal/GoalTxt"));
+        Assert.Equal("第一局", Label("/UI Root/QinZiPanel/Goal/GameNumber"));
         bool childFirst = QinZiLogic.m_pIns.ChildInfo.IsChild;
         int first = QinZiRound();
         Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
