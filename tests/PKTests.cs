@@ -46,7 +46,10 @@ public class PKTests : GameTest
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
     }
 
-    const string Dialog = "/Managers/DialogManager/Dialog(Clone)", Revive = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)", Contrast = "/UI Root/PKContrastPanel";
+    const string Dialog = "/Managers/DialogManager/Dialog(Clone)", Revive = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)", Contrast = "/UI Root/PKContrastPanel",
+        EndTip = "/UI Root/PopPackage/PKEndTip(Clone)";
+    /// <summary>XML/PKNPC's Themes by ID (room 1 draws 1 or 2): name and goal.</summary>
+    static readonly string[] ThemeName = { "", "距离", "金币" }, ThemeDesc = { "", "比对手跑得更远", "比对手收集更多金币" };
     static bool Shown(string path) { return GameObject.Find(path) != null; }
 
     /// <summary>From the bracket: the first turn chooses the role and starts (a locked hero or suit on show is offered first, "no" runs on), later turns start at once. Then the countdown.</summary>
@@ -66,32 +69,44 @@ public class PKTests : GameTest
         WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 6);
     }
 
-    /// <summary>Runs on; the first fruit or number picked up stops the race with a tutorial line, read through.</summary>
-    void Play(float seconds)
+    /// <summary>Swipes into the lane of the next obstacle ahead (each run into costs the hero 1 of his 3 HP) until he is dead.</summary>
+    void RunIntoObstaclesUntilDead()
     {
-        for (float t = 0; t < seconds; t += 0.5f)
+        for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead; i++)
         {
-            Run("wait 0.5");
-            if (Shown(Dialog)) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+            float z = RoleControl.m_pIns.transform.position.z;
+            Transform next = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy && t.position.z > z + 2 && t.position.z < z + 40
+                && (RoleControl.tagHitHpMap.ContainsKey(t.tag) && !t.tag.Contains("Bridge") || t.tag.StartsWith("Car"))).OrderBy(t => t.position.z).FirstOrDefault();
+            int lane = next == null ? 0 : Mathf.RoundToInt(next.position.x / 2) - Mathf.RoundToInt(RoleControl.m_pIns.transform.position.x / 2);
+            Run(lane < 0 ? "swipe left" : lane > 0 ? "swipe right" : "", "wait 0.1");
         }
+        Run("wait 1");
     }
 
-    /// <summary>What an obstacle does to the hero: all his HP.</summary>
-    static void HitHero() { RoleControl.m_pIns.PlayHurtAnim(((CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo).GetHP()); }
-
-    /// <summary>What thrown weapons and obstacles do to the rival: all its HP. At 0 it is out and the player wins the turn.</summary>
-    static void KnockOutRival()
+    /// <summary>Runs in the lane of the parked cars, stepping aside just before each and back just past it: the rival following
+    /// behind runs into them, 10 HP each (PKControl.computeHitHP), until it is out and the player wins the turn.</summary>
+    void LeadTheRivalIntoTheCars()
     {
-        PKControl ctrl = PKLogic.m_pIns.CurNPCMap[PKLogic.m_pIns.NPCType].NPC4ThisTurn.GetComponent<PKControl>();
-        ctrl.BeAttack(ctrl.CurPropety.NPCHP);
+        for (int i = 0; i < 450 && !Shown(EndTip); i++)
+        {
+            if (Shown(Dialog)) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+            float z = RoleControl.m_pIns.transform.position.z;
+            Transform car = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.tag == "CarStill" && t.gameObject.activeInHierarchy && t.position.z > z - 3).OrderBy(t => t.position.z).FirstOrDefault();
+            int lane = car == null ? 0 : Mathf.RoundToInt(car.position.x / 2);
+            if (car != null && car.position.z < z + 6) lane = lane == 0 ? -1 : 0;
+            lane -= Mathf.RoundToInt(RoleControl.m_pIns.transform.position.x / 2);
+            Run(lane < 0 ? "swipe left" : lane > 0 ? "swipe right" : "", "wait 0.1");
+        }
+        Run("wait 0.5");
     }
 
     void AssertBracketShows(PKHistory.TurnRecord rec)
     {
         Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-        Assert.Equal(IconTool.GetRoleIconName(rec.NPCType), GameObject.Find("/UI Root/PKTreeViewPanel/NPC4/RoleIconTex").GetComponent<UISprite>().spriteName);
-        Assert.Equal(PKLogic.m_pIns.GetThemeInfo(PKRunningLogic.m_pIns.ThemeID).Desc, Text("/UI Root/PKTreeViewPanel/GoalDesc"));
-        Assert.Equal("x" + PKLogic.m_pIns.GetAward(1, 1, true)[0].Split(':')[1], Text("/UI Root/PKTreeViewPanel/Award1/Txt"));
+        // NameIcon (HeroBase.cs) of hero types 1-4 (RolePropertyConfig.cs: son, father, mother, sugar)
+        Assert.Equal(new[] { "", "Head_Son", "Head_Dad", "Head_Mum", "Head_Candy" }[(int)rec.NPCType], GameObject.Find("/UI Root/PKTreeViewPanel/NPC4/RoleIconTex").GetComponent<UISprite>().spriteName);
+        Assert.Equal(ThemeDesc[PKRunningLogic.m_pIns.ThemeID], Text("/UI Root/PKTreeViewPanel/GoalDesc"));
+        Assert.Equal("x1000", Text("/UI Root/PKTreeViewPanel/Award1/Txt")); // room 1's final: Coin:1000;Cu:2 while the season is on
     }
 
     [Fact]
@@ -109,7 +124,7 @@ public class PKTests : GameTest
         Assert.Equal(1999, Gold);
         Assert.Equal(4, PKRunningLogic.m_pIns.TurnID);
         PKHistory.TurnRecord rec = PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4];
-        Assert.Equal(PKLogic.m_pIns.ComputeNPCLevel(1, 4, GameRunningData.m_pIns.CurHeroInfo.RoleRunningInfoObj.GetPropertyCurLevel(RolePropertyType.HP)), rec.NPCLevel);
+        Assert.Equal(1, rec.NPCLevel); // room 1 turn 4: NPCLevelComputeRuleParam "1;1;1", level 1 whatever the hero's
         AssertBracketShows(rec);
         Assert.Equal("选择角色", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
         // leaving asks first; yes goes home
@@ -140,7 +155,7 @@ public class PKTests : GameTest
         Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
         Assert.Equal("16强", Text("/UI Root/PKLoseOrGiveUpPanel/AchievementTxt"));
         Assert.False(GameObject.Find("/UI Root/PKLoseOrGiveUpPanel/Tour1") != null); // turn 4 lost: nothing reached yet
-        Assert.Equal("X" + PKLogic.m_pIns.GetAward(1, 4, true)[0].Split(':')[1], Text("/UI Root/PKLoseOrGiveUpPanel/This1/Txt"));
+        Assert.Equal("X200", Text("/UI Root/PKLoseOrGiveUpPanel/This1/Txt")); // room 1 turn 4 won: Coin:200
         Assert.Equal("200", Text("/UI Root/PKLoseOrGiveUpPanel/AgainCostTxt"));
         int gold = Gold;
         Run("click /UI Root/PKLoseOrGiveUpPanel/RestartPKBtn", "wait 0.5");
@@ -167,20 +182,16 @@ public class PKTests : GameTest
         PKCurNPC npc = PKLogic.m_pIns.CurNPCMap[rec.NPCType];
         PKControl ctrl = npc.NPC4ThisTurn.GetComponent<PKControl>();
         Assert.Equal("Role" + (int)rec.NPCType + "(Clone)", npc.NPC4ThisTurn.name);
-        Assert.Equal(PKLogic.m_pIns.NPCConfigInfo.GetNPCPro(rec.NPCLevel, rec.NPCType).NPCHP, ctrl.CurPropety.NPCHP);
-        float z = npc.NPC4ThisTurn.transform.position.z;
-        Play(1);
-        Assert.True(npc.NPC4ThisTurn.transform.position.z > z + 5);
-        Assert.True(npc.CurStatisticsInfo.Length > 0);
-        KnockOutRival();
-        Run("wait 0.5");
-        Assert.Equal("对手的血量已经降为0，\n无法继续比赛", Text("/UI Root/PopPackage/PKEndTip(Clone)/gameOverDesc"));
+        Assert.Equal(30, ctrl.CurPropety.NPCHP); // every NPC's level 1 HP
+        LeadTheRivalIntoTheCars();
+        Assert.True(npc.CurStatisticsInfo.Length > 150);
+        Assert.Equal("对手的血量已经降为0，\n无法继续比赛", Text(EndTip + "/gameOverDesc"));
         Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
         // the result: a knock-out wins whatever the theme's count
-        Run("click /UI Root/PopPackage/PKEndTip(Clone)/OKBtn", "wait 0.5");
+        Run("click " + EndTip + "/OKBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
         Assert.True(Shown(Contrast + "/PlayerItem/WinRoot") && Shown(Contrast + "/NPCItem/LoseRoot") && Shown(Contrast + "/NPCItem/OneDeathObj"));
-        Assert.Equal(PKLogic.m_pIns.GetThemeInfo(PKRunningLogic.m_pIns.ThemeID).Name, Text(Contrast + "/PlayerItem/GoalName"));
+        Assert.Equal(ThemeName[PKRunningLogic.m_pIns.ThemeID], Text(Contrast + "/PlayerItem/GoalName"));
         Assert.False(Shown(Contrast + "/AgainBtn"));
         Assert.True(PKLogic.m_pIns.PKHistoryInfo.HistoryMap[4].Success);
         // on to the next turn: a rival not met yet, the longer road of turn 3
@@ -204,10 +215,9 @@ public class PKTests : GameTest
         OpenPK();
         Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5");
         StartRace();
-        Play(1);
         // the first death ever: mother's line, then a free revive that must be taken
-        HitHero();
-        Run("wait 1", "click " + Dialog + "/Mask");
+        RunIntoObstaclesUntilDead();
+        Run("click " + Dialog + "/Mask");
         Assert.Equal("别灰心，妈妈帮你把血加满，原地复活！", Text(Dialog + "/Content"));
         Run("click " + Dialog + "/Mask", "wait 0.5");
         Assert.Equal("免费复活", Text(Revive + "/FreeReadVideo_TitleTxt"));
@@ -217,10 +227,9 @@ public class PKTests : GameTest
         Assert.False(RoleControl.m_pIns.m_bDead);
         CurStatistics info = (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo;
         Assert.Equal(info.MaxHP, info.GetHP());
-        Play(8); // the countdown, then a short while unhurt
         // dead again: no more free revive; giving up loses the turn
-        HitHero();
-        Run("wait 1.5");
+        RunIntoObstaclesUntilDead();
+        Run("wait 0.5");
         Assert.False(Shown(Dialog));
         Run("click " + Revive + "/NoBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
@@ -243,18 +252,25 @@ public class PKTests : GameTest
         Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
     }
 
-    [Fact]
-    public void WinningTheFinalCrownsTheChampion()
+    /// <summary>A returning player whose round in the given room is saved at the final (turn 1), as the game saves it
+    /// (PKHistory: turn,hero,rival,rival's level,won;), starts the game again.</summary>
+    void SavedFinal(int room, string history)
     {
         Home();
-        // saved: room 1, turns 4 to 2 won, the final against Role4 to run
-        LocalInfoLogic.m_pIns.SetString("PKHistory", "4,1,1,1,1;3,1,2,1,1;2,1,3,1,1;1,1,4,1,0;");
-        LocalInfoLogic.m_pIns.SetInt("PKCurModelID", 1);
+        LocalInfoLogic.m_pIns.SetString("PKHistory", history);
+        LocalInfoLogic.m_pIns.SetInt("PKCurModelID", room);
         LocalInfoLogic.m_pIns.SetInt("PKCurTurnID", 1);
         LocalInfoLogic.m_pIns.SetInt("PKCurThemeID", 2);
         Host.Start();
         Run("wait 1");
         WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+    }
+
+    [Fact]
+    public void WinningTheFinalCrownsTheChampion()
+    {
+        // turns 4 to 2 won, the final against Role4 (level 1) to run
+        SavedFinal(1, "4,1,1,1,1;3,1,2,1,1;2,1,3,1,1;1,1,4,1,0;");
         Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
         Register();
         WaitFor(() => Shown("/UI Root/PopPackage/PKArchiveTip(Clone)"), 5);
@@ -262,42 +278,39 @@ public class PKTests : GameTest
         Assert.Equal("开始比赛", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
         StartRace();
         Assert.Equal(PKNPCType.Role4, PKLogic.m_pIns.NPCType);
-        Play(1);
-        KnockOutRival();
+        // the knock-out is played in ARivalOutOfHP...; on the final's road the rival stalls at 5 HP, so it is dealt here
+        PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role4].NPC4ThisTurn.GetComponent<PKControl>();
+        Run("wait 1");
+        rival.BeAttack(rival.CurPropety.NPCHP);
+        Run("wait 0.5");
         int gold = Gold, cu = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu);
-        string[] awards = PKLogic.m_pIns.GetAward(1, 1, true); // Coin:1000;Cu:2 while the season is on
-        Run("wait 0.5", "click /UI Root/PopPackage/PKEndTip(Clone)/OKBtn", "wait 0.5", "click " + Contrast + "/ContinueBtn", "wait 2");
+        Run("click " + EndTip + "/OKBtn", "wait 0.5", "click " + Contrast + "/ContinueBtn", "wait 2");
         Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
-        Assert.Equal("X" + awards[0].Split(':')[1], Text("/UI Root/PKChampionPanel/Award1/Txt"));
-        Assert.Equal(gold + int.Parse(awards[0].Split(':')[1]), Gold);
-        Assert.Equal(cu + int.Parse(awards[1].Split(':')[1]), PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu));
+        // room 1's final won while the season is on: Coin:1000;Cu:2
+        Assert.Equal("X1000", Text("/UI Root/PKChampionPanel/Award1/Txt"));
+        Assert.Equal(gold + 1000, Gold);
+        Assert.Equal(cu + 2, PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu));
         Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
     }
 
     [Fact]
     public void ASavedChampionshipGrantsTheChampionsAwardsOnce()
     {
-        Home();
-        // saved: room 3, turns 4 to 1 all won
-        LocalInfoLogic.m_pIns.SetString("PKHistory", "4,1,1,1,1;3,1,2,2,1;2,1,3,2,1;1,1,4,3,1;");
-        LocalInfoLogic.m_pIns.SetInt("PKCurModelID", 3);
-        LocalInfoLogic.m_pIns.SetInt("PKCurTurnID", 1);
-        Host.Start();
-        Run("wait 1");
-        WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+        // turns 4 to 1 all won
+        SavedFinal(3, "4,1,1,1,1;3,1,2,2,1;2,1,3,2,1;1,1,4,3,1;");
         int gem = Gem, au = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Au);
-        string[] awards = PKLogic.m_pIns.GetAward(3, 1, true); // Gem:20;Au:2 while the season is on
         Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
         Register();
         WaitFor(() => Panel == PANEL_NAME.PKCHAMPIONPANEL, 5);
         Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
-        Assert.Equal("X" + awards[0].Split(':')[1], Text("/UI Root/PKChampionPanel/Award1/Txt"));
-        Assert.Equal(gem + int.Parse(awards[0].Split(':')[1]), Gem);
-        Assert.Equal(au + int.Parse(awards[1].Split(':')[1]), PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Au));
+        // room 3's final won while the season is on: Gem:20;Au:2
+        Assert.Equal("X20", Text("/UI Root/PKChampionPanel/Award1/Txt"));
+        Assert.Equal(gem + 20, Gem);
+        Assert.Equal(au + 2, PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Au));
         Assert.Empty(PKLogic.m_pIns.PKHistoryInfo.HistoryMap);
         Run("click /UI Root/PKChampionPanel/RestartBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-        Assert.Equal(gem + int.Parse(awards[0].Split(':')[1]), Gem);
+        Assert.Equal(gem + 20, Gem);
     }
 
     [Fact]
