@@ -13,32 +13,24 @@ public abstract class BoxTestBase : GameTest
         // the tutorial switched off, as the options panel does
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); TutorialControl.Instance.IsTutorialEnable = false;
     }
-    // the level map with its daily boxes (the free box and the star box in the box row)
-    protected static void OpenLevelMap()
+    // home → character panel → start: the level map with its box row, the free box and the star box
+    protected void OpenLevelMap()
     {
-        UILogic.m_pIns.RegistPanel(PANEL_NAME.CHOICELEVEL_PANEL, "LevelChoicePanel");
-        UILogic.m_pIns.BringIn(PANEL_NAME.CHOICELEVEL_PANEL);
+        PastTheTutorialTakingTodaysAward();
+        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
+        if (!Shown("/UI Root/LevelChoicePanel")) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1"); // a locked hero is shown first
     }
     protected static bool Shown(string path) { GameObject o = GameObject.Find(path); return o != null && o.activeInHierarchy; }
     protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-    // today's login award pops up once the server day is known (if the tutorial is off by then): claim it
-    protected void DismissDailyLog()
-    {
-        Run("wait 0.2");
-        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
-            Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.2");
-    }
-    // a returning player's level map, with a box won in each of the four slots (as LevelFinishPanel puts them)
+    // a returning player's level map, a wood box of level 1 in each of the four slots (saved as BoxData saves them)
     protected void OpenLevelMapWithFourBoxes()
     {
         Run("wait 3");
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
+        for (int i = 0; i < 4; i++) LocalInfoLogic.m_pIns.SetString("BOX_INDEX_" + i, "WOOD|LOCK|0|0|Coin:150;IBDash:1;XiaoMingChip:2;|Coin:100-200;IBDash:1-1;XiaoMingChip:1-3;");
         Host.Start();
         Run("wait 3");
-        DismissDailyLog();
-        Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
-        if (!Shown("/UI Root/LevelChoicePanel")) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1"); // a locked hero is shown first
-        for (int i = 0; i < 4; i++) LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[i].PutABox(BoxContentManager.Instance.GetLevelBox(1, 1, 0));
+        OpenLevelMap();
     }
     protected const string Level1 = "/UI Root/LevelChoicePanel/Map/Level1/LevelBtn(Clone)";
     protected static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
@@ -53,30 +45,33 @@ public class BoxTests : BoxTestBase
     public void LevelBoxTimesThenOpensForGemsAndGrantsItsAwards()
     {
         Boot();
-        UILogic.m_pIns.RegistPanel(PANEL_NAME.CHOICELEVEL_PANEL, "LevelChoicePanel");
-        UILogic.m_pIns.BringIn(PANEL_NAME.CHOICELEVEL_PANEL);
-        // a wood box won in level 1 (as LevelFinishPanel puts it)
-        LevelChoicePanelLogic.m_pIns.CurBoxPanelLogic.BoxColumn[0].PutABox(BoxContentManager.Instance.GetLevelBox(1, 1, 0));
+        OpenLevelMap();
+        Run("click " + Level1, "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 2", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
         BoxData box = BoxInfoManager.Instance.BoxRunningInfo.GetOwnBox(BOX_INDEX_TYPE.BOX_INDEX_1);
+        Assert.Equal(BOX_TYPE.JEWEL, box.CurBoxType); // CSV/LevelRewards: level 1 won first with 3 stars
         Assert.Equal(BOX_STATE_TYPE.LOCK, box.CurState);
-        Run("wait 0.2", "click /UI Root/LevelChoicePanel/Boxes/Box1/Frame", "wait 0.2",
+        Run("click /UI Root/LevelChoicePanel/Boxes/Box1/Frame", "wait 0.2",
             "click /UI Root/PopPackage/CheckLevelBoxTip(Clone)/CouldUnlockRootObj/StartTimingBtn", "wait 1");
         Assert.Equal(BOX_STATE_TYPE.TIMING, box.CurState);
-        Assert.Equal(15, (int)(box.EndTime - box.StartTime).TotalMinutes);
-        Assert.Contains("TIMING", LocalInfoLogic.m_pIns.GetString("BOX_INDEX_0", ""));
+        Assert.Equal(720, (int)(box.EndTime - box.StartTime).TotalMinutes); // CSV/TreatureBox: JEWEL unlocks in 720 minutes
+        Assert.StartsWith("JEWEL|TIMING|", LocalInfoLogic.m_pIns.GetString("BOX_INDEX_0", ""));
         // too few gems: nothing opens
         GameRunningData.m_pIns.UpdateGem(-Gem);
         Run("click /UI Root/LevelChoicePanel/Boxes/Box1/Frame", "wait 0.2", "click /UI Root/PopPackage/CheckLevelBoxTip(Clone)/TimingRootObj/OpenBtn", "wait 0.2");
         Assert.Equal(BOX_STATE_TYPE.TIMING, box.CurState);
         Assert.Equal(0, Gem);
-        GameRunningData.m_pIns.UpdateGem(10);
-        int coins = box.BoxContentMap[ChipType.Coin], gold = Gold;
+        GameRunningData.m_pIns.UpdateGem(80);
+        int coins = box.BoxContentMap[ChipType.Coin], gems = box.BoxContentMap[ChipType.Gem], gold = Gold;
+        Assert.InRange(coins, 1500, 2500); // CSV/BoxRewards: JEWEL at level progress 1
+        Assert.InRange(gems, 10, 20);
         Run("click /UI Root/PopPackage/CheckLevelBoxTip(Clone)/TimingRootObj/OpenBtn", "wait 1");
-        Assert.Equal(10 - 3, Gem); // 15 minutes at 5 minutes a gem
+        Assert.Equal(80 - 72 + gems, Gem); // 720 minutes at 10 minutes a gem
         Assert.Equal(gold + coins, Gold);
         Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("+" + coins, GameObject.Find("/UI Root/OpenBoxPanel/awardNumber").GetComponent<UILabel>().text);
-        Run("click /UI Root/OpenBoxPanel/Card", "wait 1", "click /UI Root/OpenBoxPanel/Card", "wait 1", "click /UI Root/OpenBoxPanel/Card", "wait 0.5");
+        Assert.Equal("+" + coins, Text("/UI Root/OpenBoxPanel/awardNumber"));
+        CloseOpenBoxPanel();
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Null(BoxInfoManager.Instance.BoxRunningInfo.GetOwnBox(BOX_INDEX_TYPE.BOX_INDEX_1));
         Assert.Equal("", LocalInfoLogic.m_pIns.GetString("BOX_INDEX_0", ""));
@@ -289,7 +284,7 @@ public class BoxOnlineTests : BoxTestBase
     {
         Boot();
         WaitFor(() => GamePlayerPrefsData.Instance.TodayAnswerChance == 10, 5); // the day's chances, on server time
-        DismissDailyLog();
+        PastTheTutorialTakingTodaysAward();
         Run("click /UI Root/InitPanel/QuestionBtn", "wait 0.5", "click /UI Root/QuestionPanel/Regulation/StartAnswerBtn", "wait 0.2");
         Assert.Equal(9, GamePlayerPrefsData.Instance.TodayAnswerChance);
         Assert.Equal("2", Label("RemainChance"));
@@ -314,7 +309,7 @@ public class BoxOnlineTests : BoxTestBase
     {
         Boot();
         WaitFor(() => GamePlayerPrefsData.Instance.TodayAnswerChance == 10, 5);
-        DismissDailyLog();
+        PastTheTutorialTakingTodaysAward();
         GamePlayerPrefsData.Instance.SetTodayAnswerChanceValue(7); // the three free chances used
         GameRunningData.m_pIns.UpdateGem(-Gem);
         Run("click /UI Root/InitPanel/QuestionBtn", "wait 0.5", "click /UI Root/QuestionPanel/Regulation/StartAnswerBtn", "wait 0.2");

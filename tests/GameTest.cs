@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Process = System.Diagnostics.Process;
 using ProcessStartInfo = System.Diagnostics.ProcessStartInfo;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
@@ -72,6 +73,28 @@ public abstract class GameTest : IDisposable
                 && Mathf.Abs(t.position.x - hero.x) < 1.5f && t.position.z > hero.z && t.position.z < hero.z + 25)
                 return hero.x < 0 ? "swipe right" : "swipe left";
         return null;
+    }
+    /// <summary>Runs the level as a player: jumps now and then, reads the one-time dialogs, steps aside from an obstacle or a bomb's mark on the hero's lane;
+    /// one who collects also keeps to the lane of the next number or fruit ahead and throws at the chest monster.</summary>
+    protected void RunLevel(int jumps, float seconds, Func<bool> done, bool collect = false)
+    {
+        const string dialog = "/Managers/DialogManager/Dialog(Clone)/Mask";
+        for (float t = 0; t < seconds && !done(); t += collect ? 0.25f : 0.5f)
+        {
+            Run(collect ? "wait 0.25" : "wait 0.5");
+            if (done()) break;
+            string aside = StepAside();
+            Vector3 hero = RoleControl.m_pIns.transform.position;
+            StudyItem next = collect ? UnityEngine.Object.FindObjectsOfType<StudyItem>().Where(i => i.gameObject.activeInHierarchy && i.transform.position.z > hero.z + 2
+                && i.transform.position.z < hero.z + 30).OrderBy(i => i.transform.position.z).FirstOrDefault() : null;
+            float dx = next == null ? 0 : next.transform.position.x - hero.x;
+            ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
+            if (GameObject.Find(dialog) != null) Run("click " + dialog, "click " + dialog);
+            else if (aside != null) Run(aside);
+            else if (Mathf.Abs(dx) > 1) Run(dx < 0 ? "swipe left" : "swipe right");
+            else if (collect && chest != null && chest.CanBeAttack) Run("tap");
+            else if (jumps > 0 && t > 5 && t % 1 == 0) { Run("swipe up"); jumps--; }
+        }
     }
     protected void CloseOpenBoxPanel()
     {

@@ -42,28 +42,6 @@ public class LevelTests : GameTest
         StartFromCharacterPanel();
     }
 
-    /// <summary>Runs the level as a player: jumps now and then, reads the one-time dialogs, steps aside from an obstacle or a bomb's mark on the hero's lane;
-    /// one who collects also keeps to the lane of the next number or fruit ahead and throws at the chest monster.</summary>
-    void RunLevel(int jumps, float seconds, Func<bool> done, bool collect = false)
-    {
-        for (float t = 0; t < seconds && !done(); t += collect ? 0.25f : 0.5f)
-        {
-            Run(collect ? "wait 0.25" : "wait 0.5");
-            if (done()) break;
-            string aside = StepAside();
-            Vector3 hero = RoleControl.m_pIns.transform.position;
-            StudyItem next = collect ? UnityEngine.Object.FindObjectsOfType<StudyItem>().Where(i => i.gameObject.activeInHierarchy && i.transform.position.z > hero.z + 2
-                && i.transform.position.z < hero.z + 30).OrderBy(i => i.transform.position.z).FirstOrDefault() : null;
-            float dx = next == null ? 0 : next.transform.position.x - hero.x;
-            ChestMonsterLogic chest = ChestMonsterLogicManager.m_pIns.CurChestMonsterLogic;
-            if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
-            else if (aside != null) Run(aside);
-            else if (Mathf.Abs(dx) > 1) Run(dx < 0 ? "swipe left" : "swipe right");
-            else if (collect && chest != null && chest.CanBeAttack) Run("tap");
-            else if (jumps > 0 && t > 5 && t % 1 == 0) { Run("swipe up"); jumps--; }
-        }
-    }
-
     [Fact]
     public void LevelOneFromTheMapEndsOnTheWinSideSavesItsStarsAndOpensLevelTwo()
     {
