@@ -140,8 +140,8 @@ public class BoxTests : BoxTestBase
         AnswerPreWar(true);
         int type = MagicBoxManager.m_pIns.MBRunningData.CurActiveMB;
         Assert.InRange(type, 1, 3);
-        Assert.Equal(MagicBoxManager.m_pIns.GetDesc((MagicBoxType)type), Text(box + "MagicBoxDesc"));
-        Assert.Equal(type == 2 ? 0.1f : 0f, MBSystem.m_pIns.GetCurCoinBuff());
+        Assert.Equal(new[] { "本局分数+10%", "本局金币+10%", "本局攻击+10%" }[type - 1], Text(box + "MagicBoxDesc")); // XML/MagicBoxes: level 1, EV 10
+        Assert.Equal(type == 2 ? 0.1f : 0f, MBSystem.m_pIns.GetCurCoinBuff()); // the same 10%
         Assert.Equal(type == 1 ? 110 : 100, MBSystem.m_pIns.GetCurScore(100));
         Assert.Equal(type, LocalInfoLogic.m_pIns.GetInt("CurActiveMBType", 0));
         // no free chance left: 500 coins a question, and without them nothing opens
@@ -165,7 +165,6 @@ public class BoxTests : BoxTestBase
         const string dialog = "/Managers/DialogManager/Dialog(Clone)";
         OpenItemBeginPanel();
         Run("click /UI Root/ItemBeginPanel/StartBtn", "wait 3");
-        if (GameUIController.m_pIns.m_PauseGame) MainCameraAnimController.m_pIns.StartGameTruly(); // TEMP as RunTests: the story dialog's end
         Run("swipe left");
         CurStatistics info = (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo;
         for (int i = 0; i < 200 && info.LotteryCoinCount == 0; i++)
@@ -231,13 +230,13 @@ public class BoxOnlineTests : BoxTestBase
     [Fact]
     public void DailyLoginGrantsTodaysAwardOnServerDay()
     {
-        Boot();
-        // two days already signed this week: today is the third, which adds the cumulative box
-        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 5);
+        // a returning player who signed two days this week: today is the third, which adds the cumulative box
+        Run("wait 3");
+        GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         LocalInfoLogic.m_pIns.SetInt("ThisWeekSignNumber", 2);
-        // back to the game (tutorial now off): the server time is asked again and today's award pops up
-        ServerTime.m_pIns.SendMessage("OnApplicationPause", false);
-        WaitFor(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL, 5);
+        Host.Start();
+        // today's award pops up once the server time is in
+        WaitFor(() => UILogic.m_pIns != null && UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL, 8);
         Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
         int day = (int)System.DateTime.Now.DayOfWeek, gold = Gold, gem = Gem;
         Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5");
@@ -337,6 +336,9 @@ public class BoxOnlineTests : BoxTestBase
     public void DailyFreeBoxAndStarBoxOpenOnServerTime()
     {
         Boot();
+        LocalInfoLogic.m_pIns.SetInt("CurStar", 19); // a returning player with 19 stars won in levels toward the star box
+        Host.Start();
+        Boot();
         WaitFor(() => ServerTimeManager.Instance.TickEnable, 5);
         // the last free box was taken 9 hours ago (server time): two boxes (one every 4 hours) wait
         System.DateTime now = ServerTimeManager.Instance.CurTime;
@@ -363,11 +365,14 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
 
         // the star box: ready on the first day, but it needs 20 stars won in levels
-        PlayerLevelInfo stars = Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo;
+        Assert.Equal("19/20", Text("/UI Root/LevelChoicePanel/StarBox/starCollectNumber"));
         Run("click /UI Root/LevelChoicePanel/StarBox", "wait 0.2");
         Assert.Equal("在关卡中累计获得20个星星可兑换星星宝箱", Text("/UI Root/LevelChoicePanel/StarBox/remindTxt"));
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        stars.GetStar(12); stars.GetStar(9); // as LevelFinishPanel adds a level's stars
+        // level 1 won: its finish panel's first star goes to the star box (LevelStarAnim.HideThis)
+        Run("click " + Level1, "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 2", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
         Assert.Equal("20/20", Text("/UI Root/LevelChoicePanel/StarBox/starCollectNumber"));
         Assert.True(Shown("/UI Root/LevelChoicePanel/StarBox/collectAcceptObj2"));
         int g = Gold;
