@@ -389,9 +389,9 @@ public class BoxOnlineTests : BoxTestBase
     public void LevelMapOrnamentsOpenTheirBoxesAndEntries()
     {
         Boot();
-        // a returning player who has passed levels 1-4
-        for (int i = 1; i <= 4; i++) LocalInfoLogic.m_pIns.SetInt("Lv_" + i + "_LevelStar", 7);
-        LocalInfoLogic.m_pIns.SetInt("LevelProgress", 4);
+        // a returning player who has passed levels 1-6
+        for (int i = 1; i <= 6; i++) LocalInfoLogic.m_pIns.SetInt("Lv_" + i + "_LevelStar", 7);
+        LocalInfoLogic.m_pIns.SetInt("LevelProgress", 6);
         Host.Start();
         Boot();
         WaitFor(() => ServerTimeManager.Instance.TickEnable, 5);
@@ -399,7 +399,9 @@ public class BoxOnlineTests : BoxTestBase
         Run("wait 0.5");
         const string map = "/UI Root/LevelChoicePanel/Map/";
         System.Func<string, string> icon = o => GameObject.Find(map + o).GetComponent<UISprite>().spriteName;
-        Assert.Equal("Icon_Dajiangsai", icon("Point4/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Duizhan", icon("Point4/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Dajiangsai", icon("Point8/ModelIcon(Clone)"));
+        Assert.Equal("Icon_Qinzi", icon("Point10/ModelIcon(Clone)"));
         // the reward box of level 3 opens once
         int gold = Gold, gem = Gem;
         Run("click " + map + "Point3/RewardBox(Clone)", "wait 1");
@@ -423,10 +425,18 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(gold + 800, Gold);
         Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
-        // the grand prix entry: an unregistered player is asked to register first
+        // the PK (level 4) and grand prix (level 6) entries: an unregistered player is asked to register first
         Run("click " + map + "Point4/ModelIcon(Clone)", "wait 0.5");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("加入PK赛", Text("/UI Root/RegistPanel/titleTxt"));
+        Run("click /UI Root/RegistPanel/CancelBtn", "wait 0.5", "click " + map + "Point8/ModelIcon(Clone)", "wait 0.5");
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("加入大奖赛", Text("/UI Root/RegistPanel/titleTxt"));
+        // the parent-child entry (level 7) opens its mode's rules
+        Run("click /UI Root/RegistPanel/CancelBtn", "wait 0.5", "click " + map + "Point10/ModelIcon(Clone)", "wait 0.5");
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.True(Shown("/UI Root/QinZiPanel/Regulation"));
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
 }

@@ -113,8 +113,6 @@ public class LevelTests : GameTest
         Run("click " + Map + "Level1/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
         RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
         Run("wait 2", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
-        Run("click " + Map + "Point1/RewardBox(Clone)", "wait 1"); // level 2's reward box appears under the finger: it opens, then the map goes on
-        CloseOpenBoxPanel();
 
         Run("click " + Map + "Level2/LevelBtn(Clone)", "wait 0.5");
         Assert.Equal("收集10个数字", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
@@ -125,11 +123,9 @@ public class LevelTests : GameTest
         Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 10 numbers, 20 and 40 coins
         Assert.Equal(2, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
         Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
-        Run("click " + Map + "Point2/ModelIcon(Clone)", "wait 0.5"); // level 3's PK entry (CSV/LevelOrnament) under the finger: offline, the PK rooms
-        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
-        Host.Start(); // the player leaves and comes back to the map as saved
-        Run("wait 3");
-        StartFromCharacterPanel();
+        Run("click " + Map + "Point3/RewardBox(Clone)", "wait 1"); // level 3's reward box (CSV/LevelOrnament) appears under the finger: it opens, then the map goes on
+        Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
+        CloseOpenBoxPanel();
 
         Run("click " + Map + "Level3/LevelBtn(Clone)", "wait 0.5");
         Assert.Equal("收集5个冰淇淋", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
@@ -147,10 +143,11 @@ public class LevelTests : GameTest
         Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 5 ice creams, 20 and 40 coins
         Assert.Equal(3, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
         Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
-        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
-        Run("click " + Map + "Point5/BearBox(Clone)", "wait 2"); // level 4's bear box: its 800 coins, then the VIP offer
-        Assert.Equal(gold + 800, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
-        Run("click /UI Root/VIPInfoPannel/CloseBtn", "wait 2");
+        Run("click " + Map + "Point4/ModelIcon(Clone)", "wait 0.5"); // level 4's PK entry under the finger: offline, the PK rooms
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, UILogic.m_pIns.CurPanelName);
+        Host.Start(); // the player leaves and comes back to the map as saved
+        Run("wait 3");
+        StartFromCharacterPanel();
         Run("click " + Map + "Level4/LevelBtn(Clone)", "wait 0.5");
         Assert.Equal("比大头儿子先到终点", Text("/UI Root/LevelInfoPanel/firstGoalDesc"));
     }
