@@ -344,4 +344,20 @@ public class LevelTests : GameTest
         Assert.Equal(5, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
         Assert.True(LocalInfoLogic.m_pIns.GetInt("Lv_5_LevelStar", 0) > 0);
     }
+
+    [Fact]
+    public void TheMapsLastLevelWonByPlayLeavesTheMapOpenAndItOpensAgainAfterARestart()
+    {
+        StartAfterPassing(7); // CSV/LevelConfig's last level is 7
+        Run("click " + Map + "Level7/LevelBtn(Clone)", "wait 0.5", "click /UI Root/LevelInfoPanel/StartBtn");
+        RunLevel(8, 40, () => Shown("/UI Root/LevelFinishPanel"));
+        Run("wait 2", "click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
+        Assert.Equal(7, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
+        Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);
+        Host.Start();
+        Run("wait 3");
+        StartFromCharacterPanel();
+        Assert.True(Shown(Map + "Level7/LevelBtn(Clone)"));
+        Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
+    }
 }

@@ -280,7 +280,7 @@ public class LevelChoicePanelLogic : BaseWin
             currentLavel = levelProgress - 1;
         }
 
-        if (currentLavel >= 40)
+        if (currentLavel >= levelButtonList.Count)
         {
             curLevelEff.localPosition = new Vector3(1000, 1000, 0);
         }
@@ -384,7 +384,7 @@ public class LevelChoicePanelLogic : BaseWin
 
         int levelProgress1 = (int)Singleton<LevelRunningInfoManager>.Instance.LevelProgress;
         var inf1 = Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey(levelProgress1);
-        if (levelProgress1 >= 40 && inf1 != null && (inf1.LevelStar & STAR_TYPE.STAR_1) == STAR_TYPE.STAR_1)
+        if (levelProgress1 >= levelButtonList.Count && inf1 != null && (inf1.LevelStar & STAR_TYPE.STAR_1) == STAR_TYPE.STAR_1)
         {
             curLevelEff.localPosition = new Vector3(1000, 1000, 0);
         }
@@ -537,7 +537,7 @@ public class LevelChoicePanelLogic : BaseWin
             Invoke("starFly", boxFlyAnim["LevelBoxApperAnim"].clip.length + 0.1f);
         }
 
-        if (showNextAnim && animLevelId <= 40)
+        if (showNextAnim && animLevelId <= levelButtonList.Count)
         {
             levelButtonList[animLevelId - 1].playNextAnim();
             showNextAnim = false;
@@ -589,7 +589,7 @@ public class LevelChoicePanelLogic : BaseWin
         animIndex++;
         if (animIndex == totalStarNum && showNextAnim)
         {
-            if (animLevelId <= 40)
+            if (animLevelId <= levelButtonList.Count)
             {
                 levelButtonList[animLevelId - 1].playNextAnim();
             }
