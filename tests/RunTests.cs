@@ -106,7 +106,9 @@ public class RunTests : GameTest
         System.Collections.Generic.Dictionary<int, GameObject> ahead = new System.Collections.Generic.Dictionary<int, GameObject>(); // the first titan, lightning and ticket seen on the road
         System.Collections.Generic.Dictionary<int, bool> passed = new System.Collections.Generic.Dictionary<int, bool>(); // each gone once the hero is past it
         bool wasTitan = false;
-        for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead; i++) // 200 s of run
+        // some 3 minutes of run, to the 51st road (about 3000 m); the third boss comes later (about 3500 m): the hero throws by himself
+        // at a boss in his lane (RoleControl.Update), and that one (SnakeLogic) gives back half the throws, 11 damage to his 3 HP
+        for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead && SceneBuilder.m_pIns.m_RoadNum <= 50; i++)
         {
             if (GameObject.Find(Dialog + "/Mask") != null)
             {
