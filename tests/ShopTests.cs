@@ -132,7 +132,12 @@ public class ShopTests : GameTest
     {
         GameRunningData.m_pIns.AcceptReward(ChipType.Lantern, 260);
         // Sugar's third suit is got in the lantern shop: its "go to get" opens the shop.
-        for (int i = 0; i < 8 && CharacterPanelLogic.m_pIns.PreSeeRoleType != (int)GameLogicNew.RoleLogicNew.HeroType.Sugar; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn");
+        string step = "NextRoleBtn"; // the panel may open on a locked hero past her: then back
+        for (int i = 0; i < 16 && CharacterPanelLogic.m_pIns.PreSeeRoleType != (int)GameLogicNew.RoleLogicNew.HeroType.Sugar; i++)
+        {
+            if (GameObject.Find("/UI Root/CharacterPanel/" + step) == null) step = "LastRoleBtn";
+            Run("click /UI Root/CharacterPanel/" + step);
+        }
         Run("click /UI Root/CharacterPanel/Suit/Suit3", "click /UI Root/CharacterPanel/Suit/Access/GoToGetBtn", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
         Assert.True(Shown("ExchangeFailTip")); // the suit costs 300
         Assert.Equal(260, Lanterns);
