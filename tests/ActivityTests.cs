@@ -42,15 +42,15 @@ public class ActivityTests : GameTest
         Assert.Equal("00:[ed3504]" + (left - 2) + "[-]", InitPanelLogic.m_pIns.OneMinCountDown_lab.text);
         for (int i = 0; i < 8 && GameObject.Find("/UI Root/CharacterPanel/IconFaceBtn") == null; i++) Run("click /UI Root/CharacterPanel/NextRoleBtn"); // shown with the iron-faced hero
         Run("click /UI Root/CharacterPanel/IconFaceBtn", "wait 1");
-        Assert.InRange(int.Parse(OnlineTests.Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
+        Assert.InRange(int.Parse(Text("/UI Root/PopPackage/NewYearPackageTip(Clone)/packageNumTxt")), 588, 596);
     }
 
     [Fact]
     public void VipIsBoughtThroughBillingAndGivesItsPerks()
     {
         Run("click /UI Root/InitPanel/VipBtn", "wait 0.5");
-        Assert.Equal("仅需6元", OnlineTests.Text("/UI Root/VIPInfoPannel/BuyBtn/Price"));
-        Assert.Equal("1", OnlineTests.Text("/UI Root/VIPInfoPannel/DailyNum"));
+        Assert.Equal("仅需6元", Text("/UI Root/VIPInfoPannel/BuyBtn/Price"));
+        Assert.Equal("1", Text("/UI Root/VIPInfoPannel/DailyNum"));
 
         // Billing answers unpaid: nothing changes.
         Run("click /UI Root/VIPInfoPannel/BuyBtn", "wait 0.5");
@@ -69,7 +69,7 @@ public class ActivityTests : GameTest
         int dashes = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash);
         Run("click " + Tips + "VipUpgradeSuccessTip(Clone)/CloseBtn");
         Assert.Null(GameObject.Find(Tips + "VipUpgradeSuccessTip(Clone)"));
-        Assert.Equal("1", OnlineTests.Text(Tips + "VipDailyGetAwardTip(Clone)/Num0"));
+        Assert.Equal("1", Text(Tips + "VipDailyGetAwardTip(Clone)/Num0"));
         Assert.Equal(dashes + 2, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBDash));
         Run("click " + Tips + "VipDailyGetAwardTip(Clone)/CloseBtn");
         Assert.Null(GameObject.Find(Tips + "VipDailyGetAwardTip(Clone)"));
@@ -94,25 +94,25 @@ public class LimitActivityTests : GameTest
     string[] Rates()
     {
         Run("click /UI Root/InitPanel/LimitActivityBtn");
-        return new[] { OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/coinRateTxt"), OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/gemRateTxt") };
+        return new[] { Text("/UI Root/PopPackage/LimitActivityTip(Clone)/coinRateTxt"), Text("/UI Root/PopPackage/LimitActivityTip(Clone)/gemRateTxt") };
     }
 
     [Fact]
     public void TheEveningsDoubleCoinsStartOnTheServersClock()
     {
         WaitFor(() => ActivityLogic.m_pIns != null && ActivityLogic.m_pIns.TickEnable && GameObject.Find("/UI Root/InitPanel/LimitPreActivity_lab") != null, 5);
-        Assert.EndsWith("[ff0000]后开启[-]", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.EndsWith("[ff0000]后开启[-]", Text("/UI Root/InitPanel/LimitPreActivity_lab"));
         Assert.Equal(new[] { "X1", "X1" }, Rates());
-        Assert.Contains("周六：10:00-12:00", OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod1Txt"));
-        Assert.Contains("周四：20:00-22:00", OnlineTests.Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod2Txt"));
+        Assert.Contains("周六：10:00-12:00", Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod1Txt"));
+        Assert.Contains("周四：20:00-22:00", Text("/UI Root/PopPackage/LimitActivityTip(Clone)/weekPeriod2Txt"));
         Run("click /UI Root/PopPackage/LimitActivityTip(Clone)/Body/CloseBtn");
         Assert.Null(GameObject.Find("/UI Root/PopPackage/LimitActivityTip(Clone)"));
 
         // The server's clock passes 20:00 (real time: the activities follow the clock, not the frames).
         var start = DateTime.Now;
         while (DateTime.Now - start < TimeSpan.FromSeconds(8) && !GameRunningData.m_pIns.m_bIsActivityAwared) { Run("wait 0.1"); System.Threading.Thread.Sleep(50); }
-        Assert.StartsWith("[107ff2]1小时59分钟", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
-        Assert.EndsWith("[ff0000]后结束[-]", OnlineTests.Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.StartsWith("[107ff2]1小时59分钟", Text("/UI Root/InitPanel/LimitPreActivity_lab"));
+        Assert.EndsWith("[ff0000]后结束[-]", Text("/UI Root/InitPanel/LimitPreActivity_lab"));
         Assert.Equal(new[] { "X2", "X1" }, Rates());
     }
 }
@@ -125,7 +125,7 @@ public class OfflineActivityTests : GameTest
     {
         WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
         Run("wait 0.5", "click /UI Root/InitPanel/LimitActivityBtn", "wait 0.5");
-        Assert.Equal("[107ff2]请联网[-]", OnlineTests.Text("/UI Root/InitPanel/LimitActivityNotStart_Lab"));
+        Assert.Equal("[107ff2]请联网[-]", Text("/UI Root/InitPanel/LimitActivityNotStart_Lab"));
         Assert.Null(GameObject.Find("/UI Root/PopPackage/LimitActivityTip(Clone)"));
     }
 }
@@ -180,7 +180,7 @@ public class ShareTests : GrandPrixRunTest
         float gems = Gems;
         Assert.True(GameObject.Find("/UI Root/FinishPanel/ShareAwardTipObj") != null);
         Run("click /UI Root/FinishPanel/ShareBtn", "wait 0.5");
-        Assert.Equal(RoleRunLogic.m_pIns.CurStatisticsInfo.Score.ToString(), OnlineTests.Text(Tip + "/highScoreTxt"));
+        Assert.Equal(RoleRunLogic.m_pIns.CurStatisticsInfo.Score.ToString(), Text(Tip + "/highScoreTxt"));
         Assert.Equal(new[] { "WX", "PYQ", "QZONE" }, new[] { "WX", "PYQ", "SINA", "QZONE", "TXWB" }.Where(b => GameObject.Find(Tip + "/" + b) != null));
 
         Run("click " + Tip + "/QZONE", "wait 0.5");

@@ -21,7 +21,6 @@ public abstract class BoxTestBase : GameTest
         if (!Shown("/UI Root/LevelChoicePanel")) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1"); // a locked hero is shown first
     }
     protected static bool Shown(string path) { GameObject o = GameObject.Find(path); return o != null && o.activeInHierarchy; }
-    protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     // a returning player's level map, a wood box of level 1 in each of the four slots (saved as BoxData saves them)
     protected void OpenLevelMapWithFourBoxes()
     {
@@ -33,8 +32,6 @@ public abstract class BoxTestBase : GameTest
         OpenLevelMap();
     }
     protected const string Level1 = "/UI Root/LevelChoicePanel/Map/Level1/LevelBtn(Clone)";
-    protected static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
-    protected static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
 }
 
 public class BoxTests : BoxTestBase

@@ -102,6 +102,10 @@ public abstract class GameTest : IDisposable
     }
     void OnLog(string message, LogType type) { Log.Add(type + ": " + message); }
 
+    protected static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    protected static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+    protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
     protected void Run(params string[] commands) { foreach (string c in commands) Host.Execute(c); }
 
     public void Dispose()

@@ -33,12 +33,9 @@ public class HeroTests : GameTest
         FirstHero();
     }
 
-    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
     HERO_STATE State(int hero) { return GameRunningData.m_pIns.LoadedHeroInfoMap[hero].RoleRunningInfoObj.HeroState; }
     int Level(int hero) { return GameRunningData.m_pIns.GetPropertyAndSkillLevel(hero); }
     bool Shown(string tip) { return GameObject.Find(Tips + tip + "(Clone)") != null; }
-    string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
     [Fact]
     public void UnlockAHeroWithGoldEquipItUpgradeItAndKeepItAfterARestart()
@@ -47,9 +44,9 @@ public class HeroTests : GameTest
         Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
         FirstHero();
         Run("click " + Panel + "/NextRoleBtn", "click " + Panel + "/NextRoleBtn");
-        Assert.Equal("小头爸爸", Label(Panel + "/Hero/Name"));
+        Assert.Equal("小头爸爸", Text(Panel + "/Hero/Name"));
         Assert.Equal(HERO_STATE.LOCK, State(HeroType.BHFather));
-        Assert.Equal("4500", Label(Panel + "/UnlockPanel/Cost")); // 30 chips at 150 gold
+        Assert.Equal("4500", Text(Panel + "/UnlockPanel/Cost")); // 30 chips at 150 gold
 
         Run("click " + Panel + "/UnlockBtn", "click " + Tips + "BuyNewHeroTip(Clone)/Enough/BuyBtn", "wait 0.5");
         Assert.Equal(5500, Gold);
@@ -61,7 +58,7 @@ public class HeroTests : GameTest
         Run("click " + Panel + "/UpgradeBtn", "wait 0.5", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn");
         Assert.Equal(3, Level(HeroType.BHFather));
         Assert.Equal(4900, Gold); // 200 + 400
-        Assert.Equal("600", Label("/UI Root/UpgradePanel/Upgrade/GoldCost/Txt"));
+        Assert.Equal("600", Text("/UI Root/UpgradePanel/Upgrade/GoldCost/Txt"));
 
         Host.Start();
         Run("wait 3");
@@ -80,7 +77,7 @@ public class HeroTests : GameTest
         Assert.Equal(2, Level(HeroType.BHSon));
         Assert.Equal(100, Gold); // the second level costs 400
         Assert.True(Shown("NeedMoreCoinCandyTip"));
-        Assert.Equal("好可惜，金币不够了……", Label(Tips + "NeedMoreCoinCandyTip(Clone)/text_Tips"));
+        Assert.Equal("好可惜，金币不够了……", Text(Tips + "NeedMoreCoinCandyTip(Clone)/text_Tips"));
         Run("click " + Tips + "NeedMoreCoinCandyTip(Clone)/NoBtn");
 
         Android.GameActivity.Calls.Clear();
@@ -97,25 +94,25 @@ public class HeroTests : GameTest
         Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
         FirstHero();
         for (int i = 0; i < 3; i++) Run("click " + Panel + "/NextRoleBtn");
-        Assert.Equal("12", Label(Panel + "/UnlockPanel/ChipNum"));
-        Assert.Equal("4500", Label(Panel + "/UnlockPanel/Cost")); // 18 chips left at 250 gold
+        Assert.Equal("12", Text(Panel + "/UnlockPanel/ChipNum"));
+        Assert.Equal("4500", Text(Panel + "/UnlockPanel/Cost")); // 18 chips left at 250 gold
         Run("click " + Panel + "/UnlockBtn");
-        Assert.Equal("金币不足，使用30棒棒糖兑换10000金币", Label(Tips + "BuyNewHeroTip(Clone)/NotEnough/Txt"));
+        Assert.Equal("金币不足，使用30棒棒糖兑换10000金币", Text(Tips + "BuyNewHeroTip(Clone)/NotEnough/Txt"));
         Run("click " + Tips + "BuyNewHeroTip(Clone)/NotEnough/BuyBtn", "wait 0.5");
         Assert.Equal(HERO_STATE.EQUIP, State(HeroType.BHMother));
         Assert.Equal(5500, Gold);
-        Assert.Equal(570, Gems);
+        Assert.Equal(570, Gem);
 
         Run("click " + Panel + "/NextRoleBtn", "click " + Panel + "/UnlockBtn"); // the candy hero: 40 chips at 6
-        Assert.Equal("x240", Label(Tips + "BuyNewHeroTip(Clone)/Price"));
+        Assert.Equal("x240", Text(Tips + "BuyNewHeroTip(Clone)/Price"));
         Assert.True(GameObject.Find(Tips + "BuyNewHeroTip(Clone)/Enough") != null);
 
         while (GameObject.Find(Panel + "/NextRoleBtn") != null) Run("click " + Panel + "/NextRoleBtn");
         Run("click " + Panel + "/UnlockBtn");
-        Assert.Equal("500", Label(Tips + "UnLockCharacterWin(Clone)/Cost/CostTxt"));
+        Assert.Equal("500", Text(Tips + "UnLockCharacterWin(Clone)/Cost/CostTxt"));
         Run("click " + Tips + "UnLockCharacterWin(Clone)/UnlockBtn", "wait 0.5");
         Assert.Equal(HERO_STATE.EQUIP, State(HeroType.IronFaceMan));
-        Assert.Equal(70, Gems);
+        Assert.Equal(70, Gem);
 
         Run("click " + Panel + "/LastRoleBtn", "click " + Panel + "/LastRoleBtn", "click " + Panel + "/UnlockBtn"); // 240 candy
         Assert.True(GameObject.Find(Tips + "BuyNewHeroTip(Clone)/NotEnough") != null);
@@ -123,7 +120,7 @@ public class HeroTests : GameTest
         Run("click " + Tips + "BuyNewHeroTip(Clone)/NotEnough/BuyBtn", "wait 0.5");
         Assert.Equal(new[] { "Billing(17)" }, Android.GameActivity.Calls); // PayThreeNet: 17 250棒棒糖
         Assert.Equal(HERO_STATE.LOCK, State(HeroType.XiaoMing));
-        Assert.Equal(70, Gems);
+        Assert.Equal(70, Gem);
     }
 
     [Fact]
@@ -133,14 +130,14 @@ public class HeroTests : GameTest
         Run("click /UI Root/InitPanel/StartBtn", "wait 0.5");
         FirstHero();
         Run("click " + Panel + "/Suit/Suit2");
-        Assert.Equal("100", Label(Panel + "/Suit/Access/Price"));
+        Assert.Equal("100", Text(Panel + "/Suit/Access/Price"));
         Run("click " + Panel + "/Suit/Access/GoToGetBtn"); // won in level 2, not open yet
         Assert.True(Shown("LevelNotGoTip"));
         Run("click " + Tips + "LevelNotGoTip(Clone)/OKBtn");
         Assert.False(Shown("LevelNotGoTip"));
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
         Run("click " + Panel + "/Suit/Access/BuySuitBtn", "click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
-        Assert.Equal(150, Gems);
+        Assert.Equal(150, Gem);
         Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.SECOND));
         Assert.True(Shown("GetClothesSuccessPopTip"));
         Assert.Equal(15, RolePropertyManager.m_pIns.GetTrueMaxRoleLevel(HeroType.BHSon)); // a B suit opens 5 more levels
@@ -150,15 +147,15 @@ public class HeroTests : GameTest
         Assert.Equal("BHSon_Suit2", RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<HeroSuitManager>().HeroBody.renderer.material.mainTexture.name);
 
         Run("click " + Panel + "/Suit/Suit4", "click " + Panel + "/Suit/Access/BuySuitBtn");
-        Assert.Equal("棒棒糖不足，是否花费￥15购买", Label(Tips + "BuyNewSuitTip(Clone)/NotEnough/Txt")); // 50 short: the 100-candy pack
+        Assert.Equal("棒棒糖不足，是否花费￥15购买", Text(Tips + "BuyNewSuitTip(Clone)/NotEnough/Txt")); // 50 short: the 100-candy pack
         Android.GameActivity.Calls.Clear();
         Run("click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
         Assert.Equal(new[] { "Billing(10)" }, Android.GameActivity.Calls); // PayThreeNet: 10 100棒棒糖
         Assert.False(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.FOURTH));
-        Assert.Equal(150, Gems);
+        Assert.Equal(150, Gem);
 
         Run("click " + Panel + "/Suit/Suit3", "click " + Panel + "/Suit/Access/GoToGetBtn", "wait 0.3"); // from the PK lottery, which is closed offline
-        Assert.Equal("PK活动暂未开启，请稍后再试！", Label(Tips + "RequestFailNewTip(Clone)/requestFailTipTxt"));
+        Assert.Equal("PK活动暂未开启，请稍后再试！", Text(Tips + "RequestFailNewTip(Clone)/requestFailTipTxt"));
 
         Host.Start();
         Run("wait 3");
@@ -207,7 +204,7 @@ public class HeroTests : GameTest
         Run("wait 1", "click /UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)/NoBtn", "wait 3");
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         int result = (int)QinZiLogic.m_pIns.CurrentGameResult;
-        Assert.Equal(result.ToString(), Label("/UI Root/FinishPanel/TotalScoreText"));
+        Assert.Equal(result.ToString(), Text("/UI Root/FinishPanel/TotalScoreText"));
         Run("click /UI Root/FinishPanel/QinZiContinueBtn", "wait 0.5");
         return result;
     }
@@ -220,20 +217,20 @@ public class HeroTests : GameTest
         Start(0, 0);
         Run("click /UI Root/InitPanel/QinZiBtn", "wait 0.5", "click /UI Root/QinZiPanel/Regulation/StartBtn", "wait 0.5");
         Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
-        Assert.Equal(QinZiConfig.GoalDescMap[QinZiLogic.m_pIns.ChildInfo.CurGoal].GoalStr, Label("/UI Root/QinZiPanel/Goal/GoalTxt"));
-        Assert.Equal("第一局", Label("/UI Root/QinZiPanel/Goal/GameNumber"));
+        Assert.Equal(QinZiConfig.GoalDescMap[QinZiLogic.m_pIns.ChildInfo.CurGoal].GoalStr, Text("/UI Root/QinZiPanel/Goal/GoalTxt"));
+        Assert.Equal("第一局", Text("/UI Root/QinZiPanel/Goal/GameNumber"));
         bool childFirst = QinZiLogic.m_pIns.ChildInfo.IsChild;
         int first = QinZiRound();
         Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("第二局", Label("/UI Root/QinZiPanel/Goal/GameNumber"));
+        Assert.Equal("第二局", Text("/UI Root/QinZiPanel/Goal/GameNumber"));
         Assert.Equal(first.ToString(), MainPanelLogic.m_pIns.FormerScore.text); // the run shows the first result to beat
         Run("click /UI Root/QinZiPanel/ReturnBtn", "click " + Tips + "QinZiExitTip(Clone)/NoBtn"); // leaving is asked: no stays
         Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
         int second = QinZiRound();
         Assert.Equal(PANEL_NAME.QINZIRESULT_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal(first.ToString(), Label("/UI Root/QinZiResultPanel/Former/Result"));
-        Assert.Equal(second.ToString(), Label("/UI Root/QinZiResultPanel/Latter/Result"));
-        Assert.Equal("大头儿子", Label("/UI Root/QinZiResultPanel/Latter/Role"));
+        Assert.Equal(first.ToString(), Text("/UI Root/QinZiResultPanel/Former/Result"));
+        Assert.Equal(second.ToString(), Text("/UI Root/QinZiResultPanel/Latter/Result"));
+        Assert.Equal("大头儿子", Text("/UI Root/QinZiResultPanel/Latter/Role"));
         QinZiLogic.QinZiInfo child = QinZiLogic.m_pIns.ChildInfo, parent = QinZiLogic.m_pIns.ParentInfo;
         Assert.Equal(childFirst ? first : second, (int)child.Result);
         bool childWin = child.Result == parent.Result ? child.Distance <= parent.Distance : child.Result > parent.Result;
@@ -243,7 +240,7 @@ public class HeroTests : GameTest
         Assert.Equal(childWin ? "请宝贝抽奖" : "请爸爸妈妈抽奖", QZSlotManager.m_pIns.LotteryResultDesc.text); // it flashes
         Run("click /UI Root/QZLotteryPanel/StartBtn");
         WaitFor(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.QINZI_PANEL, 10);
-        Assert.Equal(QZSlotManager.m_pIns.GetResult(), Label("/UI Root/QinZiPanel/Result/LotteryResult"));
+        Assert.Equal(QZSlotManager.m_pIns.GetResult(), Text("/UI Root/QinZiPanel/Result/LotteryResult"));
         Assert.Equal(childWin ? "★爸爸妈妈帮宝贝买1个玩具★" : "★宝贝周末按时起床1次★", QZSlotManager.m_pIns.rewardListLab[0].text);
         Assert.False(QZSlotManager.m_pIns.gameObject.activeSelf);
         string exception = System.Linq.Enumerable.FirstOrDefault(Log, l => l.StartsWith("Exception"));
@@ -259,14 +256,14 @@ public class HeroTests : GameTest
         const string Items = "/UI Root/ItemBeginPanel";
         Run("click " + Items + "/IBPlane", "click " + Items + "/IBMoreHP", "click " + Items + "/IBDash");
         Assert.Equal(500, Gold); // 1000 + 1000 + 2000
-        Assert.Equal("1", Label(Items + "/PlaneNum"));
-        Assert.Equal("1", Label(Items + "/MoreHPNum"));
-        Assert.Equal("1", Label(Items + "/DashNum"));
-        Assert.Equal("500", Label(Items + "/TotalCoinsTxt"));
+        Assert.Equal("1", Text(Items + "/PlaneNum"));
+        Assert.Equal("1", Text(Items + "/MoreHPNum"));
+        Assert.Equal("1", Text(Items + "/DashNum"));
+        Assert.Equal("500", Text(Items + "/TotalCoinsTxt"));
 
         Run("click " + Items + "/IBPlane");
         Assert.Equal(500, Gold);
-        Assert.Equal("1", Label(Items + "/PlaneNum"));
+        Assert.Equal("1", Text(Items + "/PlaneNum"));
         Assert.True(Shown("NeedMoreCoinCandyTip"));
     }
 }

@@ -11,7 +11,6 @@ public class OnlineTests : GameTest
         PastTheTutorialTakingTodaysAward();
     }
 
-    internal static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     internal static string FailTip() { return Object.FindObjectOfType<RequestFailNewTip>().GetComponentInChildren<UILabel>().text; }
     string NameShown() { return GameObject.Find("/UI Root/RegistPanel/NameInput/Name") == null ? "" : Text("/UI Root/RegistPanel/NameInput/Name"); }
     /// <summary>Taps the name field, deletes what was typed there and types the name.</summary>
@@ -189,10 +188,10 @@ public abstract class GrandPrixRunTest : GameTest
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.SwitchTutorialProgress(TUTORIAL_STAGE.LV_3);
         Host.Start();
-        WaitFor(() => Singleton<ClientRankLogic>.Instance.BInActivity && UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL, 5);
-        Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
+        WaitFor(() => Singleton<ClientRankLogic>.Instance.BInActivity, 5);
+        PastTheTutorialTakingTodaysAward();
         Run("click /UI Root/InitPanel/RankBtn");
-        WaitFor(() => GameObject.Find("/UI Root/RegistPanel/NameInput/Name") != null && OnlineTests.Text("/UI Root/RegistPanel/NameInput/Name") != "", 3);
+        WaitFor(() => GameObject.Find("/UI Root/RegistPanel/NameInput/Name") != null && Text("/UI Root/RegistPanel/NameInput/Name") != "", 3);
         Run("click /UI Root/RegistPanel/RegistBtn");
         WaitFor(() => GameObject.Find("/UI Root/CurRankPanel/Root/AttendBtn") != null, 3);
         Run("wait 0.5", "click /UI Root/CurRankPanel/Root/AttendBtn", "wait 0.5");
@@ -229,22 +228,22 @@ public class GrandPrixRunTests : GrandPrixRunTest
         Assert.True(Singleton<PrixLogic>.Instance.IsInRankModel);
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         int score = RoleRunLogic.m_pIns.CurStatisticsInfo.Score;
-        Assert.Equal("X2", OnlineTests.Text("/UI Root/FinishPanel/CoinAddition_lab"));
-        Assert.Equal("X1", OnlineTests.Text("/UI Root/FinishPanel/GemAddition_lab"));
+        Assert.Equal("X2", Text("/UI Root/FinishPanel/CoinAddition_lab"));
+        Assert.Equal("X1", Text("/UI Root/FinishPanel/GemAddition_lab"));
         Assert.Null(Log.FirstOrDefault(l => l.StartsWith("Exception")));
 
         // The result panel's button opens the list; the server ranked the score past the beginner (seventh to sixth).
         Run("click /UI Root/FinishPanel/invokeBtn");
         WaitFor(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKUP_PANEL, 3);
         Assert.Equal(PANEL_NAME.RANKUP_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("-1", OnlineTests.Text("/UI Root/CurRankUpPanel/deltaRankTxt"));
+        Assert.Equal("-1", Text("/UI Root/CurRankUpPanel/deltaRankTxt"));
         Run("wait 1");
-        Assert.Equal(score.ToString(), OnlineTests.Text("/UI Root/CurRankUpPanel/curRankViewItem/uScoreTxt"));
-        Assert.Equal("6", OnlineTests.Text("/UI Root/CurRankUpPanel/curRankViewItem/uRankTxt"));
-        Assert.Equal("5", OnlineTests.Text("/UI Root/CurRankUpPanel/lastRankViewItem/uRankTxt"));
+        Assert.Equal(score.ToString(), Text("/UI Root/CurRankUpPanel/curRankViewItem/uScoreTxt"));
+        Assert.Equal("6", Text("/UI Root/CurRankUpPanel/curRankViewItem/uRankTxt"));
+        Assert.Equal("5", Text("/UI Root/CurRankUpPanel/lastRankViewItem/uRankTxt"));
         Run("wait 2", "click /UI Root/CurRankUpPanel/ConfirmBtn", "wait 1");
         Assert.Equal(PANEL_NAME.RANKLST_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("6", OnlineTests.Text("/UI Root/CurRankPanel/Root/Own/uRankTxt"));
-        Assert.Equal(score.ToString(), OnlineTests.Text("/UI Root/CurRankPanel/Root/Own/uScoreTxt"));
+        Assert.Equal("6", Text("/UI Root/CurRankPanel/Root/Own/uRankTxt"));
+        Assert.Equal(score.ToString(), Text("/UI Root/CurRankPanel/Root/Own/uScoreTxt"));
     }
 }

@@ -9,9 +9,6 @@ public class PKTests : GameTest
 {
     public PKTests() : base(true) { }
 
-    static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
-    static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
     static PANEL_NAME Panel { get { return UILogic.m_pIns.CurPanelName; } }
 
     /// <summary>A returning player at home: the season's PK info has come, the tutorial is switched off, today's login award taken.</summary>

@@ -49,10 +49,8 @@ public class RunTests : GameTest
     }
 
     bool Bar(ProgressType type) { return ProgressManager.m_pIns.AttachedItemLst.Any(i => i.PT == type && i.gameObject.activeInHierarchy); }
-    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
     CurStatistics Info { get { return (CurStatistics)RoleRunLogic.m_pIns.CurStatisticsInfo; } }
-    string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
     [Fact]
     public void EndlessRun()
@@ -113,7 +111,7 @@ public class RunTests : GameTest
             if (GameObject.Find(Dialog + "/Mask") != null)
             {
                 Run("click " + Dialog + "/Mask");
-                lines.Add(Label(Dialog + "/Content"));
+                lines.Add(Text(Dialog + "/Content"));
                 Run("click " + Dialog + "/Mask");
             }
             float z = RoleControl.m_pIns.transform.position.z;
@@ -150,7 +148,7 @@ public class RunTests : GameTest
         RunUntilDead();
         // the first death ever: a tutorial line, then a free revive
         Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask", "wait 0.5");
-        Assert.Equal("免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("免费复活", Text(Tip + "/FreeReadVideo_TitleTxt"));
         Run("click " + Tip + "/ReviveBtn", "wait 2");
         Assert.False(RoleControl.m_pIns.m_bDead);
         Assert.Equal(Info.MaxHP, Info.GetHP());
@@ -162,7 +160,7 @@ public class RunTests : GameTest
 
         // the next death: the revive is sold; unpaid, the hero stays dead
         RunUntilDead();
-        Assert.Equal("购买0.1元礼包，免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("购买0.1元礼包，免费复活", Text(Tip + "/FreeReadVideo_TitleTxt"));
         Run("click " + Tip + "/ReviveBtn", "click " + Tip + "/SuperReviveBtn", "wait 1");
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SpecialOffer_Package(Clone)"));
         Assert.Contains(Android.GameActivity.Calls, c => c.StartsWith("Billing("));
@@ -179,10 +177,10 @@ public class RunTests : GameTest
         Run("click " + Tip + "/NoBtn", "wait 3");
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         int score = Info.Score;
-        Assert.Equal(score.ToString(), Label("/UI Root/FinishPanel/TotalScoreText"));
-        Assert.Equal(Info.Gold.ToString(), Label("/UI Root/FinishPanel/CoinNumText"));
+        Assert.Equal(score.ToString(), Text("/UI Root/FinishPanel/TotalScoreText"));
+        Assert.Equal(Info.Gold.ToString(), Text("/UI Root/FinishPanel/CoinNumText"));
         Assert.Equal(gold + Info.Gold, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
-        Assert.Equal("历史最高分" + score, Label("/UI Root/FinishPanel/text_highRecord"));
+        Assert.Equal("历史最高分" + score, Text("/UI Root/FinishPanel/text_highRecord"));
         Run("wait 2", "click /UI Root/FinishPanel/rankBtn", "wait 0.5"); // the local rank ladder (J35)
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
 
@@ -223,12 +221,12 @@ public class RunTests : GameTest
         // level 1 opens with its story (CSV/StoryLv1) once the camera has flown in; the run starts at its end
         WaitFor(() => GameObject.Find(StoryDialog) != null, 5);
         Run("click " + StoryDialog + "/Mask");
-        Assert.Equal("爸爸，今天我们去乐园玩吧！", Label(StoryDialog + "/Content"));
+        Assert.Equal("爸爸，今天我们去乐园玩吧！", Text(StoryDialog + "/Content"));
         PlayThroughStory();
         Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.LEVELPAUSE_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal("快乐出发", Label("/UI Root/LevelPausePanel/levelName"));
-        Assert.Equal("收集5个金币", Label("/UI Root/LevelPausePanel/firstGoalDesc"));
+        Assert.Equal("快乐出发", Text("/UI Root/LevelPausePanel/levelName"));
+        Assert.Equal("收集5个金币", Text("/UI Root/LevelPausePanel/firstGoalDesc"));
         float length = Info.Length;
         Assert.True(length > 0);
         Run("click /UI Root/LevelPausePanel/RestartBtn", "wait 0.5");
@@ -252,17 +250,17 @@ public class RunTests : GameTest
 
         Run("click /UI Root/MainPanel/ItemBtns/Shield", "wait 0.5"); // none in the bag: the shop offers one
         Assert.True(GameUIController.m_pIns.m_PauseGame);
-        Assert.Equal("X2", Label("/UI Root/MainPanel/IPShieldInShop/Gem"));
+        Assert.Equal("X2", Text("/UI Root/MainPanel/IPShieldInShop/Gem"));
         Run("click /UI Root/MainPanel/IPShieldInShop/BuyBtn", "wait 0.5");
         Assert.True(RoleRunLogic.m_pIns.BeInShield);
         Assert.True(Bar(ProgressType.PShield));
-        Assert.Equal(1, Gems);
+        Assert.Equal(1, Gem);
         Assert.False(GameUIController.m_pIns.m_PauseGame);
 
         Run("click /UI Root/MainPanel/ItemBtns/Dash", "wait 0.5", "click /UI Root/MainPanel/IPDashInShop/BuyBtn", "wait 0.5");
         Assert.Contains("Billing(9)", Android.GameActivity.Calls);
         Assert.False(RoleControl.m_pIns.m_bDash);
-        Assert.Equal(1, Gems);
+        Assert.Equal(1, Gem);
         Run("click /UI Root/MainPanel/IPDashInShop/ReturnBtn", "wait 0.5");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
     }
@@ -275,13 +273,13 @@ public class RunTests : GameTest
         int ones = collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount, apples = collection.PersistantCollectionMap[StudyItemType.APPLE_RED].ItemCount;
         Run("swipe left");
         DismissDialog(); // a number: +10 score (XML/StudyItems)
-        Assert.Equal("+10", Label("/UI Root/MainPanel/ScoreBuffAnimRoot/BuffTip(Clone)/Value"));
+        Assert.Equal("+10", Text("/UI Root/MainPanel/ScoreBuffAnimRoot/BuffTip(Clone)/Value"));
         Assert.Equal(1, (int)collection.RunningCollectionMap[StudyItemType.ONE]);
         WaitFor(() => GameUIController.m_pIns.m_PauseGame, 12);
         int gold = Info.Gold;
         DismissDialog(); // a red apple: +5 gold
         Assert.Equal(gold + 5, Info.Gold);
-        Assert.Equal("+5", Label("/UI Root/MainPanel/CoinBuffAnimRoot/BuffTip(Clone)/Value"));
+        Assert.Equal("+5", Text("/UI Root/MainPanel/CoinBuffAnimRoot/BuffTip(Clone)/Value"));
         Assert.Equal(1, (int)collection.RunningCollectionMap[StudyItemType.APPLE_RED]);
         Assert.Equal(ones, (int)collection.PersistantCollectionMap[StudyItemType.ONE].ItemCount);
 
@@ -349,14 +347,14 @@ public class RunTests : GameTest
             LocalInfoLogic.m_pIns.SetInt("ReviveAnswerChance", 1);
         });
         RunUntilDead();
-        Assert.Equal("VIP免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
-        Assert.Equal("1", Label(Tip + "/VipReliveTimes_Text"));
+        Assert.Equal("VIP免费复活", Text(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("1", Text(Tip + "/VipReliveTimes_Text"));
         Run("click " + Tip + "/ReviveBtn", "wait 0.5");
         Assert.False(RoleControl.m_pIns.m_bDead);
         Assert.Equal(0, Singleton<VipRunningData>.Instance.FreeReviveCount);
 
         RunUntilDead();
-        Assert.Equal("答对题目,免费复活！", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("答对题目,免费复活！", Text(Tip + "/FreeReadVideo_TitleTxt"));
         Run("click " + Tip + "/ReviveBtn", "wait 0.5");
         Assert.Equal(0, GamePlayerPrefsData.Instance.ReviveAnswerChance);
         PreWarQuesOptionsLogic right = Object.FindObjectsOfType<PreWarQuesOptionsLogic>().First(o => o.thisOptionIsRight);
@@ -364,7 +362,7 @@ public class RunTests : GameTest
         Assert.False(RoleControl.m_pIns.m_bDead);
 
         RunUntilDead();
-        Assert.Equal("购买0.1元礼包，免费复活", Label(Tip + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("购买0.1元礼包，免费复活", Text(Tip + "/FreeReadVideo_TitleTxt"));
         Host.Start(); // both used up until the next day
         Run("wait 3");
         Assert.False(Singleton<VipRunningData>.Instance.CanRevive());

@@ -13,8 +13,6 @@ public class ShopTests : GameTest
         Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 1");
     }
 
-    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
     int Lanterns { get { return (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.LANTERN].ItemCount; } }
     int Level(int item) { return ItemClassManager.m_pIns.GetCurLevel(item); }
     bool Shown(string tip) { return GameObject.Find("/UI Root/PopPackage/" + tip + "(Clone)") != null; }
@@ -38,25 +36,25 @@ public class ShopTests : GameTest
         Assert.Equal(100, Gold);
         Run("click /UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)/GemExCoinBtn");
         Assert.Equal(10100, Gold);
-        Assert.Equal(70, Gems);
+        Assert.Equal(70, Gem);
         Assert.False(Shown("NeedMoreCoinCandyTip"));
 
         Run("click /UI Root/PowerupsPanel/CardGold", "click /UI Root/PowerupsPanel/TabGold/Exchange1", "show /UI Root/PopPackage/ExchangeCoinSuccessTip(Clone)");
         Assert.Equal(35100, Gold);
-        Assert.Equal(10, Gems);
+        Assert.Equal(10, Gem);
         Assert.Contains("ExchangeCoinSuccessTip(Clone)/coinNumTxt: 金币X25000", Log);
 
         Android.GameActivity.Calls.Clear();
         Run("click /UI Root/PowerupsPanel/CardPackage", "click /UI Root/PowerupsPanel/TabPackage/GoldBox", "click /UI Root/PopPackage/CheckPayBoxTip(Clone)/BuyBtn");
         Assert.Contains("Billing(10)", Android.GameActivity.Calls); // 60 candy a gold box: short by 50, the 100-candy pack is offered
-        Assert.Equal(10, Gems);
+        Assert.Equal(10, Gem);
         Assert.Equal(PANEL_NAME.POWERUPS_PANEL, UILogic.m_pIns.CurPanelName);
 
         GameRunningData.m_pIns.UpdateGem(50);
         Run("click /UI Root/PowerupsPanel/TabPackage/GoldBox", "click /UI Root/PopPackage/CheckPayBoxTip(Clone)/BuyBtn", "wait 1");
         Assert.Equal(PANEL_NAME.OPENBOX_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.True(Gold > 35100);
-        Assert.InRange(Gems, 0, 10);
+        Assert.InRange(Gem, 0, 10);
     }
 
     [Fact]
@@ -90,15 +88,15 @@ public class ShopTests : GameTest
         Android.GameActivity.Calls.Clear();
         Run("click /UI Root/PowerupsPanel/TabCandy/BuyCandy1");
         Assert.Contains("Billing(9)", Android.GameActivity.Calls);
-        Assert.Equal(0, Gems);
+        Assert.Equal(0, Gem);
 
         Paid("click /UI Root/PowerupsPanel/TabCandy/BuyCandy2", "show /UI Root/PopPackage/SuccessPayTip(Clone)");
-        Assert.Equal(200, Gems); // 100 candy, doubled on the first candy purchase
+        Assert.Equal(200, Gem); // 100 candy, doubled on the first candy purchase
         Assert.Contains("SuccessPayTip(Clone)/SuccessIntroduce: 棒棒糖X200", Log);
         Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("FirstBuyGem", 0));
         Run("click /UI Root/PopPackage/SuccessPayTip(Clone)/CloseBtn");
         Paid("click /UI Root/PowerupsPanel/TabCandy/BuyCandy1");
-        Assert.Equal(220, Gems);
+        Assert.Equal(220, Gem);
     }
 
     [Fact]
@@ -115,7 +113,7 @@ public class ShopTests : GameTest
         int shields = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield);
         Paid("click /UI Root/PowerupsPanel/TabPackage/SuperBtn");
         Assert.Equal(45000, Gold);
-        Assert.Equal(80, Gems);
+        Assert.Equal(80, Gem);
         Assert.Equal(shields + 3, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield));
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SuperPackageTip(Clone)/Bought"));
         Run("click /UI Root/PopPackage/SuperPackageTip(Clone)/CloseBtn");
@@ -145,7 +143,7 @@ public class ShopTests : GameTest
         Run("click /UI Root/PopPackage/ExchangeFailTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/CardGifts", "click /UI Root/LanternShopPanel/TabGifts/Gift5/ExchangeBtn");
         Assert.Equal(60, Lanterns);
         Assert.Equal(10000, Gold);
-        Assert.Equal(50, Gems);
+        Assert.Equal(50, Gem);
         Assert.True(Shown("ExchangeAwardSuccessTip"));
         Assert.Null(GameObject.Find("/UI Root/LanternShopPanel/TabGifts/Gift5")); // once only
         Run("click /UI Root/PopPackage/ExchangeAwardSuccessTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/TabGifts/Gift1/ExchangeBtn");
@@ -164,8 +162,6 @@ public class ShopTestsOnline : GameTest
 {
     public ShopTestsOnline() : base(true) { Run("wait 3"); }
 
-    int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
     /// <summary>The options panel's redeem button, the code typed into the tip's field, submit.</summary>
     void Redeem(string code)
@@ -181,13 +177,13 @@ public class ShopTestsOnline : GameTest
         Host.Start();
         Run("wait 3");
         PastTheTutorialTakingTodaysAward();
-        int gold = Gold, gems = Gems;
+        int gold = Gold, gems = Gem;
         Run("click /UI Root/InitPanel/SetBtn", "wait 0.5");
         Redeem("runner2015");
         WaitFor(() => !PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf, 9);
         Assert.True(PopPackageLogic.m_pIns.redeemGiftSuccessTipObj.gameObject.activeSelf);
         Assert.Equal(gold + 2000, Gold);
-        Assert.Equal(gems + 20, Gems);
+        Assert.Equal(gems + 20, Gem);
 
         Assert.False(PopPackageLogic.m_pIns.RedeemFailedPanel.activeSelf);
         Redeem("runner2015");
