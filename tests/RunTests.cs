@@ -161,9 +161,10 @@ public class RunTests : GameTest
         // the next death: the revive is sold; unpaid, the hero stays dead
         RunUntilDead();
         Assert.Equal("购买0.1元礼包，免费复活", Text(Tip + "/FreeReadVideo_TitleTxt"));
+        Android.GameActivity.Calls.Clear();
         Run("click " + Tip + "/ReviveBtn", "click " + Tip + "/SuperReviveBtn", "wait 1");
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SpecialOffer_Package(Clone)"));
-        Assert.Contains(Android.GameActivity.Calls, c => c.StartsWith("Billing("));
+        Assert.Equal(new[] { "Billing(14)" }, Android.GameActivity.Calls); // PayThreeNet: 14 超级复活
         Assert.True(RoleControl.m_pIns.m_bDead);
         // the one hero still locked is offered with it (小明: 40 chips at 6 candy, CSV/NewRoleConfig): unlocked and charged once, then no longer offered
         GameRunningData.m_pIns.UpdateGem(300);
