@@ -247,10 +247,12 @@ public class BoxOnlineTests : BoxTestBase
         Assert.Equal(gem + 10, Gem); // the day-3 box: 10 gems, a chip or a plane and a draw from box D
         Run("click /UI Root/DailyLogPanel/AddUpLogAward/OKBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-        // claimed: the next server time answer of the same day offers no second award
-        ServerTime.m_pIns.SendMessage("OnApplicationPause", false);
-        WaitFor(() => false, 1);
+        // claimed: the game started again the same day offers no second award
+        Host.Start();
+        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 8);
+        Run("wait 1");
         Assert.False(Singleton<DailyLogLogic>.Instance.WhetherShowDailyLog);
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));
     }
     [Fact]
