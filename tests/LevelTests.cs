@@ -117,7 +117,7 @@ public class LevelTests : GameTest
         Run("wait 2");
         Assert.True(chestCame);
         Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
-        Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 5 ice creams, 20 and 40 coins
+        Assert.Equal(STAR_TYPE.STAR_1 | STAR_TYPE.STAR_2 | STAR_TYPE.STAR_3, LevelStatistic.m_pIns.CurLevelRunningInfo.LevelStar); // 5 ice creams, 20 and 30 coins
         Assert.Equal(3, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
         Run("click /UI Root/LevelFinishPanel/Win/OKBtn", "wait 3");
         Run("click " + Map + "Point4/ModelIcon(Clone)", "wait 0.5"); // level 4's PK entry under the finger: offline, the PK rooms
