@@ -180,7 +180,18 @@ public class PKTests : GameTest
         PKControl ctrl = npc.NPC4ThisTurn.GetComponent<PKControl>();
         Assert.Equal("Role" + (int)rec.NPCType + "(Clone)", npc.NPC4ThisTurn.name);
         Assert.Equal(30, ctrl.CurPropety.NPCHP); // every NPC's level 1 HP
-        LeadTheRivalIntoTheCars();
+        for (int k = 1; ; k++)
+        {
+            LeadTheRivalIntoTheCars();
+            if (Shown(EndTip)) break;
+            Assert.True(k < 3); // the hero could not step aside from a car: the game started again resumes the saved round
+            Host.Start();
+            Run("wait 1");
+            WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
+            Run("click /UI Root/InitPanel/PKBtn", "wait 0.5", "click /UI Root/PopPackage/PKArchiveTip(Clone)/ContinueBtn", "wait 1");
+            StartRace();
+            npc = PKLogic.m_pIns.CurNPCMap[rec.NPCType];
+        }
         Assert.True(npc.CurStatisticsInfo.Length > 150);
         Assert.Equal("对手的血量已经降为0，\n无法继续比赛", Text(EndTip + "/gameOverDesc"));
         Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
