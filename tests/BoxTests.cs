@@ -204,7 +204,13 @@ public class BoxTests : BoxTestBase
         Boot();
         RunAndDieWithATicket();
         int gold = Gold, gem = Gem;
+        bool revive = Object.FindObjectOfType<LotteryView>().m_SpinResult == LotteryItemType.Revive;
         Run("click " + Slot + "SlotAllBtn", "wait 0.2");
+        if (revive) // the ticket's spin drew a revive: draw-all waits for it (LotteryView.Invoke_SlotAll)
+        {
+            Assert.False(Shown(Slot + "Rewards/Exist") || Shown(Slot + "Rewards/None"));
+            return;
+        }
         Assert.Equal(0, (int)LotteryManager.m_pIns.LRunningData.LotteryCount);
         System.Func<int, string> count = i => Shown(Slot + "Rewards/R" + i) ? Text(Slot + "Rewards/R" + i + "/CountDescTxt") : null;
         bool any = Enumerable.Range(1, 13).Any(i => Shown(Slot + "Rewards/R" + i));
