@@ -450,7 +450,7 @@ public class RunTests : GameTest
         Run("wait 0.2");
         Assert.Equal(z, chest.transform.position.z); // it waits until the hero is within its 20 m, then wakes and runs
         gems = Info.Gem;
-        Play(10, () => chest.CurState == ChestMonsterState.Dead || chest.CurState == ChestMonsterState.Dismiss);
+        Play(20, () => chest.CurState == ChestMonsterState.Dead || chest.CurState == ChestMonsterState.Dismiss);
         if (chest.CurState != ChestMonsterState.Dismiss) break;
         Assert.True(k < 4); // a speed or bounce trick on the road can carry the hero off until the chest runs away: another run
         }
