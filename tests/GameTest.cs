@@ -32,6 +32,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_CHANNEL", Channel);
         Debug.Logged += OnLog;
         Android.GameActivity.Calls.Clear();
+        UnityEngine.Random.seed = 1; // the same draws in every run of a test
         Host = new GameHost(Log.Add);
         Host.Start();
     }
