@@ -54,7 +54,7 @@ public abstract class GameTest : IDisposable
     {
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false);
         Singleton<TutorialControl>.Instance.IsTutorialEnable = false;
-        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, 3);
+        WaitFor(() => Singleton<DailyLogLogic>.Instance.IsSuccessGetDate, m_Server == null ? 3 : 10); // offline the date never comes
         Run("wait 0.2");
         if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
             Run("click /UI Root/DailyLogPanel/GetTodayBtn", "wait 0.5", "click /UI Root/DailyLogPanel/LogAward/OKBtn", "wait 5", "click /UI Root/DailyLogPanel/Mask", "wait 0.5");
