@@ -37,7 +37,6 @@ public class EventDelegate
 
 	public MonoBehaviour target { get { return mTarget; } }
 	public string methodName { get { return mMethodName; } }
-	public Parameter[] parameters { get { return mParameters; } }
 
 	bool Same(EventDelegate other)
 	{

@@ -42,8 +42,7 @@ namespace UnityEngine
         public static void LoadLevel(string name) { Engine.RequestLevel(name, null); }
         public static AsyncOperation LoadLevelAsync(string name) { var op = new AsyncOperation(); Engine.RequestLevel(name, op); return op; }
         public static void Quit() { Debug.Log("Application.Quit"); Engine.QuitRequested = true; }
-        public static readonly System.Collections.Generic.List<string> OpenedUrls = new System.Collections.Generic.List<string>();
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); OpenedUrls.Add(url); }
+        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 
     public static class Time

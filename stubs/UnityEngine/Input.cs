@@ -14,10 +14,8 @@ namespace UnityEngine
     public static class Input
     {
         static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         static readonly HashSet<int> s_MouseDown = new HashSet<int>();
         static readonly HashSet<int> s_MouseHeld = new HashSet<int>();
-        static readonly HashSet<int> s_MouseUp = new HashSet<int>();
 
         public static Vector3 mousePosition { get; set; }
         /// <summary>The characters typed this frame ('\b' for Backspace), as the phone's keyboard gives them.</summary>
@@ -26,13 +24,11 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
         public static bool GetMouseButton(int button) { return s_MouseHeld.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return s_MouseUp.Contains(button); }
 
         /// <summary>Host side: a key pressed during the next frame.</summary>
-        public static void PressKey(KeyCode key) { s_Down.Add(key); s_Held.Add(key); if (key == KeyCode.Backspace) inputString += "\b"; }
+        public static void PressKey(KeyCode key) { s_Down.Add(key); if (key == KeyCode.Backspace) inputString += "\b"; }
         /// <summary>Host side: text typed during the next frame.</summary>
         public static void Type(string text) { inputString += text; }
         /// <summary>Host side: the mouse button goes down, is held or comes up at a position in the next frame.</summary>
@@ -40,10 +36,10 @@ namespace UnityEngine
         {
             mousePosition = position;
             if (phase == TouchPhase.Began) { s_MouseDown.Add(button); s_MouseHeld.Add(button); }
-            else if (phase == TouchPhase.Ended) { s_MouseHeld.Remove(button); s_MouseUp.Add(button); }
+            else if (phase == TouchPhase.Ended) s_MouseHeld.Remove(button);
             else s_MouseHeld.Add(button);
         }
-        internal static void EndFrame() { inputString = ""; s_Down.Clear(); s_Held.Clear(); s_MouseDown.Clear(); s_MouseUp.Clear(); }
+        internal static void EndFrame() { inputString = ""; s_Down.Clear(); s_MouseDown.Clear(); }
         internal static void Reset() { EndFrame(); s_MouseHeld.Clear(); acceleration = Vector3.zero; }
     }
 }
