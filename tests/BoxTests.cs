@@ -20,7 +20,6 @@ public abstract class BoxTestBase : GameTest
         Run("click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/StartBtn", "wait 1");
         if (!Shown("/UI Root/LevelChoicePanel")) Run("click /UI Root/CharacterPanel/StartBtn", "wait 1"); // a locked hero is shown first
     }
-    protected static bool Shown(string path) { GameObject o = GameObject.Find(path); return o != null && o.activeInHierarchy; }
     // a returning player's level map, a wood box of level 1 in each of the four slots (saved as BoxData saves them)
     protected void OpenLevelMapWithFourBoxes()
     {

@@ -106,6 +106,7 @@ public abstract class GameTest : IDisposable
     protected static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
     protected static int Gem { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
     protected static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+    protected static bool Shown(string path) { return GameObject.Find(path) != null; }
 
     protected void Run(params string[] commands) { foreach (string c in commands) Host.Execute(c); }
 

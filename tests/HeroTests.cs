@@ -35,7 +35,7 @@ public class HeroTests : GameTest
 
     HERO_STATE State(int hero) { return GameRunningData.m_pIns.LoadedHeroInfoMap[hero].RoleRunningInfoObj.HeroState; }
     int Level(int hero) { return GameRunningData.m_pIns.GetPropertyAndSkillLevel(hero); }
-    bool Shown(string tip) { return GameObject.Find(Tips + tip + "(Clone)") != null; }
+    bool TipShown(string tip) { return GameObject.Find(Tips + tip + "(Clone)") != null; }
 
     [Fact]
     public void UnlockAHeroWithGoldEquipItUpgradeItAndKeepItAfterARestart()
@@ -53,7 +53,7 @@ public class HeroTests : GameTest
         Assert.Equal(HERO_STATE.EQUIP, State(HeroType.BHFather));
         Assert.Equal(HERO_STATE.ACTIVE, State(HeroType.BHSon));
         Assert.Equal(HeroType.BHFather, GameRunningData.m_pIns.CurHeroType);
-        Assert.True(Shown("UnlockSuccessTip") || Shown("BuyNewSuitTip")); // when a suit of the hero was being tried, it is offered instead
+        Assert.True(TipShown("UnlockSuccessTip") || TipShown("BuyNewSuitTip")); // when a suit of the hero was being tried, it is offered instead
 
         Run("click " + Panel + "/UpgradeBtn", "wait 0.5", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn");
         Assert.Equal(3, Level(HeroType.BHFather));
@@ -76,7 +76,7 @@ public class HeroTests : GameTest
         Run("click " + Panel + "/UpgradeBtn", "wait 0.5", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn", "click /UI Root/UpgradePanel/Upgrade/UpgradeBtn");
         Assert.Equal(2, Level(HeroType.BHSon));
         Assert.Equal(100, Gold); // the second level costs 400
-        Assert.True(Shown("NeedMoreCoinCandyTip"));
+        Assert.True(TipShown("NeedMoreCoinCandyTip"));
         Assert.Equal("好可惜，金币不够了……", Text(Tips + "NeedMoreCoinCandyTip(Clone)/text_Tips"));
         Run("click " + Tips + "NeedMoreCoinCandyTip(Clone)/NoBtn");
 
@@ -132,14 +132,14 @@ public class HeroTests : GameTest
         Run("click " + Panel + "/Suit/Suit2");
         Assert.Equal("100", Text(Panel + "/Suit/Access/Price"));
         Run("click " + Panel + "/Suit/Access/GoToGetBtn"); // won in level 2, not open yet
-        Assert.True(Shown("LevelNotGoTip"));
+        Assert.True(TipShown("LevelNotGoTip"));
         Run("click " + Tips + "LevelNotGoTip(Clone)/OKBtn");
-        Assert.False(Shown("LevelNotGoTip"));
+        Assert.False(TipShown("LevelNotGoTip"));
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
         Run("click " + Panel + "/Suit/Access/BuySuitBtn", "click " + Tips + "BuyNewSuitTip(Clone)/BuyBtn", "wait 0.5");
         Assert.Equal(150, Gem);
         Assert.True(Singleton<SuitManager>.Instance.SuitIsUnlock(HeroType.BHSon, CLOTH_INDEX_TYPE.SECOND));
-        Assert.True(Shown("GetClothesSuccessPopTip"));
+        Assert.True(TipShown("GetClothesSuccessPopTip"));
         Assert.Equal(15, RolePropertyManager.m_pIns.GetTrueMaxRoleLevel(HeroType.BHSon)); // a B suit opens 5 more levels
         GameObject model = CharacterManager.m_pIns[0];
         Assert.Equal("BHSon_Suit2", model.GetComponent<HeroSuitManager>().HeroBody.renderer.material.mainTexture.name);
@@ -264,6 +264,6 @@ public class HeroTests : GameTest
         Run("click " + Items + "/IBPlane");
         Assert.Equal(500, Gold);
         Assert.Equal("1", Text(Items + "/PlaneNum"));
-        Assert.True(Shown("NeedMoreCoinCandyTip"));
+        Assert.True(TipShown("NeedMoreCoinCandyTip"));
     }
 }

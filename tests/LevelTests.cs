@@ -10,8 +10,6 @@ public class LevelTests : GameTest
     const string Map = "/UI Root/LevelChoicePanel/Map/";
     const string Dialog = "/Managers/DialogManager/Dialog(Clone)";
 
-    bool Shown(string path) { return GameObject.Find(path) != null; }
-
     /// <summary>A returning player (the tutorial off, as saved) → character panel → start: the level map.</summary>
     void OpenLevelMap()
     {

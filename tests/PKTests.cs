@@ -47,7 +47,6 @@ public class PKTests : GameTest
         EndTip = "/UI Root/PopPackage/PKEndTip(Clone)";
     /// <summary>XML/PKNPC's Themes by ID (room 1 draws 1 or 2): name and goal.</summary>
     static readonly string[] ThemeName = { "", "距离", "金币" }, ThemeDesc = { "", "比对手跑得更远", "比对手收集更多金币" };
-    static bool Shown(string path) { return GameObject.Find(path) != null; }
 
     /// <summary>From the bracket: the first turn chooses the role and starts (a locked hero or suit on show is offered first, "no" runs on), later turns start at once. Then the countdown.</summary>
     void StartRace()

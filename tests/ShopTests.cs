@@ -15,7 +15,7 @@ public class ShopTests : GameTest
 
     int Lanterns { get { return (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.LANTERN].ItemCount; } }
     int Level(int item) { return ItemClassManager.m_pIns.GetCurLevel(item); }
-    bool Shown(string tip) { return GameObject.Find("/UI Root/PopPackage/" + tip + "(Clone)") != null; }
+    bool TipShown(string tip) { return GameObject.Find("/UI Root/PopPackage/" + tip + "(Clone)") != null; }
     void Paid(params string[] commands)
     {
         Android.GameActivity.BillingPaid = true;
@@ -37,7 +37,7 @@ public class ShopTests : GameTest
         Run("click /UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)/GemExCoinBtn");
         Assert.Equal(10100, Gold);
         Assert.Equal(70, Gem);
-        Assert.False(Shown("NeedMoreCoinCandyTip"));
+        Assert.False(TipShown("NeedMoreCoinCandyTip"));
 
         Run("click /UI Root/PowerupsPanel/CardGold", "click /UI Root/PowerupsPanel/TabGold/Exchange1", "show /UI Root/PopPackage/ExchangeCoinSuccessTip(Clone)");
         Assert.Equal(35100, Gold);
@@ -103,13 +103,13 @@ public class ShopTests : GameTest
     public void PackagesOpenCloseAndSellTheirGoods()
     {
         Run("click /UI Root/CharacterPanel/summerPackageObj");
-        Assert.True(Shown("SummerPackageTip"));
+        Assert.True(TipShown("SummerPackageTip"));
         Run("click /UI Root/PopPackage/SummerPackageTip(Clone)/CloseBtn");
-        Assert.False(Shown("SummerPackageTip"));
+        Assert.False(TipShown("SummerPackageTip"));
 
         Run("click /UI Root/CharacterPanel/PowerupsBtn", "wait 1", "click /UI Root/PowerupsPanel/CardPackage", "click /UI Root/PowerupsPanel/TabPackage/SuperBtn");
         Assert.Equal(0, Gold);
-        Assert.False(Shown("SuperPackageTip"));
+        Assert.False(TipShown("SuperPackageTip"));
         int shields = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield);
         Paid("click /UI Root/PowerupsPanel/TabPackage/SuperBtn");
         Assert.Equal(45000, Gold);
@@ -117,7 +117,7 @@ public class ShopTests : GameTest
         Assert.Equal(shields + 3, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IPShield));
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage/SuperPackageTip(Clone)/Bought"));
         Run("click /UI Root/PopPackage/SuperPackageTip(Clone)/CloseBtn");
-        Assert.False(Shown("SuperPackageTip"));
+        Assert.False(TipShown("SuperPackageTip"));
 
         Paid("click /UI Root/PowerupsPanel/TabPackage/AllHeroBtn");
         Assert.True(PopPackageLogic.m_pIns.SuccessBuyAllHeroPop.activeSelf);
@@ -137,14 +137,14 @@ public class ShopTests : GameTest
             Run("click /UI Root/CharacterPanel/" + step);
         }
         Run("click /UI Root/CharacterPanel/Suit/Suit3", "click /UI Root/CharacterPanel/Suit/Access/GoToGetBtn", "wait 1", "click /UI Root/LanternShopPanel/TabClothes/Suit6/ExchangeBtn");
-        Assert.True(Shown("ExchangeFailTip")); // the suit costs 300
+        Assert.True(TipShown("ExchangeFailTip")); // the suit costs 300
         Assert.Equal(260, Lanterns);
 
         Run("click /UI Root/PopPackage/ExchangeFailTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/CardGifts", "click /UI Root/LanternShopPanel/TabGifts/Gift5/ExchangeBtn");
         Assert.Equal(60, Lanterns);
         Assert.Equal(10000, Gold);
         Assert.Equal(50, Gem);
-        Assert.True(Shown("ExchangeAwardSuccessTip"));
+        Assert.True(TipShown("ExchangeAwardSuccessTip"));
         Assert.Null(GameObject.Find("/UI Root/LanternShopPanel/TabGifts/Gift5")); // once only
         Run("click /UI Root/PopPackage/ExchangeAwardSuccessTip(Clone)/CloseBtn", "click /UI Root/LanternShopPanel/TabGifts/Gift1/ExchangeBtn");
         Assert.Equal(15000, Gold);
