@@ -128,8 +128,10 @@ public class LevelTests : GameTest
     }
 
     [Fact]
-    public void BossLevelSpawnsTheWolfWhoseTimeRunsOutIntoTheTimeUpTipAndTheFailSide()
+    public void BossLevelWarnsAndSpawnsTheWolfWhoseTimeRunsOutIntoTheTimeUpTipAndTheFailSide()
     {
+        Run("wait 3");
+        LocalInfoLogic.m_pIns.SetInt("TutorialProgress", (int)TUTORIAL_STAGE.LV_5); // as level 3's tutorial leaves it
         StartAfterPassing(5);
         Run("click " + Map + "Level5/LevelBtn(Clone)", "wait 0.5");
         Assert.Equal("灰太狼来了", Text("/UI Root/LevelInfoPanel/levelName"));
@@ -137,6 +139,11 @@ public class LevelTests : GameTest
 
         Run("click /UI Root/LevelInfoPanel/StartBtn");
         RunLevel(0, 15, () => LevelBossManager.Instance.CurLevelBoss != null);
+        Assert.True(Shown("/UI Root/MainPanel/LevelBossWarning"));
+        Run("click " + Dialog + "/Mask");
+        Assert.Equal("快看，灰太狼就在前面！", Text(Dialog + "/Content"));
+        Run("wait 2");
+        Assert.False(Shown("/UI Root/MainPanel/LevelBossWarning"));
         Character boss = LevelBossManager.Instance.CurLevelBoss;
         Assert.Equal("Wolf", boss.LevelBossData.ModelName);
         Assert.Equal(300, boss.MaxHealth); // LevelConfig's boss healths 100;100;100

@@ -79,19 +79,17 @@ public class PKTests : GameTest
         Run("wait 1");
     }
 
-    /// <summary>Runs in the lane of the parked cars, stepping aside just before each and back just past it: the rival following
-    /// behind runs into them, 10 HP each (PKControl.computeHitHP), until it is out and the player wins the turn.</summary>
-    void LeadTheRivalIntoTheCars()
+    /// <summary>Keeps to the lane of the next pickup of the type ahead (ItemType), stepping aside from obstacles, until done.</summary>
+    void TakeThePickups(int type, Func<bool> done)
     {
-        for (int i = 0; i < 450 && !Shown(EndTip); i++)
+        for (int i = 0; i < 600 && !done(); i++)
         {
             if (Shown(Dialog)) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
             float z = RoleControl.m_pIns.transform.position.z;
-            Transform car = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.tag == "CarStill" && t.gameObject.activeInHierarchy && t.position.z > z - 3).OrderBy(t => t.position.z).FirstOrDefault();
-            int lane = car == null ? 0 : Mathf.RoundToInt(car.position.x / 2);
-            if (car != null && car.position.z < z + 6) lane = lane == 0 ? -1 : 0;
-            lane -= Mathf.RoundToInt(RoleControl.m_pIns.transform.position.x / 2);
-            Run(lane < 0 ? "swipe left" : lane > 0 ? "swipe right" : "", "wait 0.1");
+            Item_Trigger next = UnityEngine.Object.FindObjectsOfType<Item_Trigger>().Where(t => t.ItemType == type && t.gameObject.activeInHierarchy
+                && t.transform.position.z > z + 1 && t.transform.position.z < z + 40).OrderBy(t => t.transform.position.z).FirstOrDefault();
+            int lane = next == null ? 0 : Mathf.RoundToInt(next.transform.position.x / 2) - Mathf.RoundToInt(RoleControl.m_pIns.transform.position.x / 2);
+            Run(StepAside() ?? (lane < 0 ? "swipe left" : lane > 0 ? "swipe right" : ""), "wait 0.1");
         }
         Run("wait 0.5");
     }
@@ -179,18 +177,11 @@ public class PKTests : GameTest
         PKControl ctrl = npc.NPC4ThisTurn.GetComponent<PKControl>();
         Assert.Equal("Role" + (int)rec.NPCType + "(Clone)", npc.NPC4ThisTurn.name);
         Assert.Equal(30, ctrl.CurPropety.NPCHP); // every NPC's level 1 HP
-        for (int k = 1; ; k++)
-        {
-            LeadTheRivalIntoTheCars();
-            if (Shown(EndTip)) break;
-            Assert.True(k < 3); // the hero could not step aside from a car: the game started again resumes the saved round
-            Host.Start();
-            Run("wait 1");
-            WaitFor(() => Singleton<PKActivityManager>.Instance.IsActive(), 5);
-            Run("click /UI Root/InitPanel/PKBtn", "wait 0.5", "click /UI Root/PopPackage/PKArchiveTip(Clone)/ContinueBtn", "wait 1");
-            StartRace();
-            npc = PKLogic.m_pIns.CurNPCMap[rec.NPCType];
-        }
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => ctrl.CurPropety.NPCHP < 30);
+        Assert.True(ctrl.BeInLightning);
+        Assert.Equal(20, ctrl.CurPropety.NPCHP); // a strike's 10 HP
+        Assert.Equal(20f / 30, MainPanelLogic.m_pIns.HPSprite.fillAmount, 3); // its bar against the full HP
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => Shown(EndTip));
         Assert.True(npc.CurStatisticsInfo.Length > 150);
         Assert.Equal("对手的血量已经降为0，\n无法继续比赛", Text(EndTip + "/gameOverDesc"));
         Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
@@ -276,18 +267,21 @@ public class PKTests : GameTest
     [Fact]
     public void WinningTheFinalCrownsTheChampion()
     {
-        // turns 4 to 2 won, the final against Role4 (level 1) to run
-        SavedFinal(1, "4,1,1,1,1;3,1,2,1,1;2,1,3,1,1;1,1,4,1,0;");
+        // turns 4 to 2 won, the final against Role3 (level 1) to run
+        SavedFinal(1, "4,1,1,1,1;3,1,2,1,1;2,1,4,1,1;1,1,3,1,0;");
         Run("click /UI Root/InitPanel/PKBtn", "wait 0.5");
         Register();
         WaitFor(() => Shown("/UI Root/PopPackage/PKArchiveTip(Clone)"), 5);
         Run("click /UI Root/PopPackage/PKArchiveTip(Clone)/ContinueBtn", "wait 1");
         Assert.Equal("开始比赛", Text("/UI Root/PKTreeViewPanel/BigBtn/BigBtnTxt"));
         StartRace();
-        Assert.Equal(PKNPCType.Role4, PKLogic.m_pIns.NPCType);
+        Assert.Equal(PKNPCType.Role3, PKLogic.m_pIns.NPCType);
+        // struck by a lightning, the mother heals 1 HP each stretch of her run (XML/PKNPC: Skill HealHP)
+        PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role3].NPC4ThisTurn.GetComponent<PKControl>();
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => rival.CurPropety.NPCHP < 30);
+        RunLevel(0, 20, () => rival.CurPropety.NPCHP > 20);
+        Assert.InRange(rival.CurPropety.NPCHP, 21, 30);
         // the knock-out is played in ARivalOutOfHP...; on the final's road the rival stalls at 5 HP, so it is dealt here
-        PKControl rival = PKLogic.m_pIns.CurNPCMap[PKNPCType.Role4].NPC4ThisTurn.GetComponent<PKControl>();
-        Run("wait 1");
         rival.BeAttack(rival.CurPropety.NPCHP);
         Run("wait 0.5");
         int gold = Gold, cu = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu);

@@ -68,14 +68,17 @@ public class ShopTests : GameTest
         foreach (var (name, top) in props)
         {
             int type = GameLogicNew.ItemLogic.ItemType.GetTypeByName(name);
-            for (int level = 1; level <= top; level++) // the last press, at the top, does nothing
+            string row = "/UI Root/PowerupsPanel/TabProp/" + name;
+            for (int level = 1; level < top; level++)
             {
                 int gold = Gold;
                 Assert.Equal(level, Level(type));
-                Run("click /UI Root/PowerupsPanel/TabProp/" + name + "/UpgradeBtn");
-                Assert.Equal(level < top ? level + 1 : top, Level(type));
-                Assert.Equal(gold - (level == top ? 0 : level == 1 ? 500 : 1500), Gold);
+                Run("click " + row + "/UpgradeBtn");
+                Assert.Equal(level + 1, Level(type));
+                Assert.Equal(gold - (level == 1 ? 500 : 1500), Gold);
             }
+            // at the top: no button or price, the full-level mark instead
+            Assert.True(!Shown(row + "/UpgradeBtn") && !Shown(row + "/Currency") && Shown(row + "/FullLevel"));
         }
         Assert.Equal(start - 10500, Gold);
         Assert.DoesNotContain(Log, l => l.StartsWith("Exception"));

@@ -69,6 +69,7 @@ public class LevelBossManager
 		if (dis <= 0)
 		{
 			appeared = true;
+			MainPanelLogic.m_pIns.PlayLevelBossWarnAnim();
 			CreateLevelBoss(bossId, 0, levelInfo.LevelBossHealths, levelInfo.LevelBossAIId,
 				DataManager.LevelBossDatas[bossId].ModelName, true, 0f, true);
 		}

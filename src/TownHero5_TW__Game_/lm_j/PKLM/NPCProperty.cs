@@ -3,7 +3,7 @@ using System.Collections.Generic;
 /// <summary>
 /// NPC属性：血量、攻击、速度、道具与AI等级，及数字/水果/金币/怪物的获取（间隔秒数:概率）
 /// </summary>
-public class NPCProperty
+public struct NPCProperty
 {
     public int NPCLevel { get; private set; }
     public int NPCHP { get; set; }
