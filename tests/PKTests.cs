@@ -65,11 +65,12 @@ public class PKTests : GameTest
         WaitFor(() => !GameUIController.m_pIns.m_PauseGame, 6);
     }
 
-    /// <summary>Swipes into the lane of the next obstacle ahead (each run into costs the hero 1 of his 3 HP) until he is dead.</summary>
+    /// <summary>Swipes into the lane of the next obstacle ahead (each run into costs the hero 1 of his 3 HP) until he is dead, reading the lines on the way.</summary>
     void RunIntoObstaclesUntilDead()
     {
         for (int i = 0; i < 400 && !RoleControl.m_pIns.m_bDead; i++)
         {
+            if (Shown(Dialog)) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask"); // a pickup's line
             float z = RoleControl.m_pIns.transform.position.z;
             Transform next = UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.activeInHierarchy && t.position.z > z + 2 && t.position.z < z + 40
                 && (RoleControl.tagHitHpMap.ContainsKey(t.tag) && !t.tag.Contains("Bridge") || t.tag.StartsWith("Car"))).OrderBy(t => t.position.z).FirstOrDefault();
