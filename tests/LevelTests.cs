@@ -128,6 +128,38 @@ public class LevelTests : GameTest
     }
 
     [Fact]
+    public void LevelThreeInTheMiddleLaneThroughItsTrickAndTheTutorialsDashEndsAtItsFinishAtTheLevelsOwnSpeed()
+    {
+        // seed 15: a paper plane taken in the accelerate trick flies over the finish; 107: a dash picked up before the trick, the tutorial's dash on it
+        foreach (int seed in new[] { 15, 107 })
+        {
+            LocalInfoLogic.m_pIns.SetInt("TutorialProgress", (int)TUTORIAL_STAGE.LV_3);
+            StartAfterPassing(3);
+            Run("click " + Map + "Level3/LevelBtn(Clone)", "wait 0.5");
+            UnityEngine.Random.seed = seed;
+            Run("click /UI Root/LevelInfoPanel/StartBtn");
+            float runSpeed = RoleControl.m_pIns.m_runSpeed;
+            bool trick = false, dash = false;
+            for (int i = 0; i < 100 && !Shown("/UI Root/LevelFinishPanel"); i++)
+            {
+                Run("wait 0.5");
+                trick |= AccelerateTrickLogic.m_pIns.BInAccelerateState;
+                dash |= RoleControl.m_pIns.m_bDash;
+                GameObject finger = GameObject.Find("/Managers/DialogManager/Finger");
+                if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
+                else if (finger != null && finger.transform.localPosition.x < 1000) Run("click /UI Root/MainPanel/ItemBtns/Dash"); // the finger on the dash
+                else if (StepAside() != null) Run(StepAside());
+            }
+            Assert.True(trick && dash);
+            Assert.Equal(TUTORIAL_STAGE.LV_5, Singleton<TutorialControl>.Instance.TutorialProgress); // the dash's line was read
+            Assert.True(Shown("/UI Root/LevelFinishPanel/Win"));
+            Assert.InRange(RoleRunLogic.m_pIns.CurStatisticsInfo.Length, 400f, 600f); // at the finish line, 400 m past the road's 0 (the run starts 97 m before it)
+            Assert.Equal(runSpeed, RoleControl.m_pIns.m_runSpeed);
+            Assert.InRange(SpeedManager.m_pIns.speed, 1f, 1.1f);
+        }
+    }
+
+    [Fact]
     public void BossLevelSpawnsTheWolfWhoseTimeRunsOutIntoTheTimeUpTipAndTheFailSide()
     {
         StartAfterPassing(5);

@@ -108,6 +108,8 @@ public class FlyControl : MonoBehaviour {
 
         BeFlying = true;
         BeInAir = true;
+        AccelerateTrickLogic.m_pIns.RestoreSpeed();
+        BounceTrickLogic.m_pIns.RestoreSpeed();
         RoleControl.m_pIns.TakeOffSpeed();
 		RoleControl.m_pIns.PlaneAnim_Paper(true);
     }
