@@ -81,6 +81,7 @@ namespace UnityEngine
                 if (t.gameObject.activeInHierarchy != nowActive) continue;
                 foreach (Component c in t.gameObject.m_Components.ToArray())
                 {
+                    if (!nowActive && c is Collider) Physics.Forget((Collider)c); // as Unity, a deactivated collider loses its IgnoreCollision pairs
                     MonoBehaviour mb = c as MonoBehaviour;
                     if (mb == null || mb.m_Destroyed) continue;
                     if (nowActive) Wake(mb);

@@ -1,6 +1,7 @@
 // Stand-in for Unity's physics, as little as the game needs: colliders have axis-aligned bounds; CharacterController.Move
 // moves, is pushed out of solid colliders and reports OnControllerColliderHit and collision flags; overlapping a trigger
 // sends OnTriggerEnter/Stay/Exit, touching a solid collider with a Rigidbody sends OnCollisionEnter/Exit; rays hit bounds.
+// As in Unity, a collider that is deactivated loses the pairs IgnoreCollision set for it (pooled objects come back colliding).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -144,6 +145,7 @@ namespace UnityEngine
         internal static IEnumerable<Collider> All() { return Engine.AllGameObjects().SelectMany(g => g.GetComponents<Collider>()).Where(c => c.Live); }
         internal static IEnumerable<Collider> Solids() { return All().Where(c => !c.isTrigger); }
         internal static bool Ignored(Collider a, Collider b) { return s_Ignored.Contains((a, b)) || s_Ignored.Contains((b, a)); }
+        internal static void Forget(Collider c) { if (s_Ignored.Count > 0) s_Ignored.RemoveWhere(p => p.Item1 == c || p.Item2 == c); }
 
         public static void IgnoreCollision(Collider a, Collider b) { IgnoreCollision(a, b, true); }
         public static void IgnoreCollision(Collider a, Collider b, bool ignore)
