@@ -167,7 +167,7 @@ public class PKTests : GameTest
     }
 
     [Fact]
-    public void ARivalOutOfHPLosesTheTurnAndTheNextTurnRacesANewRival()
+    public void LightningsTakenKnockTheRivalOutTheNextTurnRacesANewRivalWhereTheShieldAndTitanAreTaken()
     {
         OpenPK();
         Run("click /UI Root/PKEntrancePanel/Room1/NormalBtn", "wait 0.5");
@@ -206,6 +206,11 @@ public class PKTests : GameTest
         Assert.Equal(next.NPCType, PKLogic.m_pIns.NPCType);
         Assert.True(PKLogic.m_pIns.CurNPCMap[next.NPCType].NPC4ThisTurn.activeSelf);
         Assert.Equal(1800, PKRunningLogic.m_pIns.EndPointDis); // XML/PKNPC, room 1 turn 3
+        // the shield and the titan on the way are taken and run
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPShield, () => RoleRunLogic.m_pIns.BeInShield);
+        Assert.True(RoleRunLogic.m_pIns.BeInShield);
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPTitanDrug, () => RoleRunLogic.m_pIns.BeInTitan);
+        Assert.True(RoleRunLogic.m_pIns.BeInTitan && ProgressManager.m_pIns.AttachedItemLst.Any(i => i.PT == ProgressType.Titan && i.gameObject.activeInHierarchy));
     }
 
     [Fact]
@@ -282,9 +287,8 @@ public class PKTests : GameTest
         TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => rival.CurPropety.NPCHP < 30);
         RunLevel(0, 20, () => rival.CurPropety.NPCHP > 20);
         Assert.InRange(rival.CurPropety.NPCHP, 21, 30);
-        // the knock-out is played in ARivalOutOfHP...; on the final's road the rival stalls at 5 HP, so it is dealt here
-        rival.BeAttack(rival.CurPropety.NPCHP);
-        Run("wait 0.5");
+        TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => Shown(EndTip));
+        Assert.Equal(PKEND_TYPE.NPCDeath, GameUIController.m_pIns.CurPKGameEndType);
         int gold = Gold, cu = PKLotteryManager.Instance.GetPKLotteryNumber(TICKET_TYPE.Cu);
         Run("click " + EndTip + "/OKBtn", "wait 0.5", "click " + Contrast + "/ContinueBtn", "wait 2");
         Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
