@@ -130,8 +130,9 @@ public class LevelTests : GameTest
     [Fact]
     public void LevelThreeInTheMiddleLaneThroughItsTrickAndTheTutorialsDashEndsAtItsFinishAtTheLevelsOwnSpeed()
     {
-        // seed 15: a paper plane taken in the accelerate trick flies over the finish; 107: a dash picked up before the trick, the tutorial's dash on it
-        foreach (int seed in new[] { 15, 107 })
+        // seed 15: a paper plane taken in the accelerate trick flies over the finish; 107: a dash picked up before the trick, the tutorial's dash on it;
+        // 14: a paper plane taken in the tutorial's dash
+        foreach (int seed in new[] { 15, 107, 14 })
         {
             LocalInfoLogic.m_pIns.SetInt("TutorialProgress", (int)TUTORIAL_STAGE.LV_3);
             StartAfterPassing(3);

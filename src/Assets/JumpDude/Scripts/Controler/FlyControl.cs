@@ -110,6 +110,10 @@ public class FlyControl : MonoBehaviour {
         BeInAir = true;
         AccelerateTrickLogic.m_pIns.RestoreSpeed();
         BounceTrickLogic.m_pIns.RestoreSpeed();
+        if (RoleControl.m_pIns.m_bDash)
+        {
+            SpeedManager.m_pIns.RenderEndDash();
+        }
         RoleControl.m_pIns.TakeOffSpeed();
 		RoleControl.m_pIns.PlaneAnim_Paper(true);
     }
