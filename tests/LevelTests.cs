@@ -149,7 +149,7 @@ public class LevelTests : GameTest
                 GameObject finger = GameObject.Find("/Managers/DialogManager/Finger");
                 if (Shown(Dialog + "/Mask")) Run("click " + Dialog + "/Mask", "click " + Dialog + "/Mask");
                 else if (finger != null && finger.transform.localPosition.x < 1000) Run("click /UI Root/MainPanel/ItemBtns/Dash"); // the finger on the dash
-                else if (StepAside() != null) Run(StepAside());
+                else Run(StepAside() ?? "");
             }
             Assert.True(trick && dash);
             Assert.Equal(TUTORIAL_STAGE.LV_5, Singleton<TutorialControl>.Instance.TutorialProgress); // the dash's line was read
