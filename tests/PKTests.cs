@@ -178,6 +178,9 @@ public class PKTests : GameTest
         PKControl ctrl = npc.NPC4ThisTurn.GetComponent<PKControl>();
         Assert.Equal("Role" + (int)rec.NPCType + "(Clone)", npc.NPC4ThisTurn.name);
         Assert.Equal(30, ctrl.CurPropety.NPCHP); // every NPC's level 1 HP
+        UILabel distance = PKProgressbar.m_pIns.TipDistanceTxt;
+        WaitFor(() => Shown("/UI Root/MainPanel/NPCView/HP/Bar"), 10); // the rival beside: its HP, no distance tip
+        Assert.False(distance.gameObject.activeInHierarchy);
         TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPLightning, () => ctrl.CurPropety.NPCHP < 30);
         Assert.True(ctrl.BeInLightning);
         Assert.Equal(20, ctrl.CurPropety.NPCHP); // a strike's 10 HP
@@ -211,6 +214,12 @@ public class PKTests : GameTest
         Assert.True(RoleRunLogic.m_pIns.BeInShield);
         TakeThePickups(GameLogicNew.ItemLogic.ItemType.ICPTitanDrug, () => RoleRunLogic.m_pIns.BeInTitan);
         Assert.True(RoleRunLogic.m_pIns.BeInTitan && ProgressManager.m_pIns.AttachedItemLst.Any(i => i.PT == ProgressType.Titan && i.gameObject.activeInHierarchy));
+        // the titan leaves the rival behind: 50 m on, the tip shows its face and the distance
+        Transform rival = PKLogic.m_pIns.CurNPCMap[next.NPCType].NPC4ThisTurn.transform;
+        RunLevel(0, 10, () => RoleControl.m_pIns.transform.position.z - rival.position.z >= 50);
+        Assert.True(distance.gameObject.activeInHierarchy && PKProgressbar.m_pIns.TipIconTex.gameObject.activeInHierarchy);
+        Assert.Equal((int)(RoleControl.m_pIns.transform.position.z - rival.position.z) + "米", distance.text);
+        Assert.Equal(IconTool.GetRoleIconName(next.NPCType), PKProgressbar.m_pIns.TipIconTex.spriteName);
     }
 
     [Fact]
