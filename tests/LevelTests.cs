@@ -221,9 +221,13 @@ public class LevelTests : GameTest
         Assert.Equal(4, LocalInfoLogic.m_pIns.GetInt("LevelProgress", 0));
     }
 
-    [Fact]
-    public void FreshSaveStoryTutorialRunsByClicksThroughTheLevelsUpgradesAndPowerupsToItsEndThenTheHomeButtonsShow()
+    // seed 17: the titan, were it on the levels' roads, would be taken before the jump step (the arrow pauses the game, the titan drops jumps)
+    [Theory]
+    [InlineData(1)]
+    [InlineData(17)]
+    public void FreshSaveStoryTutorialRunsByClicksThroughTheLevelsUpgradesAndPowerupsToItsEndThenTheHomeButtonsShow(int seed)
     {
+        UnityEngine.Random.seed = seed;
         Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5");
         Assert.Equal(TUTORIAL_STAGE.STORY, Singleton<TutorialControl>.Instance.TutorialProgress);
         Assert.False(Shown("/UI Root/CharacterPanel")); // the tutorial's story opens instead
