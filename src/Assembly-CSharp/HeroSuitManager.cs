@@ -183,7 +183,7 @@ public class HeroSuitManager : MonoBehaviour
 				if (RoleType == RoleLogicNew.HeroType.BHMother && motherRunWeaponPos[(_index == CLOTH_INDEX_TYPE.FOURTH) ? 0 : 1].transform.childCount != 0)
 				{
 					motherRunWeaponPos[(_index == CLOTH_INDEX_TYPE.FOURTH) ? 0 : 1].transform.GetChild(0).gameObject.SetActive(true);
-					return;
+					continue;
 				}
 				GameObject prefab = Resources.Load<GameObject>("Prefabs/Suits/" + clothPendentSprList[j].Trim());
 				GameObject pendentObj = (GameObject)UnityEngine.Object.Instantiate(prefab, Vector3.zero, prefab.transform.localRotation);
