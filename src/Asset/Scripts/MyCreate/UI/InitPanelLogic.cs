@@ -111,8 +111,15 @@ public class InitPanelLogic : BaseWin
 	{
 		if(Singleton<TutorialControl>.Instance.IsTutorialEnable)
 			return;
-		PayThreeNet payManager=(PayThreeNet)PGIAPManager.sharedInstance.payInfo;
-		payManager.Exit();
+		if(PGIAPManager.sharedInstance.payChannel==PAY_CHANNEL.PC_THREENET)
+		{
+			PayThreeNet payManager=(PayThreeNet)PGIAPManager.sharedInstance.payInfo;
+			payManager.Exit();
+		}
+		else
+		{
+			DefaultExit();
+		}
 	}
 	
 	public void DefaultExit()
