@@ -81,6 +81,7 @@ public class NPCItemModuleManager
         {
             if (_pk.BeInShield)
             {
+                bool tAdded = false;
                 for (int i = 0; i < m_ItemList.Count; i++)
                 {
                     if (m_ItemList[i].m_ItemType == ItemType.ICPShield)
@@ -88,6 +89,7 @@ public class NPCItemModuleManager
                         if (!(m_ItemList[i] as NPCICPShield).IsFinish())
                         {
                             (m_ItemList[i] as NPCICPShield).AddCondition((tICPItem as NPCICPShield).TimeLong);
+                            tAdded = true;
                             break;
                         }
                         else
@@ -96,6 +98,11 @@ public class NPCItemModuleManager
                             i--;
                         }
                     }
+                }
+                if (!tAdded)
+                {
+                    tICPItem.BeginItem(_pk);
+                    m_ItemList.Add(tICPItem);
                 }
             }
             else
@@ -117,6 +124,7 @@ public class NPCItemModuleManager
         {
             if (_pk.BeInTitan && !_pk.BeDeTitaning && !_pk.BeTitaning)
             {
+                bool tAdded = false;
                 for (int i = 0; i < m_ItemList.Count; i++)
                 {
                     if (m_ItemList[i].m_ItemType == ItemType.ICPTitanDrug)
@@ -124,6 +132,7 @@ public class NPCItemModuleManager
                         if (!(m_ItemList[i] as NPCICPTitanDrug).IsFinish())
                         {
                             (m_ItemList[i] as NPCICPTitanDrug).AddCondition((tICPItem as NPCICPTitanDrug).TimeLong);
+                            tAdded = true;
                             break;
                         }
                         else
@@ -132,6 +141,11 @@ public class NPCItemModuleManager
                             i--;
                         }
                     }
+                }
+                if (!tAdded)
+                {
+                    tICPItem.BeginItem(_pk);
+                    m_ItemList.Add(tICPItem);
                 }
             }
             else
