@@ -1377,6 +1377,7 @@ public class PopPackageLogic : UnityEngine.MonoBehaviour
     }
     void onDateChangeGetDailyAwardEventHandler(DateTime _newDate)
     {
+        hasAcceptThisDayVipAward = false;
         acceptVipAward();
     }
 
