@@ -49,6 +49,7 @@ public class FxBase : MonoBehaviour
         }
 
         transform.localPosition = Vector3.zero;
+        _init = true;
         gameObject.SetActive(true);
 
         _destroyTiming = 0;
