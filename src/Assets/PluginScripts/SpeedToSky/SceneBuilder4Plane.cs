@@ -139,6 +139,7 @@ public class SceneBuilder4Plane : MonoBehaviour{
 		}
 		for(int i = 0; i < childobjarr.Count; i ++){
 			childobjarr[i].transform.parent = null;
+			RoadLst.Remove(childobjarr[i]);
 			SceneManager.m_pIns.RecycleGameObject(childobjarr[i]);
 		}
 		Object.Destroy(gameobj);
