@@ -33,8 +33,8 @@ public class Weapon : MonoBehaviour
         {
             IRoleMove rolemove = RoleControl.m_pIns.RoleMove as RoleMoveFollowPoint;
             Vector3 size = (rolemove as RoleMoveFollowPoint).RotatePos-RoleControl.m_pIns.transform.transform.position;
-            float cos = Vector3.Dot(RoleControl.m_pIns.transform.eulerAngles, size) / RoleControl.m_pIns.transform.eulerAngles.magnitude / size.magnitude;
-            angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(cos) * Mathf.Acos(cos)) * Mathf.Deg2Rad;
+            float cos = Vector3.Dot(RoleControl.m_pIns.transform.forward, size) / RoleControl.m_pIns.transform.forward.magnitude / size.magnitude;
+            angle = (RoleControl.m_pIns.transform.eulerAngles.y + Mathf.Sign(cos) * Mathf.Acos(cos) * Mathf.Rad2Deg) * Mathf.Deg2Rad;
         }
         float x = 10 * (float)Math.Sin(angle);
         float z = 10 * (float)Math.Cos(angle);
