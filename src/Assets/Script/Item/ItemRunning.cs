@@ -160,6 +160,8 @@ public class ItemRunning
 
                 ItemTypeCountMap[_itemType] = MaxItemCount;
 
+                LocalInfoLogic.m_pIns.SetInt(ItemType.GetNameByType(_itemType) + "Count", ItemTypeCountMap[_itemType]);
+
                 return true;
             }
             else
