@@ -144,7 +144,7 @@ public class NPCSpeedManager : MonoBehaviour
     {
         disDashState = true;
         startDash();
-        dashStartSpeed = speed + dashEndAddedSpeed;
+        dashStartSpeed = ThisNPCControl.BeInDash ? dashStartSpeed : speed + dashEndAddedSpeed;
         if (dashStartSpeed > MAX_SPEED)
         {
             dashStartSpeed = MAX_SPEED;
@@ -182,7 +182,7 @@ public class NPCSpeedManager : MonoBehaviour
             return;
         }
         startDash();
-        dashStartSpeed = speed + dashEndAddedSpeed;
+        dashStartSpeed = ThisNPCControl.BeInDash ? dashStartSpeed : speed + dashEndAddedSpeed;
         if (dashStartSpeed > MAX_SPEED)
         {
             dashStartSpeed = MAX_SPEED;
