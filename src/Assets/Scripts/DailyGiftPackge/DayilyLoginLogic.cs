@@ -41,7 +41,7 @@ public class DayilyLoginLogic : MonoBehaviour
             }
 
             LocalInfoLogic.m_pIns.SetInt( "ThisWeekSignNumber", 0);
-            thisLastDate = thisLoginDate.AddDays(6-(int)thisDayOfWeek+1);
+            thisLastDate = thisLoginDate.AddDays((6-(int)thisDayOfWeek+1)%7);
             string endDateStr = thisLastDate.ToString();
             LocalInfoLogic.m_pIns.SetString("ThisWeekLastDay", endDateStr);
         }
