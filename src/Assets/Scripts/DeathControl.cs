@@ -571,7 +571,7 @@ public class DeathControl : MonoBehaviour
         }
 
         var _tag = this.lastTag;
-        if(!clder.gameObject.CompareTag(lastTag))
+        if(lastTag == null || !clder.gameObject.CompareTag(lastTag))
         {
             _tag = clder.gameObject.tag;
             this.lastTag = _tag;
