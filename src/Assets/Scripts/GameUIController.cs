@@ -545,7 +545,7 @@ public class GameUIController : MonoBehaviour {
     /// </summary>
     /// <param name="info">Info.</param>
     private void OnGetServerControlSuccess(ServerInfo info) {
-        _allowPlayGame = true;
+        allowPlayGame = true;
         OpenNewVersionTip = false;
         url = info.downloadURL;
 		if (info.enableUpdate == "1" && checkVersion(info))
