@@ -124,6 +124,7 @@ public class RoleGiftManager
 			else
 			{
 				existActiveGift = false;
+				InitGiftStateFail();
 			}
 		}
 		
