@@ -46,8 +46,8 @@ public class ItemConfig
                 GameLogicNew.ItemLogic.ItemInfoBase curItemInfoObj = new GameLogicNew.ItemLogic.ItemInfoAdvance (
                     int.Parse (curItemInfoElement.GetAttributeValue ("LV", string.Empty)),
                     curItemInfoElement.GetAttributeValue ("UC", string.Empty).Conver2CurrencyTypeValuePairArr (),
-                    float.Parse (curItemInfoElement.GetAttributeValue ("EV", string.Empty)),
-                    float.Parse (curItemInfoElement.GetAttributeValue ("CD", "0")),
+                    float.Parse (curItemInfoElement.GetAttributeValue ("EV", string.Empty), System.Globalization.CultureInfo.InvariantCulture),
+                    float.Parse (curItemInfoElement.GetAttributeValue ("CD", "0"), System.Globalization.CultureInfo.InvariantCulture),
                     curItemInfoElement.GetAttributeValue ("PP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr (),
                     curItemInfoElement.GetAttributeValue ("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr ());
 
