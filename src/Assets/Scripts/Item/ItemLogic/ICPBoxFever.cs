@@ -12,7 +12,6 @@ namespace GameLogicNew.ItemLogic
 		public override void BeginItem()
 		{
 			int tRand = Random.Range(ItemType.IBDash, ItemType.IBPlane + 1);
-			tRand = ItemType.IBPlane;
 
 			ItemClassManager.m_pIns.GetItem(tRand, Random.Range(1, 3), true);
 
