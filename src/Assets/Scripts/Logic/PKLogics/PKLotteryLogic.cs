@@ -149,6 +149,7 @@ public class PKLotteryManager
 
     public int CanPKLotteryOnce(TICKET_TYPE _type)
     {
+        loadLocalInfo();
         if (canLotteryCountMap[_type] > 0 && lotteryMap[_type] > 0)
         {
             return 1;
@@ -167,6 +168,7 @@ public class PKLotteryManager
 
     public int GetPKLotteryRemainNumber(TICKET_TYPE _type)
     {
+        loadLocalInfo();
         return canLotteryCountMap[_type];
     }
 
@@ -176,6 +178,7 @@ public class PKLotteryManager
     /// <param name="_type">Type.</param>
     public void PKLotteryOnce(TICKET_TYPE _type)
     {
+        loadLocalInfo();
         canLotteryCountMap[_type]--;
         lotteryMap[_type]--;
         LocalInfoLogic.m_pIns.SetInt(_type.ToString() + "_All", lotteryMap[_type]);
