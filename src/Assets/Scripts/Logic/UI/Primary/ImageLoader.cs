@@ -25,13 +25,15 @@ public class ImageLoader : MonoBehaviour
             uiAtlas = gameObject.AddComponent<UIAtlas>();
             uiAtlas.spriteMaterial = material;
         }
-        uiAtlas.spriteMaterial.SetTexture(_tex.name, _tex);
+        uiAtlas.spriteMaterial.mainTexture = _tex;
 
         var spriteData = new UISpriteData();
         spriteData.name = _tex.name;
         spriteData.SetRect(0, 0, _tex.width, _tex.height);
         uiAtlas.spriteList.Clear();
         uiAtlas.spriteList.Add(spriteData);
+        _sprite.atlas = uiAtlas;
+        _sprite.spriteName = spriteData.name;
     }
 
 }
