@@ -167,7 +167,7 @@ public class MailViewItem : ViewItem<Mail>
     public void Invoke_Click()
     {
         SoundController.m_pIns.PlaySoundByName("Button");
-        if (item.AttachmentMap == null)
+        if (item.AttachmentMap == null || item.AttachmentMap.Count == 0)
         {
             openMail();
         }
