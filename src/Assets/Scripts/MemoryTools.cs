@@ -143,7 +143,7 @@ public class MemoryTools : MonoBehaviour {
 	public static string ReadFile(string path)
 	{
 		string str = string.Empty;
-		StreamReader streamReader = new StreamReader(path, System.Text.Encoding.GetEncoding("GB2312"));
+		StreamReader streamReader = new StreamReader(path, System.Text.Encoding.UTF8);
 		streamReader.BaseStream.Seek(0, SeekOrigin.Begin);
 		str = string.Empty;
 		string line = streamReader.ReadLine();
@@ -247,7 +247,9 @@ public class MemoryTools : MonoBehaviour {
 				T item = default(T) == null ? new T() : default(T);
 				string[] parts = line.Split(new string[] { "|" }, System.StringSplitOptions.None);
 
-				ParseData(item, parts);
+				object boxed = item;
+				ParseData(boxed, parts);
+				item = (T)boxed;
 
 				list.Add(item);
 
