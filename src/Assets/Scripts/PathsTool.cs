@@ -56,7 +56,7 @@ public class PathsTool {
 	/// </summary>
 	public static void CreateFileDir(string path)
 	{
-		string filePath = path.Substring(0, path.LastIndexOf(Path.DirectorySeparatorChar));
+		string filePath = path.Substring(0, path.LastIndexOfAny(new char[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }));
 		if (!Directory.Exists(filePath))
 		{
 			Directory.CreateDirectory(filePath);
