@@ -144,9 +144,9 @@ public class NPCSwitchRoleTextureLogic  {
                 cc++;
                 renderer.materials[j].mainTexture = _texture;
                 renderer.materials[j].shader = shader;
+                ColorBackLst.Add(renderer.materials[j].HasProperty("_Color") ? renderer.materials[j].color : Color.white);
                 if (renderer.materials[j].HasProperty("_Color"))
                 {
-                    ColorBackLst.Add(renderer.materials[j].color);
                     renderer.materials[j].color = new Color(1F, 1F, 1F, 0.3F);
                 }
             }
