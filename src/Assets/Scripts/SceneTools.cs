@@ -44,7 +44,7 @@ public class SceneTools : MonoBehaviour
     }
     void Reset()
     {
-        SceneLst = new List<int>() { 1, 2, 4};
+        SceneLst = new List<int>() { 1, 2, 3, 4};
     }
     /// <summary>
     /// 根据当前的road类型和下一个道路的类型。。。确定处在哪个过渡的type
