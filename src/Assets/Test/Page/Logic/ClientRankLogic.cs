@@ -217,8 +217,15 @@ public class ClientRankLogic
 
     private void getNextSeasonInfoSuccess(string _param)
     {
-        LastRankSeasonInfo.Clone(CurRankSeasonInfo);
+        if (LastRankSeasonInfo == null)
+            LastRankSeasonInfo = CurRankSeasonInfo;
+        else
+            LastRankSeasonInfo.Clone(CurRankSeasonInfo);
+        if (LastRankAwardManager == null)
+            LastRankAwardManager = new RankAwardManager();
         LastRankAwardManager.Clone(CurRankAwardManager);
+        if (LastRankManager == null)
+            LastRankManager = new RankItemManager();
 
         OwnCurRankInfo.CurRank = -1;
         OwnCurRankInfo.CurScore = 0;
