@@ -17,7 +17,7 @@ public class PropertyViewItem : MonoBehaviour
 
     public void Init(IList<NewRoleProperty> _roleLst, RoleRunningInfoBase _runningInfo, int _propertyType, int _heroType)
     {
-        int _curLevel = _runningInfo.GetPropertyCurLevel(RolePropertyType.HP);
+        int _curLevel = _runningInfo.GetPropertyCurLevel(_propertyType);
         int _maxLevel = _roleLst.Count;
         int _nextLevel = _curLevel < _maxLevel ? _curLevel + 1 : _maxLevel;
         IDictionary<int, float> _curMap = RolePropertyManager.m_pIns.GetHeroPropertyLevelMap(_heroType);
