@@ -1,5 +1,6 @@
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -41,7 +42,7 @@ public class LotteryConfig
                 tmpElmt.GetAttributeValue("UC", string.Empty).Conver2CurrencyTypeValuePairArr(),
                 tmpElmt.GetAttributeValue("PP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(),
                 tmpElmt.GetAttributeValue("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(),
-                float.Parse(tmpElmt.GetAttributeValue("CD", "0"))
+                float.Parse(tmpElmt.GetAttributeValue("CD", "0"), CultureInfo.InvariantCulture)
             );
             levelInfoMap.Add(_cneed.Level, _cneed);
         }
@@ -64,7 +65,7 @@ public class LotteryConfig
             {
                 levelElmt = (XmlElement)levelNodeList[jIndex];
                 _map.Add(int.Parse(levelElmt.GetAttributeValue("LV", string.Empty)), 
-                    float.Parse(levelElmt.GetAttributeValue("EV", string.Empty)));
+                    float.Parse(levelElmt.GetAttributeValue("EV", string.Empty), CultureInfo.InvariantCulture));
             }
             _cItem.SetMap(_map);
             liMap.Add(_cItem.LIType, _cItem);
@@ -81,7 +82,7 @@ public class LotteryConfig
             for (int jIndex = 0; jIndex < proNodeList.Count; jIndex++)
             {
                 tmpElmt = (XmlElement)proNodeList[jIndex];
-                _sum += float.Parse(tmpElmt.GetAttributeValue("Pro", string.Empty));
+                _sum += float.Parse(tmpElmt.GetAttributeValue("Pro", string.Empty), CultureInfo.InvariantCulture);
                 _map.Add(tmpElmt.GetAttributeValue("IT", string.Empty).Convert2EnumType<LotteryItemType>(), _sum);
             }
 
