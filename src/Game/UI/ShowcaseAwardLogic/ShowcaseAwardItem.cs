@@ -278,7 +278,7 @@ public class ShowcaseAwardItem : MonoBehaviour
     public void RefurbishUnlockShow(int _progress)
     {
         LevelRunningInfo _levelInfo = Singleton<LevelRunningInfoManager>.Instance.LevelInfoMap.GetValueByKey<int, LevelRunningInfo>(_progress, null);
-        if (awardIndex <= (_progress / 5 + 1)
+        if (awardIndex <= (_progress + 4) / 5
             || (_progress % 5 == 0
                   && awardIndex == (_progress / 5 + 1) && _levelInfo != null && (_levelInfo.LevelStar & STAR_TYPE.STAR_1) == STAR_TYPE.STAR_1))
         {
