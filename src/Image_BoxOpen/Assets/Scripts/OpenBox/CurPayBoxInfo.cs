@@ -22,7 +22,7 @@ public class CurPayBoxInfo {
 		get{return curLevelProgress;}
 		set{
 			curLevelProgress = value;
-			LocalInfoLogic.m_pIns.GetInt(curBoxType.ToString()+"LvProgress", curLevelProgress);
+			LocalInfoLogic.m_pIns.SetInt(curBoxType.ToString()+"LvProgress", curLevelProgress);
 
 			PayBoxRewards pb = Singleton<BoxContentManager>.Instance.GetOnePayBox(curBoxType, curLevelProgress);
 			BoxContentMap = Singleton<BoxContentManager>.Instance.RndPayBoxContent(pb);
