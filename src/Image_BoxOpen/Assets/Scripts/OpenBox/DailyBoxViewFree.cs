@@ -75,4 +75,9 @@ public class DailyBoxViewFree : DailyBoxView {
 	private void OnEnable(){
 		remindTxt.SetText(string.Empty);
 	}
+
+	public override void OnDestroy(){
+		Singleton<ServerTimeManager>.Instance.OnConnectNetEvent -= onConnectNetHandler;
+		base.OnDestroy();
+	}
 }
