@@ -70,6 +70,7 @@ public class DailyBoxViewStar : DailyBoxView {
 	public override void OnDestroy(){
 		Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.OnStarStateChangeEvent -= onStarStateChangeEventHandler;
 		Singleton<BoxInfoManager>.Instance.CurPlayerLevelInfo.OnStarCountChangeEvent -= onStarCountChangeEventHandler;
+		Singleton<ServerTimeManager>.Instance.OnConnectNetEvent -= onConnectNetHandler;
 		base.OnDestroy();
 	}
 
