@@ -113,7 +113,7 @@ public class RoleAnimEvent : MonoBehaviour
     {
         if (!RoleRunLogic.m_pIns.BeInTitan || GameUIController.m_pIns.m_PauseGame) return;
 
-        Vector3 v3 = Quaternion.ToEulerAngles(CameraFocus.m_pIns.transform.localRotation);
+        Vector3 v3 = CameraFocus.m_pIns.transform.localRotation.eulerAngles;
 
         if (lastShakeOffset < 0.0f)
         {
