@@ -271,6 +271,7 @@ public class GameRunningData : MonoBehaviour
         if (!ItemClassManager.m_pIns.GetItem(_curItemType, _itemCount, _forceFlag))
         {
             MyDebug.LogError("!!!!!!!!!Item Count Has Been Max!!!!!!!!!");
+            return;
         }
 
         CurrencyInfoMap.UseCurrency(curItemCostArr);
@@ -749,7 +750,7 @@ public class GameRunningData : MonoBehaviour
             }
             else if (curPropertyInfo.PropertyType == typeof(float))
             {
-                curPropertyInfo.SetValue(GameConfigInfo, float.Parse(LocalInfoLogic.m_pIns.GetString(curPropertyInfo.Name, "1.0f")), null);
+                curPropertyInfo.SetValue(GameConfigInfo, float.Parse(LocalInfoLogic.m_pIns.GetString(curPropertyInfo.Name, "1.0")), null);
             }
             else if (curPropertyInfo.PropertyType == typeof(bool))
             {
