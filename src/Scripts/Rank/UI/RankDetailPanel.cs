@@ -128,7 +128,7 @@ public class RankDetailPanel : BaseWin
         RankAwardItem awardItem = Singleton<ClientRankLogic>.Instance.CurRankAwardManager.GetAwardByRank(item.CurRank);
         if (_item.CurSeasonID != Singleton<ClientRankLogic>.Instance.CurRankSeasonInfo.SeasonID)
         {
-            awardItem = Singleton<ClientRankLogic>.Instance.LastRankAwardManager.GetAwardByRank(item.CurRank);
+            awardItem = Singleton<ClientRankLogic>.Instance.LastRankAwardManager != null ? Singleton<ClientRankLogic>.Instance.LastRankAwardManager.GetAwardByRank(item.CurRank) : null;
         }
         if (awardItem != null)
         {
