@@ -2198,7 +2198,7 @@ public class RoleControl : MonoBehaviour {
 
 				// defer tag
 					string _tag = lastTag;
-					if(!clder.gameObject.CompareTag(lastTag)){
+					if(lastTag == null || !clder.gameObject.CompareTag(lastTag)){
 						_tag = clder.gameObject.tag;
 						lastTag = _tag;
 				}
