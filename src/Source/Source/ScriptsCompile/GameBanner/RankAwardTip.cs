@@ -19,6 +19,8 @@ public class RankAwardTip : MonoBehaviour
     [SerializeField] float leftPosX = -140.0f;
     [SerializeField] float rightPosX = 140.0f;
 
+    Vector3[] awardBaseScale;
+
     public void ShowRankUpAward(int _roleNum, string _name)
     {
         awardDesc.SetText("[008370]您的名次超过了[-][f42f01]" + _name + "[-][008370]，\n成为：[-]");
@@ -56,6 +58,13 @@ public class RankAwardTip : MonoBehaviour
 
     void setAwardIcon(int _typeNumebr)
     {
+        if (awardBaseScale == null)
+        {
+            awardBaseScale = new Vector3[awardPic.Length];
+            for (int k = 0; k < awardPic.Length; k++)
+                awardBaseScale[k] = awardPic[k].transform.localScale;
+        }
+
         for (int i = awardPic.Length - 1; i >= _typeNumebr; i--)
             awardPic[i].gameObject.SetActive(false);
 
@@ -63,10 +72,10 @@ public class RankAwardTip : MonoBehaviour
         {
             awardPic[i].gameObject.SetActive(true);
 
-            Vector3 scale = new Vector3(awardPic[i].transform.localScale.x * (0.1f * (6 + _typeNumebr)), awardPic[i].transform.localScale.y * (0.1f * (6 + _typeNumebr)), 1.0f);
+            Vector3 scale = new Vector3(awardBaseScale[i].x * (0.1f * (6 + _typeNumebr)), awardBaseScale[i].y * (0.1f * (6 + _typeNumebr)), 1.0f);
             awardPic[i].transform.localScale = scale;
 
-            awardPic[i].transform.localPosition = new Vector3(leftPosX + ((rightPosX - leftPosX) / (_typeNumebr - 1)) * i, awardPic[i].transform.localPosition.y, 0);
+            awardPic[i].transform.localPosition = new Vector3(_typeNumebr > 1 ? leftPosX + ((rightPosX - leftPosX) / (_typeNumebr - 1)) * i : (leftPosX + rightPosX) * 0.5f, awardPic[i].transform.localPosition.y, 0);
         }
     }
 
