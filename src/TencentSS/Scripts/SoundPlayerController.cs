@@ -84,6 +84,11 @@ public class SoundPlayerController : MonoBehaviour
         if (_pSoundState != null && _pSoundState.audioSource != null)
         {
             _pSoundState.audioSource.volume = AudioManager.m_pIns != null ? AudioManager.m_pIns.m_SoundVolume : _pSoundState.audioSource.volume;
+            if (_pSoundState.isFading)
+            {
+                _pSoundState.isFading = false;
+                this.fadingCount--;
+            }
 
             _pSoundState.audioSource.Stop();
             _pSoundState.audioSource.clip = _clip;
