@@ -212,6 +212,7 @@ public class LevelTests : GameTest
         float z0 = rival.transform.position.z;
         RunLevel(0, 5, () => false);
         Assert.True(rival.transform.position.z > z0 + 30); // it races along the road
+        Assert.Equal(13f, rival.RunSpeed); // CSV/LevelNPCConfig's run speed of level 4, back after the start's 2 s burst
 
         RunLevel(0, 40, () => Shown("/UI Root/LevelFinishPanel"));
         Run("wait 1");

@@ -1372,7 +1372,7 @@ public class PKControl : MonoBehaviour
         m_fTimer += Time.deltaTime;
         if (m_fTimer > m_fAccelerationTime && m_bChangeSpeed)
         {
-            RunSpeed = 14;
+            RunSpeed = CurPropety.NPCRunSpeed;
             m_bChangeSpeed = false;
         }
 
@@ -1885,7 +1885,7 @@ public class PKControl : MonoBehaviour
     void OnControllerColliderHit(ControllerColliderHit clder)
     {
         string theTag = lastTag;
-        if (!clder.gameObject.CompareTag(lastTag))
+        if (lastTag == null || !clder.gameObject.CompareTag(lastTag))
         {
             theTag = clder.gameObject.tag;
             lastTag = theTag;
