@@ -92,9 +92,9 @@ public class PKLogic
     public PKProgressInfo PKProgressInfoObj;
 
     /// <summary>
-    /// 技能特有值累计
+    /// 每个NPC的技能特有值累计
     /// </summary>
-    private int sumDeltaScore;
+    private IDictionary<PKCurNPC, int> deltaScoreMap = new Dictionary<PKCurNPC, int>();
     #endregion
 
     #region 构造器
@@ -264,6 +264,7 @@ public class PKLogic
             var npcType = _npcArr[i];
             if (CurNPCMap.ContainsKey(npcType))
             {
+                NPCLst.Remove(CurNPCMap[npcType]);
                 RecycleNPC(CurNPCMap[npcType]);
                 CurNPCMap[npcType] = null;
                 CurNPCMap.Remove(npcType);
@@ -374,6 +375,7 @@ public class PKLogic
                 kvp.Value.CurStatisticsInfo.Reset();
             }
 
+            deltaScoreMap.Clear();
             BossLogicManager.m_pIns.CloseBossModel();
         }
         else
@@ -920,10 +922,13 @@ public class PKLogic
     /// <param name="_deltaScore">技能特有值</param>
     public void UpdateScore(PKNPCType _npcType, int _deltaScore = 0)
     {
-        sumDeltaScore += _deltaScore;
+        int npcDeltaScore;
+        deltaScoreMap.TryGetValue(CurNPCMap[_npcType], out npcDeltaScore);
+        npcDeltaScore += _deltaScore;
+        deltaScoreMap[CurNPCMap[_npcType]] = npcDeltaScore;
         CurNPCMap[_npcType].CurStatisticsInfo.Score = computeScore((int)CurNPCMap[_npcType].CurStatisticsInfo.Length,
                                                                 CurNPCMap[_npcType].CurStatisticsInfo.Gold, 
-                                                                CurNPCMap[_npcType].CurStatisticsInfo.MonsterKill) + sumDeltaScore;
+                                                                CurNPCMap[_npcType].CurStatisticsInfo.MonsterKill) + npcDeltaScore;
     }
 
     /// <summary>
