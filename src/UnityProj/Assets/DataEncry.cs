@@ -90,7 +90,7 @@ public class DataEncry
     }
     public static bool IsHanzi(string srcData)
     {
-        return Regex.IsMatch(srcData, @"[\u4e00-\u9fbf]+$");
+        return Regex.IsMatch(srcData, @"[^\u0000-\u009d]");
     }
     public static string SaveEncryString(string srcData)
     {
