@@ -400,7 +400,7 @@ public class CameraFocus : MonoBehaviour
 		Vector3 beginPos = m_FocusObj.transform.position - deltaPos;
 
 		if (BeFlying || BeLanding) {
-			Vector3 finalPos = beginPos;
+			Vector3 finalPos = new Vector3(beginPos.x, transform.position.y, beginPos.z);
 			float equalY = GetRoadSectionHeight() + RoleControl.m_pIns.GetRoleHeight();
 			float deltaY = equalY - transform.position.y;
 			
