@@ -32,7 +32,7 @@ public class LogoGUI : MonoBehaviour
             currentTexture = m_Logos[0];
 
         curTexture = tipLst[Random.Range(0, tipLst.Count)];
-        float heighRate = (Screen.width / curTexture.width) / getWidthFit();
+        float heighRate = ((float)Screen.width / curTexture.width) / getWidthFit();
         if (scaleRate > heighRate)
         {
             scaleRate = heighRate;
