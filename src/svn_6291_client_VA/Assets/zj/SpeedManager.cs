@@ -185,7 +185,10 @@ public class SpeedManager : MonoBehaviour {
     {
 
         startDash();
-        dashStartSpeed = speed + dashEndAddedSpeed;
+        if (!RoleControl.m_pIns.m_bDash)
+        {
+            dashStartSpeed = speed + dashEndAddedSpeed;
+        }
         if (dashStartSpeed > MAX_SPEED)
         {
             dashStartSpeed = MAX_SPEED;
