@@ -111,7 +111,7 @@ public class Character : MonoBehaviour
 			if (ai.TriggerOnce && aiFireTimeMap.ContainsKey(ai))
 				continue;
 			bool fire = ai.TriggerConditionType == 0
-				|| (ai.TriggerConditionType == 1 && aiTiming - aiFireTimeMap.GetValueByKey(ai, 0f) >= float.Parse(ai.TriggerParam))
+				|| (ai.TriggerConditionType == 1 && aiTiming - aiFireTimeMap.GetValueByKey(ai, 0f) >= float.Parse(ai.TriggerParam, System.Globalization.CultureInfo.InvariantCulture))
 				|| (ai.TriggerConditionType == 2 && CurHealth * 100 <= MaxHealth * int.Parse(ai.TriggerParam));
 			if (fire && SkillCtrl.TriggerSkill(ai.SkillId, ai.SkillParam))
 			{

@@ -158,7 +158,7 @@ public class LevelNPCConfig {
                     {
                         continue;
                     }
-                    distanceAndDashProMap.Add(float.Parse(elems[0]), int.Parse(elems[1]));
+                    distanceAndDashProMap.Add(float.Parse(elems[0], System.Globalization.CultureInfo.InvariantCulture), int.Parse(elems[1]));
                 }
             }
 

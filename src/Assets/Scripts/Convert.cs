@@ -15,7 +15,7 @@ public static class ConvertUtils
     {
         if (string.IsNullOrEmpty(val)) return 0;
         float r;
-        float.TryParse(val, out r);
+        float.TryParse(val, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out r);
         return r;
     }
 }

@@ -58,7 +58,7 @@ public static class ExMethod
 	{
 		if (string.IsNullOrEmpty(val)) return 0;
 		Single s;
-		Single.TryParse(val, out s);
+		Single.TryParse(val, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out s);
 		return s;
 	}
     

@@ -229,8 +229,8 @@ public class ActivityLogic : MonoBehaviour {
 						if(2 == tType.Length)
 						{
 							ActivityType tActivityType = ExMethod.Convert2EnumType<ActivityType>(tType[0]);
-							if(tActivityType == ActivityType.COIN) CoinRate = float.Parse(tType[1]);
-							else if(tActivityType == ActivityType.GEM) GemRate = float.Parse(tType[1]);
+							if(tActivityType == ActivityType.COIN) CoinRate = float.Parse(tType[1], System.Globalization.CultureInfo.InvariantCulture);
+							else if(tActivityType == ActivityType.GEM) GemRate = float.Parse(tType[1], System.Globalization.CultureInfo.InvariantCulture);
 							else Debug.LogError("ActivityType Type Not Exists!");
 						}
 					}
@@ -257,8 +257,8 @@ public class ActivityLogic : MonoBehaviour {
 				if(2 == tType.Length)
 				{
 					ActivityType tActivityType = ExMethod.Convert2EnumType<ActivityType>(tType[0]);
-					if(tActivityType == ActivityType.COIN) tCoinRata = float.Parse(tType[1]);
-					else if(tActivityType == ActivityType.GEM) tGemRata = float.Parse(tType[1]);
+					if(tActivityType == ActivityType.COIN) tCoinRata = float.Parse(tType[1], System.Globalization.CultureInfo.InvariantCulture);
+					else if(tActivityType == ActivityType.GEM) tGemRata = float.Parse(tType[1], System.Globalization.CultureInfo.InvariantCulture);
 					else Debug.LogError("ActivityType Type Not Exists!");
 				}
 			}

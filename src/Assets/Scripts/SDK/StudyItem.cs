@@ -361,7 +361,7 @@ public class BuffBase
 	public BuffBase(string _buffTypeName, string _buffVlue)
 	{
 		this.BuffType4Item = _buffTypeName.Convert2EnumType<BuffType>();
-		this.BuffValue = float.Parse(_buffVlue);
+		this.BuffValue = float.Parse(_buffVlue, System.Globalization.CultureInfo.InvariantCulture);
 	}
 	#endregion
 }

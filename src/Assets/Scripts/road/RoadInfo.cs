@@ -79,7 +79,7 @@ public class RoadInfo
             }
             else  //处理裂缝
             {
-                m_GullyInfoMap.Add(sectionIndex, new KeyValuePair<RoadGullyType, float>((RoadGullyType)section, float.Parse(idtype[1])));
+                m_GullyInfoMap.Add(sectionIndex, new KeyValuePair<RoadGullyType, float>((RoadGullyType)section, float.Parse(idtype[1], System.Globalization.CultureInfo.InvariantCulture)));
             }
             
         }

@@ -90,7 +90,7 @@ public class RoadInfoManager
                     float _zSpeed = 0;
                     if (_others != null && _others.Length > 1)
                     {
-                        _zSpeed = float.Parse(_others[0]);
+                        _zSpeed = float.Parse(_others[0], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (_zSpeed == 0)
                     {
@@ -100,7 +100,7 @@ public class RoadInfoManager
                     float _yHeight = 0;
                     if (_others != null && _others.Length > 1)
                     {
-                        _yHeight = float.Parse(_others[1]);
+                        _yHeight = float.Parse(_others[1], System.Globalization.CultureInfo.InvariantCulture);
                     }
                     if (_yHeight == 0)
                     {

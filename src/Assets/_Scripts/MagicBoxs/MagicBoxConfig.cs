@@ -37,7 +37,7 @@ public class MagicBoxConfig {
           iuEle.GetAttributeValue("UC").Conver2CurrencyTypeValuePairArr(),
           iuEle.GetAttributeValue("PP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(),
           iuEle.GetAttributeValue("SP", "GOLD:1000;GEM:20;").Conver2CurrencyTypeValuePairArr(),
-          float.Parse(iuEle.GetAttributeValue("EV"))
+          float.Parse(iuEle.GetAttributeValue("EV"), System.Globalization.CultureInfo.InvariantCulture)
         );
 
         _map_cost.Add(cn.Level, cn);

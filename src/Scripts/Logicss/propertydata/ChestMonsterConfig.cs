@@ -47,14 +47,14 @@ public class ChestMonsterInfo
         EachCoinValue = int.Parse(startRunArr[1]);
         DeltaDisBetweenCoins = int.Parse(startRunArr[2]);
         string[] rateTimeArr = data.RateTime.Split(';');
-        ConstantTime = float.Parse(rateTimeArr[0]);
-        SlowDownTime = float.Parse(rateTimeArr[1]);
+        ConstantTime = float.Parse(rateTimeArr[0], System.Globalization.CultureInfo.InvariantCulture);
+        SlowDownTime = float.Parse(rateTimeArr[1], System.Globalization.CultureInfo.InvariantCulture);
         RazzTimeLst = new List<float>();
         string[] razzArr = data.Razz.Split(';');
         for (int i = 0; i < razzArr.Length; i++)
         {
             if (string.IsNullOrEmpty(razzArr[i])) continue;
-            RazzTimeLst.Add(float.Parse(razzArr[i]));
+            RazzTimeLst.Add(float.Parse(razzArr[i], System.Globalization.CultureInfo.InvariantCulture));
         }
         SlowDownRate = data.RatePro;
         string[] deadRewardArr = data.DeadReward.Split(';');

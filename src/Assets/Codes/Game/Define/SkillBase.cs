@@ -248,7 +248,7 @@ public class SkillConfigInfo
 				string[] evArr = LevelEV.Split(';');
 				for (int i = 0; i < evArr.Length; i++)
 				{
-					levelEVMap.Add(i, float.Parse(evArr[i]));
+					levelEVMap.Add(i, float.Parse(evArr[i], System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 			return levelEVMap;

@@ -23,15 +23,15 @@ public class SkillBehaviorGeneradeParam:SkillBehaviorParamBase
 		base.Parse (str);
 
 		string [] strArr = str.Split(';');
-		WarningTime = float.Parse(strArr[0]);
+		WarningTime = float.Parse(strArr[0], System.Globalization.CultureInfo.InvariantCulture);
 		GeneradeRandomPosMin = int.Parse(strArr[1]);
 		GeneradeRandomPosMax = int.Parse(strArr[2]);
-		Speed = float.Parse(strArr[3]);
+		Speed = float.Parse(strArr[3], System.Globalization.CultureInfo.InvariantCulture);
 		Count = int.Parse(strArr[4]);
 		BombType = (BossWeaponType)(int.Parse(strArr[5]));
 		if(strArr.Length > 6)
 		{
-			BombDis = float.Parse(strArr[6]);
+			BombDis = float.Parse(strArr[6], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{

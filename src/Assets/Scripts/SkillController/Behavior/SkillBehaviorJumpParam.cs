@@ -18,8 +18,8 @@ public class SkillBehaviorJumpParam:SkillBehaviorParamBase
 		base.Parse (str);
 
 		string[] strArr = str.Split(';');
-		JumpSpeed = float.Parse(strArr[0]);
-		JumpAcc = float.Parse(strArr[1]);
+		JumpSpeed = float.Parse(strArr[0], System.Globalization.CultureInfo.InvariantCulture);
+		JumpAcc = float.Parse(strArr[1], System.Globalization.CultureInfo.InvariantCulture);
 
 	}
 

@@ -20,7 +20,7 @@ public class SkillBehaviorShapeChangeParam:SkillBehaviorParamBase
 
 		string[] strArr = str.Split(';');
 		ChangeId = int.Parse(strArr[0]);
-		ChangeDealy = float.Parse(strArr[1]);
+		ChangeDealy = float.Parse(strArr[1], System.Globalization.CultureInfo.InvariantCulture);
 		ChangeAIId = int.Parse(strArr[2]);
 
 	}

@@ -35,16 +35,16 @@ public class SkillBehaviorSummonParam:SkillBehaviorParamBase
 		string[] strArr = str.Split(';');
 		ObstacleType = (ObstacleType)(int.Parse(strArr[0]));
 		PosX = strArr[1];
-		PosY = float.Parse(strArr[2]);
-		PosZ = float.Parse(strArr[3]);
+		PosY = float.Parse(strArr[2], System.Globalization.CultureInfo.InvariantCulture);
+		PosZ = float.Parse(strArr[3], System.Globalization.CultureInfo.InvariantCulture);
 		SummonAppearType = (SummonAppearType)(int.Parse(strArr[4]));
-		StartValue1 = float.Parse(strArr[5]);
-		StartValue2 = float.Parse(strArr[6]);
-		StartValue3 = float.Parse(strArr[7]);
+		StartValue1 = float.Parse(strArr[5], System.Globalization.CultureInfo.InvariantCulture);
+		StartValue2 = float.Parse(strArr[6], System.Globalization.CultureInfo.InvariantCulture);
+		StartValue3 = float.Parse(strArr[7], System.Globalization.CultureInfo.InvariantCulture);
 		
 		if(strArr.Length > 8 )
 		{
-			Speed = float.Parse(strArr[8]);
+			Speed = float.Parse(strArr[8], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{
@@ -53,7 +53,7 @@ public class SkillBehaviorSummonParam:SkillBehaviorParamBase
 
 		if(strArr.Length > 9)
 		{
-			AppearTime = float.Parse(strArr[9]);
+			AppearTime = float.Parse(strArr[9], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{
@@ -107,7 +107,7 @@ public class SkillBehaviorSummonParam:SkillBehaviorParamBase
 
 		if(strArr.Length > 15)
 		{
-			SummonInterval = float.Parse(strArr[15]);
+			SummonInterval = float.Parse(strArr[15], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -23,7 +23,7 @@ public class SkillBehaviorTurnParam:SkillBehaviorParamBase
 		SkillTurnType = (SkillTurnType)(int.Parse(strArr[0]));
 		if(strArr.Length > 1)
 		{
-			TurnTime = float.Parse(strArr[1]);
+			TurnTime = float.Parse(strArr[1], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{
@@ -31,7 +31,7 @@ public class SkillBehaviorTurnParam:SkillBehaviorParamBase
 		}
 		if(strArr.Length > 2)
 		{
-			TurnJumpSpeed = float.Parse(strArr[2]);
+			TurnJumpSpeed = float.Parse(strArr[2], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{
@@ -39,7 +39,7 @@ public class SkillBehaviorTurnParam:SkillBehaviorParamBase
 		}
 		if(strArr.Length > 3)
 		{
-			TurnJumpHeight = float.Parse(strArr[3]);
+			TurnJumpHeight = float.Parse(strArr[3], System.Globalization.CultureInfo.InvariantCulture);
 		}
 		else
 		{

@@ -72,11 +72,11 @@ public class SkillBheaviorSummonAppearBase
 		{
 			if (strPosX != null && strPosX.Length >= 2)
 			{
-				_posX.Add(Random.Range(float.Parse(strPosX[0]), float.Parse(strPosX[1])));
+				_posX.Add(Random.Range(float.Parse(strPosX[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(strPosX[1], System.Globalization.CultureInfo.InvariantCulture)));
 			}
 			else
 			{
-				_posX.Add(float.Parse(_behavior.SummonParam.PosX));
+				_posX.Add(float.Parse(_behavior.SummonParam.PosX, System.Globalization.CultureInfo.InvariantCulture));
 			}
 		}
 		for(int num = 0; num < rowCount; ++num)

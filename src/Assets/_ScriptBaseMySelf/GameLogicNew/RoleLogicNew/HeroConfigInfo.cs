@@ -44,7 +44,7 @@ namespace GameLogicNew.RoleLogicNew
                 UnlockNeedValue = ExMethod.Conver2CurrencyTypeValuePairArr(_unlockNeedValue);
             }
             SType = ExMethod.Convert2EnumType<SkillType>(_skillTypeName);
-            FullLevelReward = float.Parse(_fullLevelReward);
+            FullLevelReward = float.Parse(_fullLevelReward, System.Globalization.CultureInfo.InvariantCulture);
         }        
 
         public void CompleteHeroInfo(IDictionary<int, AdvanceProperty> _propertyMap)

@@ -248,7 +248,7 @@ namespace GameLogicNew.RoleLogicNew
         {
             Level = int.Parse(_level);
             CurrencyNeed = ExMethod.Conver2CurrencyTypeValuePairArr(_currencyNeed);
-            Value = float.Parse(_value);
+            Value = float.Parse(_value, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -45,7 +45,7 @@ public struct BendRoadSection {
 
         if (!_others.Equals("-1")) {
             string[] str = _others.Split(';');
-            CriticalValue = float.Parse(str[0]);
+            CriticalValue = float.Parse(str[0], System.Globalization.CultureInfo.InvariantCulture);
             CurveType = (CURVE_TYPE)int.Parse(str[1]);
             ThenRowType = (ROW_TYPE)int.Parse(str[2]);
             if (str.Length >= 4) {
