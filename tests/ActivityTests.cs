@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Activity center, VIP, share, version gate, 360 login layout (J38–J42).</summary>
+/// <summary>Activity center, VIP, share, version gate, 360 login layout.</summary>
 public class ActivityTests : GameTest
 {
     public ActivityTests() : base(true)
@@ -83,7 +83,7 @@ public class ActivityTests : GameTest
     }
 }
 
-/// <summary>Weekly and flash activities (J38) on a server whose clock stands at Thursday 19:59:54, just before the
+/// <summary>Weekly and flash activities on a server whose clock stands at Thursday 19:59:54, just before the
 /// evening's double coins.</summary>
 public class LimitActivityTests : GameTest
 {
@@ -167,7 +167,7 @@ public class Login360Tests : GameTest
     }
 }
 
-/// <summary>Sharing the result (J40): the buttons the server's code enables; today's first share earns two candies.</summary>
+/// <summary>Sharing the result: the buttons the server's code enables; today's first share earns two candies.</summary>
 public class ShareTests : GrandPrixRunTest
 {
     float Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }

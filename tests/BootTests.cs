@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>J1–J4: the boot, panel navigation and the back key, options, saved progress.</summary>
+/// <summary>The boot, panel navigation and the back key, options, saved progress.</summary>
 public class BootTests : GameTest
 {
     void Boot() { Run("wait 3"); }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Boxes and rewards (J25-J31): level box slots, daily boxes, daily login, slot lottery, magic box, map ornaments, quiz.
+// Boxes and rewards: level box slots, daily boxes, daily login, slot lottery, magic box, map ornaments, quiz.
 public abstract class BoxTestBase : GameTest
 {
     protected BoxTestBase(bool withServer) : base(withServer) { }

@@ -1,4 +1,4 @@
-// J16-J18 and J20: the character panel (browse, unlock, equip, upgrade), suits, parent-child mode, pre-run items (offline, a returning player).
+// The character panel (browse, unlock, equip, upgrade), suits, parent-child mode, pre-run items (offline, a returning player).
 using UnityEngine;
 using Xunit;
 using HeroType = GameLogicNew.RoleLogicNew.HeroType;

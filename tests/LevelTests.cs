@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Level mode (J12-J15): the level map from LevelConfig and saved progress, level runs to the finish panel, the boss
+// Level mode: the level map from LevelConfig and saved progress, level runs to the finish panel, the boss
 // level, the NPC rival level, the first-run tutorial and its dialogs.
 public class LevelTests : GameTest
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Mail, registration and the grand prix (J32–J34) against the server stand-in.</summary>
+/// <summary>Mail, registration and the grand prix against the server stand-in.</summary>
 public class OnlineTests : GameTest
 {
     public OnlineTests() : base(true)
@@ -152,7 +152,7 @@ public class OfflineOnlineTests : GameTest
     }
 }
 
-/// <summary>The local rank ladder (J35), offline: the player among the made-up rivals, reached from the character panel.</summary>
+/// <summary>The local rank ladder, offline: the player among the made-up rivals, reached from the character panel.</summary>
 public class RankLadderTests : GameTest
 {
     [Fact]
@@ -161,7 +161,7 @@ public class RankLadderTests : GameTest
         WaitFor(() => GameObject.Find("/UI Root/InitPanel") != null, 5);
         GameRunningData.m_pIns.GameConfigInfo.SetTutorialState(false); // a returning player
         Host.Start();
-        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5"); // the rank button: issue 15 (J35)
+        Run("wait 3", "click /UI Root/InitPanel/StartBtn", "wait 0.5", "click /UI Root/CharacterPanel/RankBtn", "wait 0.5"); // the rank button
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
         var rows = Object.FindObjectsOfType<RankItemInfo>().Where(r => r.transform.parent.name == "Items").OrderByDescending(r => r.transform.localPosition.y).ToList();
         Assert.Equal(new[] { "别人家的孩子", "女神玛丽苏", "窗外的班主任", "球场流川疯", "上铺的室友", "你" }, rows.Select(r => r.Name.text));
@@ -174,7 +174,7 @@ public class RankLadderTests : GameTest
     }
 }
 
-/// <summary>A registered player's grand prix run, with the server stand-in (the runs of J34 and the share of J40).</summary>
+/// <summary>A registered player's grand prix run, with the server stand-in.</summary>
 public abstract class GrandPrixRunTest : GameTest
 {
     protected const string Revive = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)";
@@ -213,7 +213,7 @@ public abstract class GrandPrixRunTest : GameTest
     }
 }
 
-/// <summary>The grand prix run (J34) on a Thursday evening, in the weekly double coins (J38): the score goes to the server,
+/// <summary>The grand prix run on a Thursday evening, in the weekly double coins: the score goes to the server,
 /// the list shows the climb.</summary>
 public class GrandPrixRunTests : GrandPrixRunTest
 {

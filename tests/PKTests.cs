@@ -1,4 +1,4 @@
-// PK races against NPCs and the PK lottery wheel (J36–J37), with the server stand-in.
+// PK races against NPCs and the PK lottery wheel, with the server stand-in.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The run itself (J5–J11): endless run, death and revive, pause, items, study items, track, sky road.
+// The run itself: endless run, death and revive, pause, items, study items, track, sky road.
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -182,7 +182,7 @@ public class RunTests : GameTest
         Assert.Equal(Info.Gold.ToString(), Text("/UI Root/FinishPanel/CoinNumText"));
         Assert.Equal(gold + Info.Gold, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
         Assert.Equal("历史最高分" + score, Text("/UI Root/FinishPanel/text_highRecord"));
-        Run("wait 2", "click /UI Root/FinishPanel/rankBtn", "wait 0.5"); // the local rank ladder (J35)
+        Run("wait 2", "click /UI Root/FinishPanel/rankBtn", "wait 0.5"); // the local rank ladder
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
 
         Host.Start();

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J19-J23: powerups shop, in-app purchases through the billing stand-in, pop-up packages, lantern shop (offline, a returning player).
+// Powerups shop, in-app purchases through the billing stand-in, pop-up packages, lantern shop (offline, a returning player).
 public class ShopTests : GameTest
 {
     public ShopTests()
@@ -160,7 +160,7 @@ public class ShopTests : GameTest
     }
 }
 
-// J24: redeem codes checked by the server stand-in.
+// Redeem codes checked by the server stand-in.
 public class ShopTestsOnline : GameTest
 {
     public ShopTestsOnline() : base(true) { Run("wait 3"); }
@@ -199,7 +199,7 @@ public class ShopTestsOnline : GameTest
     }
 }
 
-/// <summary>J22 at noon, when the server puts the role gifts on sale: the character panel offers the browsed locked hero's package.</summary>
+/// <summary>At noon, when the server puts the role gifts on sale: the character panel offers the browsed locked hero's package.</summary>
 public class RoleGiftTests : GameTest
 {
     static bool Clock(string time) { System.Environment.SetEnvironmentVariable("SERVER_TIME", time); return true; }
