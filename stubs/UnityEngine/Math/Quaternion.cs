@@ -23,8 +23,6 @@ namespace UnityEngine
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
         public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-        // the old call: radians, not made positive
-        public static Vector3 ToEulerAngles(Quaternion rotation) { return ToEulerRad(rotation); }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
