@@ -144,7 +144,10 @@ public class NPCSpeedManager : MonoBehaviour
     {
         disDashState = true;
         startDash();
-        dashStartSpeed = ThisNPCControl.BeInDash ? dashStartSpeed : speed + dashEndAddedSpeed;
+        if (!ThisNPCControl.BeInDash)
+        {
+            dashStartSpeed = speed + dashEndAddedSpeed;
+        }
         if (dashStartSpeed > MAX_SPEED)
         {
             dashStartSpeed = MAX_SPEED;
@@ -182,7 +185,10 @@ public class NPCSpeedManager : MonoBehaviour
             return;
         }
         startDash();
-        dashStartSpeed = ThisNPCControl.BeInDash ? dashStartSpeed : speed + dashEndAddedSpeed;
+        if (!ThisNPCControl.BeInDash)
+        {
+            dashStartSpeed = speed + dashEndAddedSpeed;
+        }
         if (dashStartSpeed > MAX_SPEED)
         {
             dashStartSpeed = MAX_SPEED;
