@@ -181,6 +181,7 @@ public class ShareTests : GrandPrixRunTest
         Assert.True(GameObject.Find("/UI Root/FinishPanel/ShareAwardTipObj") != null);
         Run("click /UI Root/FinishPanel/ShareBtn", "wait 0.5");
         Assert.Equal(RoleRunLogic.m_pIns.CurStatisticsInfo.Score.ToString(), Text(Tip + "/highScoreTxt"));
+        Assert.True(GameObject.Find(Tip + "/NewRecord") != null); // the first score is a new record
         Assert.Equal(new[] { "WX", "PYQ", "QZONE" }, new[] { "WX", "PYQ", "SINA", "QZONE", "TXWB" }.Where(b => GameObject.Find(Tip + "/" + b) != null));
 
         Run("click " + Tip + "/QZONE", "wait 0.5");

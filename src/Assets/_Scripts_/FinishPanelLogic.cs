@@ -550,7 +550,6 @@ public class FinishPanelLogic : BaseWin {
 			CouldExitFinishPanel = true;
 			return;	
 		}
-		UpdateData ();
 		firstPlayGame = false;
 		newHisRecord = false;
 		NewRecord.SetActive (false);
@@ -574,6 +573,7 @@ public class FinishPanelLogic : BaseWin {
 			firstPlayGame = true;
 			RankPanelLogic.m_pIns.UpdatePlayerScore () ;
 		}
+		UpdateData ();
 		
 		//追加记录 在反激活之前追加记录
 		
