@@ -182,6 +182,7 @@ public class RunTests : GameTest
         Assert.Equal(Info.Gold.ToString(), Text("/UI Root/FinishPanel/CoinNumText"));
         Assert.Equal(gold + Info.Gold, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
         Assert.Equal("历史最高分" + score, Text("/UI Root/FinishPanel/text_highRecord"));
+        Assert.Equal("Text_The highest", GameObject.Find("/UI Root/FinishPanel/pic_theResults").GetComponent<UISprite>().spriteName); // the first score is a new record
         Run("wait 2", "click /UI Root/FinishPanel/rankBtn", "wait 0.5"); // the local rank ladder
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
 
@@ -224,7 +225,11 @@ public class RunTests : GameTest
         Run("click " + StoryDialog + "/Mask");
         Assert.Equal("爸爸，今天我们去乐园玩吧！", Text(StoryDialog + "/Content"));
         PlayThroughStory();
-        Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5");
+        GameRunningData.m_pIns.UpdateGem(2);
+        WaitFor(() => Shown("/UI Root/MainPanel/ItemBtns/Dash"), 10); // the item buttons once the camera has caught up
+        Run("click /UI Root/MainPanel/ItemBtns/Dash", "wait 0.5", "click /UI Root/MainPanel/IPDashInShop/BuyBtn", "wait 0.5");
+        Assert.True(RoleControl.m_pIns.m_bDash);
+        Run("click /UI Root/MainPanel/PauseBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.LEVELPAUSE_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("快乐出发", Text("/UI Root/LevelPausePanel/levelName"));
         Assert.Equal("收集5个金币", Text("/UI Root/LevelPausePanel/firstGoalDesc"));
@@ -233,6 +238,7 @@ public class RunTests : GameTest
         Run("click /UI Root/LevelPausePanel/RestartBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(0, Info.Length);
+        Assert.Equal(SpeedManager.MIN_SPEED, SpeedManager.m_pIns.speed); // a restart in a dash starts slow again
         PlayThroughStory();
         Run("wait 1", "click /UI Root/MainPanel/PauseBtn", "wait 0.5", "click /UI Root/LevelPausePanel/ExitBtn", "wait 0.5");
         Assert.Equal(PANEL_NAME.CHOICELEVEL_PANEL, UILogic.m_pIns.CurPanelName);

@@ -92,8 +92,8 @@ public class SpeedManager : MonoBehaviour {
     {
         dashDistanceFlag = 0;
         dashState = 0;
-        speed = MIN_SPEED;
         SetEnable(able);
+        speed = MIN_SPEED;
         AccelerateTrickLogic.m_pIns.Reset();
         BounceTrickLogic.m_pIns.Reset();
     }

@@ -80,8 +80,8 @@ public class NPCSpeedManager : MonoBehaviour
     public void Reset()
     {
         dashDistanceFlag = 0;
-        speed = MIN_SPEED;
         SetEnable();
+        speed = MIN_SPEED;
     }
 
     public void SetEnable()
