@@ -265,5 +265,11 @@ public class HeroTests : GameTest
         Assert.Equal(500, Gold);
         Assert.Equal("1", Text(Items + "/PlaneNum"));
         Assert.True(TipShown("NeedMoreCoinCandyTip"));
+
+        // a full bag (99) takes no more and keeps the gold
+        GameRunningData.m_pIns.UpdateGold(1000);
+        ItemClassManager.m_pIns.GetItem(GameLogicNew.ItemLogic.ItemType.IBPlane, 98);
+        Run("click " + Items + "/IBPlane");
+        Assert.Equal(1500, Gold);
     }
 }

@@ -106,7 +106,8 @@ public class ItemBeginPanelLogic : BaseWin
 	bool couldBuyIBItem(int _itemType,int _itemNum=1)
 	{
 		var currencyNeed=ItemClassManager.m_pIns.GetCurrencyNeed4Purchase(_itemType,_itemNum);
-		if(!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnough(currencyNeed))
+		if(!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnough(currencyNeed)
+		   || ItemClassManager.m_pIns.GetItemSurplusNumber(_itemType) + _itemNum > ItemRunning.MaxItemCount)
 		{
 			MyDebug.LogError("Currency Not Enough To Buy "+_itemNum+" Item(s)");
 			SoundController.m_pIns.PlaySoundByName("Button");

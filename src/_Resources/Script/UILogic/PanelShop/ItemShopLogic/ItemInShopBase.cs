@@ -56,7 +56,8 @@ public abstract class ItemInShopBase : MonoBehaviour {
 	{		
 		CurrencyTypeValuePair[] _currencyArray = ItemClassManager.m_pIns.GetCurrencyNeed4Purchase( _itemType , _itemNum );
 		
-		if (!ExMethod.IsCurrencyEnough(GameRunningData.m_pIns.CurrencyInfoMap, _currencyArray))
+		if (!ExMethod.IsCurrencyEnough(GameRunningData.m_pIns.CurrencyInfoMap, _currencyArray)
+		    || ItemClassManager.m_pIns.GetItemSurplusNumber(_itemType) + _itemNum > ItemRunning.MaxItemCount)
 		{
 			return false;
 		}
