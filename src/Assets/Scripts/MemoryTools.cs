@@ -131,7 +131,10 @@ public class MemoryTools : MonoBehaviour {
 		{
 			System.Runtime.Serialization.IFormatter bf = new System.Runtime.Serialization.Formatters.Binary.
 				BinaryFormatter();
-			bf.Serialize(ms, obj);
+			using (System.IO.Compression.DeflateStream dStream = new System.IO.Compression.DeflateStream(ms, System.IO.Compression.CompressionMode.Compress, true))
+			{
+				bf.Serialize(dStream, obj);
+			}
 			return ms.GetBuffer();
 
 		}
